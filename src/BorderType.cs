@@ -1,0 +1,21 @@
+/// <summary>
+/// Outer and inner corners each list their four positions in the same order.
+/// </summary>
+public enum BorderType
+{
+	BORDER_VERTICAL,
+	BORDER_HORIZONTAL,
+	
+	BORDER_HALF_VERTICAL,
+	BORDER_HALF_HORIZONTAL,
+	
+	BORDER_OUTER_TOP_LEFT,
+	BORDER_OUTER_TOP_RIGHT,
+	BORDER_OUTER_BOTTOM_LEFT, 
+	BORDER_OUTER_BOTTOM_RIGHT,
+	
+	BORDER_INNER_TOP_LEFT,
+	BORDER_INNER_TOP_RIGHT,
+	BORDER_INNER_BOTTOM_LEFT,
+	BORDER_INNER_BOTTOM_RIGHT,
+}

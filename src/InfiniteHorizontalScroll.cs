@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class InfiniteHorizontalScroll : InfiniteScroll
+{
+    protected override float GetSize(RectTransform item)
+    {
+        // Item step is its LayoutElement minWidth plus group spacing; both components must exist.
+        return item.GetComponent<UnityEngine.UI.LayoutElement>().minWidth + content.GetComponent<UnityEngine.UI.HorizontalLayoutGroup>().spacing;
+    }
+
+    protected override float GetDimension(Vector2 vector)
+    {
+        return vector.x;
+    }
+
+    protected override Vector2 GetVector(float value)
+    {
+        // x is negated; the vertical version keeps y positive.
+        return new Vector2(-value, 0);
+    }
+
+    protected override float GetPos(RectTransform item)
+    {
+        return -item.localPosition.x - content.localPosition.x;
+    }
+
+    protected override int OneOrMinusOne()
+    {
+        return -1;
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using System;
+
+namespace NodeInspector
+{
+    /// <summary>
+    /// Marker attribute with no members; it can be applied to any target and carries no data.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.All)]
+    public class CompalteTaskAttribute : Attribute { }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using System;
+
+namespace NodeInspector
+{
+    /// <summary>
+    /// One way connect.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Field)]
+    public class JointAttribute : Attribute { }
+}

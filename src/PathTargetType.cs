@@ -1,0 +1,14 @@
+/// <summary>
+/// PATH_TARGET_S is 0 and PATH_TARGET_HARD_CURRENCY is 5.
+/// </summary>
+public enum PathTargetType
+{
+	PATH_TARGET_S,
+	PATH_TARGET_M,
+	PATH_TARGET_L,
+	PATH_TARGET_XL,
+	
+	PATH_TARGET_XXL,
+	
+	PATH_TARGET_HARD_CURRENCY,
+}
