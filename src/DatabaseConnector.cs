@@ -9,7 +9,7 @@ public interface IDBConnector
     void CheckState();
 
     void Disconnect();
-    IDBQuery PerformRequest(string request);
+    IDBQuery PerformRequest(string request, params (string name, object value)[] parameters);
 
     /// <summary>
     /// Follows SQLite's last insert rowid: the key of the latest row inserted on this connection.

@@ -267,7 +267,7 @@ public class GameManager : MonoBehaviour
 	/// shows no loading text or animation; unknown names show the text in the current font without
 	/// changing its content.
 	/// </summary>
-	public void OnEnableNewSceneDissolvingScreenImage(IEnumerator onBeforeStartShow, string nameScreen = "none")
+	public void OnEnableNewSceneDissolvingScreenImage(IEnumerator onBeforeStartShow = null, string nameScreen = "none")
 	{
 		m_TextLoading.gameObject.SetActive(false);
 		switch (nameScreen) 
@@ -366,7 +366,7 @@ public class GameManager : MonoBehaviour
 	/// delayload. StopAllCoroutines cancels any load or fade-out coroutine still running on this
 	/// manager.
 	/// </summary>
-	public void LoadSceneManager(LoadWindowManager.eNameScene  eNameScene, float delayload)
+	public void LoadSceneManager(LoadWindowManager.eNameScene  eNameScene, float delayload = 0f)
 	{
 		if (AudioManager.IsAlreadyInitialized)
 		{

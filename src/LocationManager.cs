@@ -207,7 +207,7 @@ public class LocationManager : UnityPoolObject
     public void OnButtonNextDialog(Action action)
     {
         ViewWindowControllerBase view = (UnityPoolManager.Instance.GetBaseWindowObject<ViewWindowControllerBase>(LoadWindowManager.eWindowNameInLocation.WindowSomeTimeLater));
-        if (view.GetWindowState == eUIWindowState.ShowUp)
+        if (view.GetWindowState == eWindowState.openingWindow)
         {
             int count = m_buttonNextDialog.transform.parent.transform.childCount;
             // Moves the button to the end of its siblings so it draws over the others, then puts
@@ -237,7 +237,7 @@ public class LocationManager : UnityPoolObject
     public void BlockClickAtPlayAction(bool activate)
     {
         ViewWindowControllerBase view = (UnityPoolManager.Instance.GetBaseWindowObject<ViewWindowControllerBase>(LoadWindowManager.eWindowNameInLocation.WindowSomeTimeLater));
-        if (view.GetWindowState == eUIWindowState.ShowUp)
+        if (view.GetWindowState == eWindowState.openingWindow)
         {
             int count = m_blockClickAtPlayAction.transform.parent.transform.childCount;
             m_blockClickAtPlayAction.transform.SetSiblingIndex(count);

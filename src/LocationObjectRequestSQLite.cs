@@ -138,6 +138,12 @@ public class LocationObjectRequestSQLite : ILocationObjectStrategy
         query.CloseAndSync();
     }
 
+    public void DeleteObjFromLocation(ModelLocationObject modelLocationObject)
+    {
+        DataExtractor.Instance.SQLiteDBConnectorUserDB.PerformRequest("delete from location_object where name_object = @name",
+            ("@name", modelLocationObject.name_object)).CloseAndSync();
+    }
+
     /// <summary>
     /// Base objects are hidden by inserting a user copy and then setting its flag to False; dynamic
     /// objects are deleted by name. Any other type does nothing.

@@ -45,8 +45,8 @@ public class ViewWindowSelectLanguage : WindowViewBase
             case "EN":
                 _contentButton.transform.Find("EN").transform.GetChild(1).gameObject.SetActive(true);
                 break;
-            case "RUS":
-                _contentButton.transform.Find("RUS").transform.GetChild(1).gameObject.SetActive(true);
+            case "RU":
+                _contentButton.transform.Find("RU").transform.GetChild(1).gameObject.SetActive(true);
                 break;
             case "DE":
                 _contentButton.transform.Find("DE").transform.GetChild(1).gameObject.SetActive(true);

@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace Model
+{
+	public class ModelBuilding
+	{
+		public ModelObject modelObject;
+		public List<ModelSubObject> modelSubObject;
+	}
+}

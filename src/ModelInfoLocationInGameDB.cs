@@ -1,0 +1,8 @@
+/// <summary>
+/// A location whose content the game DB has (table info_location).
+/// </summary>
+public class ModelInfoLocationInGameDB
+{
+	public int id;
+	public string name_location;
+}

@@ -1,0 +1,8 @@
+namespace Model
+{
+	public class ModelPlayerPrefs
+	{
+		public string key;
+		public string value;
+	}
+}

@@ -1,0 +1,8 @@
+namespace Model
+{
+	public class ModelRewardEpisodeCompleted
+	{
+		public eCollectables reward_name;
+		public int count;
+	}
+}

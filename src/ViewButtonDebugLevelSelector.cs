@@ -1,0 +1,19 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Button of the location UI that opens the debug level selector window.
+/// </summary>
+public class ViewButtonDebugLevelSelector : MonoBehaviour
+{
+	private void Start()
+	{
+		GetComponent<Button>().onClick.AddListener(OnClick);
+	}
+
+	private void OnClick()
+	{
+		WrapperUISound.Instance.PlaySound_ButtonClick();
+		UnityPoolManager.Instance.Pop(LoadWindowManager.eWindowNameInLocation.WindowDebugLevelSelector);
+	}
+}

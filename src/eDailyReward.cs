@@ -1,0 +1,10 @@
+namespace Model
+{
+	public enum eDailyReward
+	{
+		soft,
+		hard,
+		booster_Hummer,
+		booster_ChangeItem
+	}
+}

@@ -1,0 +1,4 @@
+public enum eNumberLocations
+{
+	Planet1 = 1
+}

@@ -1,0 +1,8 @@
+namespace World
+{
+	public enum eRuntimePlatform
+	{
+		WINDOWS_EDITOR,
+		WebGL
+	}
+}
