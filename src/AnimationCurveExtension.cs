@@ -3,13 +3,13 @@ using UnityEngine;
 /// <summary>
 /// Extensions for AnimationCurve
 /// </summary>
-public class AnimationCurveExtension
+public static class AnimationCurveExtension
 {
 	/// <summary>
 	/// Let's make the keyframes of type curve - this is linear. Hope I was not mistaken.
 	/// </summary>
 	/// <param name="curve">Curve.</param>
-	public static void SetCurveLinear(AnimationCurve curve)
+	public static void SetCurveLinear(this AnimationCurve curve)
 	{
 		for (int i = 0; i < curve.keys.Length; i++)
 		{

@@ -199,7 +199,7 @@ public class ComboItemCharged : ComboItem
                     // When the target is the first trash type, all three trash types are struck.
                     if (gameBoard.GetCell(column, row).Content.Type == m_ItemTypeForDestroy || IsTrashContent(gameBoard.GetCell(column, row).Content.Type))
                     {
-                        m_AllItemOnGameBoardThisTypeList.Add(gameBoard.GetCell(column, row).Content);
+                        m_AllItemOnGameBoardThisTypeList.Add((Item)gameBoard.GetCell(column, row).Content);
                         if (m_IsNeedGenerateCarpet)
                         {
                             gameBoard.GetCell(column, row).SetIsCanCreateCarpet(m_IsNeedGenerateCarpet);

@@ -126,7 +126,7 @@ public class ComboItemExplosion : ComboItem
     /// <summary>
     /// Pre-destroy pass: marks the same radius in advance, without effects or delay.
     /// </summary>
-    protected sealed override void VirtualDestroyGameBoardPiece(WhoDestroyMeType whoDestroyMeType = WhoDestroyMeType.NONE, Direction direction = Direction.None)
+    protected sealed override void VirtualDestroyGameBoardPiece(WhoDestroyMeType whoDestroyMeType = WhoDestroyMeType.NONE, Direction direction = new Direction())
     {
         PreDestroyWaveItemsExplosion tmp = new PreDestroyWaveItemsExplosion();
         tmp.Init(ExplosionRadius, HostingCell, GenerateWhoDestroyMeTypeItem());

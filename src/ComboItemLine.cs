@@ -77,7 +77,7 @@ public class ComboItemLine : ComboItem
     /// the real blast. The choice is random, though, so the two calls can pick different
     /// directions.
     /// </summary>
-    protected sealed override void VirtualDestroyGameBoardPiece(WhoDestroyMeType whoDestroyMeType = WhoDestroyMeType.NONE, Direction direction = Direction.None)
+    protected sealed override void VirtualDestroyGameBoardPiece(WhoDestroyMeType whoDestroyMeType = WhoDestroyMeType.NONE, Direction direction = new Direction())
     {
         var direct = direction;
 

@@ -153,7 +153,7 @@ public class ComboItemTripleLine : ComboItem
     /// Pre-destroy pass with the same neighbour and line layout as the real blast. The two must be
     /// changed together.
     /// </summary>
-    protected sealed override void VirtualDestroyGameBoardPiece(WhoDestroyMeType whoDestroyMeType = WhoDestroyMeType.NONE, Direction direction = Direction.None)
+    protected sealed override void VirtualDestroyGameBoardPiece(WhoDestroyMeType whoDestroyMeType = WhoDestroyMeType.NONE, Direction direction = new Direction())
     {
         GameBoardCell cell = null;
 

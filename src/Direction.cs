@@ -159,6 +159,14 @@ public struct Direction
             return m_None;
         }
     }
+
+    public static Direction Null
+    {
+        get
+        {
+            return m_None;
+        }
+    }
     #endregion
 
     #region Extension methods for directions

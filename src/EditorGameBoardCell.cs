@@ -1466,7 +1466,7 @@ public class EditorGameBoardCell : GameBoardCell, IDropHandler, IPointerEnterHan
     // Mouse over on cell.
     public void OnPointerEnter(PointerEventData eventData)
     {
-        if (Match3Editor.CurrentGameBoardPieceEditor != GameBoardPieceInstanceEditor.NULL)
+        if (Match3Editor.CurrentGameBoardPieceEditor != GameBoardPieceInstanceEditor.NONE)
         {
             m_SpriteRenderer.color = Color.green;
         }

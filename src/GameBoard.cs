@@ -391,7 +391,7 @@ public class GameBoard : MonoBehaviour {
 
 			if (m_IsNeedFindPossibleCombination)
 			{
-				if (SwapAI.CheckPossiblesCombines(isIgnoreCounterMatch3:false))
+				if (SwapAI.CheckPossiblesCombines(false))
                 {
                     m_IsNeedFindPossibleCombination = false;
                     StarDealyForShowHint();
@@ -502,7 +502,7 @@ public class GameBoard : MonoBehaviour {
 		for ( int col = 0; col < MAX_COLUMN; col++ ){
 			for ( int row = 0; row < MAX_ROW; row++ ){
 				if (GetCell(col,row) != null && GetCell(col,row).HasContent && GetCell(col,row).ContentIsComboItem()){
-					itemList.Add(GetCell(col,row).Content);
+					itemList.Add((Item)GetCell(col,row).Content);
 				}
 			}
 		}
@@ -722,7 +722,7 @@ public class GameBoard : MonoBehaviour {
 				m_HintCellsList.Add (bestCombination.GetCellCombinationList()[i]);
 			}
 		}
-        else if (SwapAI.CheckPossiblesCombines(isIgnoreCounterMatch3: false) == false)
+        else if (SwapAI.CheckPossiblesCombines(false) == false)
         {
 			ResetFindPossibleCombination ();
 		}
@@ -1586,7 +1586,7 @@ public class GameBoard : MonoBehaviour {
 				int row = UnityEngine.Random.Range(0, MAX_COLUMN);
                 int col = UnityEngine.Random.Range(0, MAX_ROW);
 
-				if (GetCell(row,col) && GetCell(row,col).IsHasPotentialGenerateChargedItem(isConsiderItemMoveabilityToGenerate:true)){
+				if (GetCell(row,col) && GetCell(row,col).IsHasPotentialGenerateChargedItem(true)){
 					CreateChargedItem (GetCell (row, col), fromTransform, buttonWidth);
 				}
 			}

@@ -209,6 +209,11 @@ public class TreasureVariantSet
     public List<TreasureData> m_ListTreasuresCells;
 
     /// <summary>
+    /// XmlSerializer needs this parameterless constructor to read the class back.
+    /// </summary>
+    public TreasureVariantSet() { }
+
+    /// <summary>
     /// The new list is added to treasureList at once, so later Add calls show up in that outer
     /// list. A null treasureList throws.
     /// </summary>

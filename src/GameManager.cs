@@ -533,11 +533,11 @@ public class GameManager : MonoBehaviour
 		{
 			yield return new WaitForEndOfFrame ();
 
-			// When the location view is missing, the active location of planet 1 is rebuilt from
+			// When the location view is missing, the active location of planet 0 is rebuilt from
 			// cache before the manager is shown.
 			if(Instance.LocatioinManager.VievLocation == null)
 			{
-				List<ModelInfoPlanet> modelInfoPlanets = RequestPlanet.GetInfoPlanetByNumber(1);
+				List<ModelInfoPlanet> modelInfoPlanets = RequestPlanet.GetInfoPlanetByNumber(0);
 				ModelInfoPlanet modelInfoLocationName = modelInfoPlanets.Find(x=>true==x.location_activate);
 				if (null != modelInfoLocationName)
 				{

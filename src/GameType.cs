@@ -4,5 +4,7 @@
 public enum GameType
 {
     SWAP,       // the game you know
-    CHAIN       // another kind of game
+    CHAIN,      // another kind of game
+
+    GAME_SWAP = SWAP
 }

@@ -61,7 +61,7 @@ public class GoAwayFromLocationFishAIStrategy : FishAIStrategyBase
 
 		tpd.WayPoints = points;
 
-		tpd.PathType = PathType.CatmullRom;
+		tpd.PathType = DG.Tweening.PathType.CatmullRom;
 
 		tpd.PathMode = PathMode.Full3D;
 

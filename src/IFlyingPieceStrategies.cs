@@ -33,7 +33,7 @@ public class FlyStrategyAttemptOpenReward : IFlyingPieceStrategy {
             new Vector3(finishLocalPosition.x, finishLocalPosition.y, m_Transform.position.z)
         };
 
-        m_Transform.DOLocalPath(curvePoints, flyTime, PathType.CatmullRom, PathMode.Ignore).SetEase(Ease.InOutQuad).OnComplete(() => {
+        m_Transform.DOLocalPath(curvePoints, flyTime, DG.Tweening.PathType.CatmullRom, PathMode.Ignore).SetEase(Ease.InOutQuad).OnComplete(() => {
             callBack.Invoke();
         });
     }
@@ -69,7 +69,7 @@ public class FlyStrategyBlockCage : IFlyingPieceStrategy {
             new Vector3(finishLocalPosition.x, finishLocalPosition.y, m_Transform.position.z)
         };
 
-        m_Transform.DOLocalPath(curvePoints, flyTime, PathType.CatmullRom, PathMode.Ignore).SetEase(Ease.InOutQuad).OnComplete(() => {
+        m_Transform.DOLocalPath(curvePoints, flyTime, DG.Tweening.PathType.CatmullRom, PathMode.Ignore).SetEase(Ease.InOutQuad).OnComplete(() => {
             callBack.Invoke();
         });
     }
@@ -96,7 +96,7 @@ public class FlyStrategyBlockColorChange : IFlyingPieceStrategy {
             new Vector3(finishLocalPosition.x, finishLocalPosition.y, m_Transform.position.z)
         };
 
-        m_Transform.DOLocalPath(curvePoints, flyTime, PathType.CatmullRom, PathMode.Ignore).SetEase(Ease.InOutQuad).OnComplete(() => {
+        m_Transform.DOLocalPath(curvePoints, flyTime, DG.Tweening.PathType.CatmullRom, PathMode.Ignore).SetEase(Ease.InOutQuad).OnComplete(() => {
             callBack.Invoke();
         });
     }
@@ -123,7 +123,7 @@ public class FlyStrategyBlockGrowColor : IFlyingPieceStrategy {
             new Vector3(finishLocalPosition.x, finishLocalPosition.y, m_Transform.position.z)
         };
 
-        m_Transform.DOLocalPath(curvePoints, flyTime, PathType.CatmullRom, PathMode.Ignore).SetEase(Ease.InOutQuad).OnComplete(() => {
+        m_Transform.DOLocalPath(curvePoints, flyTime, DG.Tweening.PathType.CatmullRom, PathMode.Ignore).SetEase(Ease.InOutQuad).OnComplete(() => {
             callBack.Invoke();
         });
     }
@@ -181,7 +181,7 @@ public class FlyStrategyBlockUnmovableRotation : IFlyingPieceStrategy {
         // SetLookAt(0) turns the piece along the path. OnUpdate then subtracts 90 degrees every
         // frame, so the sprite spins. On completion the rotation is reset to zero before the
         // callback, so the goal UI gets an upright piece.
-        m_Transform.DOLocalPath(curvePoints, MOVE_TIME, PathType.CatmullRom, PathMode.TopDown2D, 10).SetEase(Ease.InOutQuad).SetLookAt(0).OnComplete(() => {
+        m_Transform.DOLocalPath(curvePoints, MOVE_TIME, DG.Tweening.PathType.CatmullRom, PathMode.TopDown2D, 10).SetEase(Ease.InOutQuad).SetLookAt(0).OnComplete(() => {
             m_Transform.eulerAngles = Vector3.zero;
             callBack.Invoke();
         }).OnUpdate(() => {
@@ -237,7 +237,7 @@ public class FlyStrategyBlockUnmovableRotationOutOfField : IFlyingPieceStrategy 
             }
         }
 
-        m_Transform.DOLocalPath(curvePoints, MOVE_TIME, PathType.CatmullRom, PathMode.TopDown2D, 10).SetEase(Ease.Linear).SetLookAt(0).OnComplete(() => {
+        m_Transform.DOLocalPath(curvePoints, MOVE_TIME, DG.Tweening.PathType.CatmullRom, PathMode.TopDown2D, 10).SetEase(Ease.Linear).SetLookAt(0).OnComplete(() => {
             m_Transform.eulerAngles = Vector3.zero;
             callBack.Invoke();
         }).OnUpdate(() => {
@@ -267,7 +267,7 @@ public class FlyStrategyCoverTraveler : IFlyingPieceStrategy {
             new Vector3(finishLocalPosition.x, finishLocalPosition.y, m_Transform.position.z)
         };
 
-        m_Transform.DOLocalPath(curvePoints, flyTime, PathType.CatmullRom, PathMode.Ignore).SetEase(Ease.InOutQuad).OnComplete(() => {
+        m_Transform.DOLocalPath(curvePoints, flyTime, DG.Tweening.PathType.CatmullRom, PathMode.Ignore).SetEase(Ease.InOutQuad).OnComplete(() => {
             callBack.Invoke();
         });
     }
@@ -297,7 +297,7 @@ public class FlyStrategyEnergy : IFlyingPieceStrategy {
             new Vector3(finishLocalPosition.x, finishLocalPosition.y, m_Transform.position.z)
         };
 
-        m_Transform.DOLocalPath(curvePoints, flyTime, PathType.CatmullRom, PathMode.Ignore).SetEase(Ease.InOutQuad).OnComplete(() => {
+        m_Transform.DOLocalPath(curvePoints, flyTime, DG.Tweening.PathType.CatmullRom, PathMode.Ignore).SetEase(Ease.InOutQuad).OnComplete(() => {
             callBack.Invoke();
         });
     }
@@ -326,7 +326,7 @@ public class FlyStrategyExtraMoveToUI : IFlyingPieceStrategy {
             new Vector3(finishLocalPosition.x, finishLocalPosition.y, m_Transform.position.z)
         };
 
-        m_Transform.DOLocalPath(curvePoints, flyTime, PathType.CatmullRom, PathMode.Ignore).SetEase(Ease.InOutQuad).OnComplete(() => {
+        m_Transform.DOLocalPath(curvePoints, flyTime, DG.Tweening.PathType.CatmullRom, PathMode.Ignore).SetEase(Ease.InOutQuad).OnComplete(() => {
             callBack.Invoke();
         });
     }
@@ -375,7 +375,7 @@ public class FlyStrategyGenerateComboItemCharged : IFlyingPieceStrategy {
             new Vector3(finishLocalPosition.x, finishLocalPosition.y, m_Transform.position.z)
         };
 
-        m_Transform.DOLocalPath(curvePoints, flyTime, PathType.CatmullRom, PathMode.Ignore).SetEase(Ease.InOutQuad).OnComplete(() => {
+        m_Transform.DOLocalPath(curvePoints, flyTime, DG.Tweening.PathType.CatmullRom, PathMode.Ignore).SetEase(Ease.InOutQuad).OnComplete(() => {
             callBack.Invoke();
         });
     }

@@ -34,11 +34,11 @@ public class Ingredient : Item
     /// <summary>
     /// Left empty so blasts never pre-mark an ingredient for removal.
     /// </summary>
-    protected sealed override void VirtualDestroyGameBoardPiece(WhoDestroyMeType whoDestroyMeType = WhoDestroyMeType.NONE, Direction direction = Direction.None)
+    protected sealed override void VirtualDestroyGameBoardPiece(WhoDestroyMeType whoDestroyMeType = WhoDestroyMeType.NONE, Direction direction = new Direction())
     {
     }
 
-    public sealed override bool DestroyGamePiece(GameBoardCell cell, WhoDestroyMeType whoDestroyMeType = WhoDestroyMeType.NONE, Direction direction = Direction.None)
+    public sealed override bool DestroyGamePiece(GameBoardCell cell, WhoDestroyMeType whoDestroyMeType = WhoDestroyMeType.NONE, Direction direction = new Direction())
     {
         // Removed when resting uncovered on an exit cell, or when covered (presumably so the cover
         // can be hit). Otherwise it survives.
@@ -88,7 +88,7 @@ public class Ingredient : Item
     {
         if (GamePieceShinyReflect != null && !IsDestroyingProcess)
         {
-            GamePieceShinyReflect.StartShinyReflectSprite(TIME_VICTORY_HINT_INGREDIENT);
+            GamePieceShinyReflect.StartShinyReflectSprite(TIME_VICTORY_HINT_INGREDIENT, 0f);
         }
 
         GameObject effectsVictoryConditionIngredientPrefab = SimplePool.Spawn(Match3Manager.Instance.GamePieceInstance.GetEffectsVictoryConditionIngredientPrefab(), Vector3.zero, Quaternion.identity, Match3Manager.Instance.GamePoolTransform);

@@ -9,6 +9,22 @@ public class Item : GameBoardPieceMovement, IPointerDownHandler, IPointerEnterHa
 
     public static Item        HINT_ITEM_CANT_MOVE_TO_DIRECTION   = null;
 
+    // Piece types as ints (GameBoardPiece.Type): blocks, combos below TYPE_ITEM_HINT, simple items.
+    public const int TYPE_BLOCK_SIMPLE                 = BLOCK_TYPE;
+    public const int TYPE_ITEM_COMBO_DESTROYED         = DEFAULT_TYPE;
+    public const int TYPE_ITEM_HINT                    = (int)ItemType.ITEM_ABOVE_THIS_ITS_COMBO_ITEM;
+    public const int TYPE_ITEM_SIMPLE_COMBO4           = (int)ItemType.ITEM_COMBO_S;
+    public const int TYPE_ITEM_SIMPLE_COMBO5           = (int)ItemType.ITEM_COMBO_M;
+    public const int TYPE_INGREDIENT_1                 = (int)ItemType.ITEM_INGREDIENT_1;
+    public const int TYPE_INGREDIENT_2                 = (int)ItemType.ITEM_INGREDIENT_2;
+    public const int TYPE_INGREDIENT_3                 = (int)ItemType.ITEM_INGREDIENT_3;
+    public const int TYPE_ITEM_SIMPLE_1                = (int)ItemType.ITEM_1;
+    public const int TYPE_ITEM_SIMPLE_2                = (int)ItemType.ITEM_2;
+    public const int TYPE_ITEM_SIMPLE_3                = (int)ItemType.ITEM_3;
+    public const int TYPE_ITEM_SIMPLE_4                = (int)ItemType.ITEM_4;
+    public const int TYPE_ITEM_SIMPLE_5                = (int)ItemType.ITEM_5;
+    public const int TYPE_ITEM_SIMPLE_6                = (int)ItemType.ITEM_6;
+
     private  readonly float DESTROY_TIME_ANIMATION                       = 0.2f;
     private  readonly float FADE_IN_TIME                                 = 0.15f;
 
@@ -341,7 +357,7 @@ public class Item : GameBoardPieceMovement, IPointerDownHandler, IPointerEnterHa
         
         // Counts the item toward goals; the following call with false only checks, so the
         // combo-creation animation is shown only for non-goal items.
-        Match3Manager.Instance.CheckOrAddVictoryItem((ItemType)Type, true,  m_Transform);
+        Match3Manager.Instance.CheckOrAddVictoryItem((ItemType)Type, true,  m_Transform, true);
 
         if (!Match3Manager.Instance.CheckOrAddVictoryItem((ItemType)Type, false, m_Transform, false) && TransformForCreateComboItem != null)
         { 
@@ -490,7 +506,7 @@ public class Item : GameBoardPieceMovement, IPointerDownHandler, IPointerEnterHa
         HostingCell.DestroyTileOrCreateCarpet();
         TryDestroyNeightbourContent(WhoDestroyMe, HostingCell);
         TryDestroyWalls();
-        Match3Manager.Instance.SetIsNeedUpdateGameBoard();
+        Match3Manager.Instance.SetIsNeedUpdateGameBoard(true);
     }
 
     protected virtual void TryDestroyWalls()
@@ -814,7 +830,7 @@ public class Item : GameBoardPieceMovement, IPointerDownHandler, IPointerEnterHa
         Effects          effects    = gameObject.GetComponent<Effects>();
         effects.Init(m_Transform, true);
         
-        m_Transform.DOLocalPath(pathArray, moveItem, PathType.Linear).SetEase(Ease.Linear).OnComplete(() =>
+        m_Transform.DOLocalPath(pathArray, moveItem, DG.Tweening.PathType.Linear).SetEase(Ease.Linear).OnComplete(() =>
                                                                  {
                                                                      SetGamePieceStopMovementTime();
                                                                      effects.Stop(Match3Manager.Instance.GamePoolTransform);
@@ -878,11 +894,12 @@ public class Item : GameBoardPieceMovement, IPointerDownHandler, IPointerEnterHa
 
     /// <summary>
     /// Swipe input needs a stable, uncovered, non-destroying item that is idle, unswapped and in an
-    /// unlocked cell while the board allows swaps.
+    /// unlocked cell while the board allows swaps; in the tutorial only in the cells the step opens.
     /// </summary>
     private bool IsCanTapForItem()
     {
-        return IsGamePieceItemAndCanBeSwapped() && Match3Manager.Instance.IsCanSwap && !IsAnimating && !IsSwappedItem && !HostingCell.IsLocked;
+        return IsGamePieceItemAndCanBeSwapped() && Match3Manager.Instance.IsCanSwap && !IsAnimating && !IsSwappedItem && !HostingCell.IsLocked
+            && (!Match3Manager.Instance.IsTutorialState || IsTutorialClickableGameBoardPiece);
     }
 
     /// <summary>

@@ -213,8 +213,8 @@ public static class LoadWindowManager
     public static void LoadLocationFromCache(string nameLocation)
     {
         Debug.Log("LoadLocationFromCache ---- " + nameLocation);
-        // Only planet number 1 is consulted.
-        List<ModelInfoPlanet> modelInfoPlanetList = RequestPlanet.GetInfoPlanetByNumber(1);
+        // Only planet number 0 is consulted.
+        List<ModelInfoPlanet> modelInfoPlanetList = RequestPlanet.GetInfoPlanetByNumber(0);
         foreach (var element in modelInfoPlanetList)
         {
             // A location that is enabled but not active replaces the currently active one. The old

@@ -236,7 +236,7 @@ public class LocationRewardManager : MonoBehaviour
     {
         const float sec = 0.5f;
 
-        MoveCamera.SetCameraStateControl(ControlMark.LocationReward, CameraStateMark.controlledByPlayer);
+        MoveCamera.SetCameraStateControl(ControlMark.LocationReward, CameraStateMark.controlledByPlayer, false);
 
         GameObject camera = ObjectsManager.GetGameObjectFormLocation("MainCamera");
 
@@ -484,7 +484,7 @@ public class LocationRewardManager : MonoBehaviour
 
         if (MoveCamera.m_moveCamera != null && MoveCamera.IsAutoControlledOutsideTheAction)
         {
-            MoveCamera.m_moveCamera.MoveCameraStartPosition(Camera.main, 1f);
+            MoveCamera.m_moveCamera.MoveCameraStartPosition(Camera.main, 1f, null);
         }
 
         afterRewardRemovedCoroutine = null;

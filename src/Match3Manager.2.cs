@@ -245,10 +245,10 @@ public class SwapAI
     {
         if (currentCell != null && mustHaveCell != null
             && currentCell.HasContent && mustHaveCell.HasContent
-            && currentCell.Content.Type != ItemType.ITEM_UNKNOW
-            && currentCell.Content.Type > ItemType.ITEM_INDICATOR_TYPES_MAX
-            && mustHaveCell.Content.Type != ItemType.ITEM_UNKNOW
-            && mustHaveCell.Content.Type > ItemType.ITEM_INDICATOR_TYPES_MAX
+            && currentCell.Content.Type != (int)ItemType.ITEM_UNKNOW
+            && currentCell.Content.Type > (int)ItemType.ITEM_INDICATOR_TYPES_MAX
+            && mustHaveCell.Content.Type != (int)ItemType.ITEM_UNKNOW
+            && mustHaveCell.Content.Type > (int)ItemType.ITEM_INDICATOR_TYPES_MAX
             && Match3Manager.Instance.GameBoard.IsItemCanMatchesByAppropriateType(currentCell.Content.Type,
                 mustHaveCell.Content.Type))
         {

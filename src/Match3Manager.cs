@@ -745,7 +745,7 @@ public class Match3Manager : MonoBehaviour
                         if (cell.HasContent && cell.Content is Item &&
                             !cell.Content.HasChildCover &&
                             !cell.Content.IsDestroyingProcess &&
-                            cell.Content.Type != ItemType.ITEM_COMBO_EXTRA_MOVES_L_Q && cell.Content.Type != ItemType.ITEM_COMBO_EXTRA_MOVES_S_Q)
+                            cell.Content.Type != (int)ItemType.ITEM_COMBO_EXTRA_MOVES_L_Q && cell.Content.Type != (int)ItemType.ITEM_COMBO_EXTRA_MOVES_S_Q)
                         {
                             // The second pick is ignored when it is the item already chosen, so
                             // one item can never be swapped with itself.
@@ -1525,10 +1525,18 @@ public class Match3Manager : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// A level lost or left after the first swap costs one of the profile's lives; the session
+    /// ended normally, so it is no longer taken for a killed app.
+    /// </summary>
     public void RemoveLifeFromLose()
     {
         if (m_IsFirstSwapComplete)
         {
+            PlayerPrefs.SetInt(PLAYER_PREFS_M3_GAME_PAUSED_AND_USER_KILL_APP, 0);
+            Profile.GetProfileModel.life_count = Math.Max(0, Profile.GetProfileModel.life_count - 1);
+            Profile.UpdateProfile();
+            Profile.onEditLifeCount?.Invoke();
         }
     }
 

@@ -67,13 +67,13 @@ public static class ObjectsManager
     }
 
     /// <summary>
-    /// Planet 1 must have a location flagged active, or locationData is null. If several are
+    /// Planet 0 must have a location flagged active, or locationData is null. If several are
     /// flagged, the first is used.
     /// </summary>
     public static void LoadAndUpgradeObjectsBeforeStart()
     {
 
-        List<ModelInfoPlanet> listPlanet = RequestPlanet.GetInfoPlanetByNumber(1);
+        List<ModelInfoPlanet> listPlanet = RequestPlanet.GetInfoPlanetByNumber(0);
 
         ModelInfoPlanet locationData = listPlanet.Find(x => x.location_activate == true);
 

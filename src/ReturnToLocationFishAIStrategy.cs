@@ -53,7 +53,7 @@ public class ReturnToLocationFishAIStrategy : FishAIStrategyBase
             points.Add(new Vector3(item.x * mirror + randomOffset, targetObject.position.y, targetObject.position.z));
         }
         followPathEventData.WayPoints = points;
-        followPathEventData.PathType = PathType.CatmullRom;
+        followPathEventData.PathType = DG.Tweening.PathType.CatmullRom;
         followPathEventData.PathMode = PathMode.Full3D;
         followPathEventData.Orientation = DG.Tweening.Plugins.Options.OrientType.ToPath;
         followPathEventData.name = "ReturnToLocation_FishPath_" + targetObject.name;

@@ -9,12 +9,12 @@ using Model;
 public class SQLitePlanetStrategy : IPlanetStrategy
 {
 	/// <summary>
-	/// The game has one planet, which callers number 0 or 1, so every number gives its chapters in
-	/// location order.
+	/// The game has one planet, eNumberLocations.Planet1, holding every chapter in location order;
+	/// any other number has none.
 	/// </summary>
 	public List<ModelInfoPlanet> GetInfoPlanetByNumber(int numberPlanet)
 	{
-		return GetAllInfoPlanets();
+		return numberPlanet == (int)eNumberLocations.Planet1 ? GetAllInfoPlanets() : new List<ModelInfoPlanet>();
 	}
 
 	/// <summary>

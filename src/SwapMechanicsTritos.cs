@@ -45,77 +45,77 @@ public class SwapMechanicsTritos : SwapMechanics
     {
         base.SwapWithComboItem(m_ItemToSwap_1, m_ItemToSwap_2);
 
-        if (m_ItemToSwap_1.Type == ItemType.ITEM_COMBO_CHARGED || m_ItemToSwap_2.Type == ItemType.ITEM_COMBO_CHARGED)
+        if (m_ItemToSwap_1.Type == (int)ItemType.ITEM_COMBO_CHARGED || m_ItemToSwap_2.Type == (int)ItemType.ITEM_COMBO_CHARGED)
         {
             // Whichever piece is charged, itemToSwap is always the other one. The branches below
             // then work regardless of swap order.
-            Item itemCarged = m_ItemToSwap_1.Type == ItemType.ITEM_COMBO_CHARGED ? m_ItemToSwap_1 : m_ItemToSwap_2;
+            Item itemCarged = m_ItemToSwap_1.Type == (int)ItemType.ITEM_COMBO_CHARGED ? m_ItemToSwap_1 : m_ItemToSwap_2;
             Item itemToSwap = itemCarged == m_ItemToSwap_1 ? m_ItemToSwap_2 : m_ItemToSwap_1;
 
-            if (itemToSwap.Type == ItemType.ITEM_COMBO_CHARGED)
+            if (itemToSwap.Type == (int)ItemType.ITEM_COMBO_CHARGED)
             {
                 // Both pieces are charged here, so both casts are valid.
-                SwapSuccessful(isActionFinished: true);
+                SwapSuccessful(true);
                 ((ComboItemCharged)m_ItemToSwap_1).DestroyAllField((ComboItemCharged)m_ItemToSwap_2);
                 PlayerTurn();
             }
-            else if (itemToSwap.Type < ItemType.ITEM_HORIZONTAL_ROCKET)
+            else if (itemToSwap.Type < (int)ItemType.ITEM_HORIZONTAL_ROCKET)
             {
-                SwapSuccessful(isActionFinished: true);
+                SwapSuccessful(true);
                 // Only the partner is destroyed here; the charged piece stays on the board.
                 itemToSwap.DestroyGamePiece(itemToSwap.HostingCell, itemToSwap.GenerateWhoDestroyMeTypeItem(), Board.GetDirection(m_ItemToSwap_1.HostingCell, m_ItemToSwap_2.HostingCell));
                 PlayerTurn();
             }
-            else if (itemToSwap.Type > ItemType.NONE
-                    || itemToSwap.Type == ItemType.ITEM_COLOR_BOMB
-                    || itemToSwap.Type == ItemType.ITEM_MYSTERY_BOX
-                    || itemToSwap.Type == ItemType.ITEM_PANDORA_BOX
+            else if (itemToSwap.Type > (int)ItemType.NONE
+                    || itemToSwap.Type == (int)ItemType.ITEM_COLOR_BOMB
+                    || itemToSwap.Type == (int)ItemType.ITEM_MYSTERY_BOX
+                    || itemToSwap.Type == (int)ItemType.ITEM_PANDORA_BOX
                     )
             {
                 // If the board is already clearing this type through a charged piece, the pieces
-                // just stay swapped and no turn is counted.
+                // swap back and no turn is counted.
                 if (!Board.IsNowDestroyingItemTypeByComboItemCharged(itemToSwap.Type))
                 {
-                    // Unlike the other branches, the action is not marked finished here.
-                    SwapSuccessful(isActionFinished: false);
+                    // Unlike the other branches, the matched items are not destroyed here.
+                    SwapSuccessful(false);
                     ((ComboItemCharged)itemCarged).CheckGenerateCarpet(itemToSwap.HostingCell);
 
                     // Ordinary pieces hand over their own type. Color bomb, mystery box and
                     // pandora box all hand over ITEM_COLOR_BOMB.
-                    if (itemToSwap.Type > ItemType.NONE)
+                    if (itemToSwap.Type > (int)ItemType.NONE)
                     {
                         ((ComboItemCharged)itemCarged).SetColorItemType(itemToSwap.Type);
                     }
                     else
                     {
-                        ((ComboItemCharged)itemCarged).SetColorItemType(ItemType.ITEM_COLOR_BOMB);
+                        ((ComboItemCharged)itemCarged).SetColorItemType((int)ItemType.ITEM_COLOR_BOMB);
                     }
                     itemCarged.DestroyGamePiece(itemCarged.HostingCell, itemCarged.GenerateWhoDestroyMeTypeItem(), Direction.Null);
                     PlayerTurn();
                 }
                 else
                 {
-                    // The pieces stay swapped without a turn being counted.
-                    Swap(m_ItemToSwap_1, m_ItemToSwap_2, shouldSwapBack: false);
+                    // The pieces swap back without a turn being counted.
+                    Swap(m_ItemToSwap_1, m_ItemToSwap_2, false);
                 }
             }
             else
             {
-                Swap(m_ItemToSwap_1, m_ItemToSwap_2, shouldSwapBack: false);
+                Swap(m_ItemToSwap_1, m_ItemToSwap_2, false);
             }
         }
         else
         {
             // This runs before the molecule checks for every swap that involves no charged piece.
             CheckSwapBoosterForCreateCarpet(m_ItemToSwap_1, m_ItemToSwap_2);
-            if (m_ItemToSwap_1.Type == ItemType.ITEM_UNSTABLE_MOLECULES || m_ItemToSwap_2.Type == ItemType.ITEM_UNSTABLE_MOLECULES)
+            if (m_ItemToSwap_1.Type == (int)ItemType.ITEM_UNSTABLE_MOLECULES || m_ItemToSwap_2.Type == (int)ItemType.ITEM_UNSTABLE_MOLECULES)
             {
-                Item itemUnstableMolecules = m_ItemToSwap_1.Type == ItemType.ITEM_UNSTABLE_MOLECULES ? m_ItemToSwap_1 : m_ItemToSwap_2;
+                Item itemUnstableMolecules = m_ItemToSwap_1.Type == (int)ItemType.ITEM_UNSTABLE_MOLECULES ? m_ItemToSwap_1 : m_ItemToSwap_2;
                 Item itemToSwap = itemUnstableMolecules == m_ItemToSwap_1 ? m_ItemToSwap_2 : m_ItemToSwap_1;
 
-                if (itemToSwap.Type == ItemType.ITEM_UNSTABLE_MOLECULES)
+                if (itemToSwap.Type == (int)ItemType.ITEM_UNSTABLE_MOLECULES)
                 {
-                    SwapSuccessful(isActionFinished: true);
+                    SwapSuccessful(true);
                     Direction direction = Board.GetDirection(m_ItemToSwap_1.HostingCell, m_ItemToSwap_2.HostingCell);
                     m_ItemToSwap_1.DestroyGamePiece(m_ItemToSwap_1.HostingCell, m_ItemToSwap_1.GenerateWhoDestroyMeTypeItem(), direction);
                     // The second molecule fires across the swap axis. A vertical swap sends it
@@ -134,13 +134,13 @@ public class SwapMechanicsTritos : SwapMechanics
                     m_ItemToSwap_2.DestroyGamePiece(m_ItemToSwap_2.HostingCell, m_ItemToSwap_2.GenerateWhoDestroyMeTypeItem(), direction);
                     PlayerTurn();
                 }
-                else if (itemToSwap.Type < ItemType.ITEM_HORIZONTAL_ROCKET)
+                else if (itemToSwap.Type < (int)ItemType.ITEM_HORIZONTAL_ROCKET)
                 {
-                    SwapSuccessful(isActionFinished: true);
+                    SwapSuccessful(true);
                     itemUnstableMolecules.DestroyGamePiece(itemUnstableMolecules.HostingCell, itemUnstableMolecules.GenerateWhoDestroyMeTypeItem(),
                         Board.GetDirection(m_ItemToSwap_1.HostingCell, m_ItemToSwap_2.HostingCell));
 
-                    if (itemToSwap.Type != ItemType.ITEM_COMBO_CHARGED)
+                    if (itemToSwap.Type != (int)ItemType.ITEM_COMBO_CHARGED)
                         itemToSwap.DestroyGamePiece(itemToSwap.HostingCell, itemToSwap.GenerateWhoDestroyMeTypeItem(),
                         Board.GetDirection(m_ItemToSwap_1.HostingCell, m_ItemToSwap_2.HostingCell));
 
@@ -151,18 +151,18 @@ public class SwapMechanicsTritos : SwapMechanics
                     // A partner at or above ITEM_HORIZONTAL_ROCKET is left alone; only the
                     // molecules piece is destroyed.
                     Direction direction = Board.GetDirection(m_ItemToSwap_1.HostingCell, m_ItemToSwap_2.HostingCell);
-                    SwapSuccessful(isActionFinished: true);
+                    SwapSuccessful(true);
                     itemUnstableMolecules.DestroyGamePiece(itemUnstableMolecules.HostingCell, itemUnstableMolecules.GenerateWhoDestroyMeTypeItem(), direction);
                     PlayerTurn();
                 }
             }
             else
             {
-                SwapSuccessful(isActionFinished: true);
+                SwapSuccessful(true);
                 // Each piece below the ITEM_HORIZONTAL_ROCKET threshold is destroyed in place with
                 // no direction.
-                if (m_ItemToSwap_1.Type < ItemType.ITEM_HORIZONTAL_ROCKET) m_ItemToSwap_1.DestroyGamePiece(m_ItemToSwap_1.HostingCell, m_ItemToSwap_1.GenerateWhoDestroyMeTypeItem(), Direction.Null);
-                if (m_ItemToSwap_2.Type < ItemType.ITEM_HORIZONTAL_ROCKET) m_ItemToSwap_2.DestroyGamePiece(m_ItemToSwap_2.HostingCell, m_ItemToSwap_2.GenerateWhoDestroyMeTypeItem(), Direction.Null);
+                if (m_ItemToSwap_1.Type < (int)ItemType.ITEM_HORIZONTAL_ROCKET) m_ItemToSwap_1.DestroyGamePiece(m_ItemToSwap_1.HostingCell, m_ItemToSwap_1.GenerateWhoDestroyMeTypeItem(), Direction.Null);
+                if (m_ItemToSwap_2.Type < (int)ItemType.ITEM_HORIZONTAL_ROCKET) m_ItemToSwap_2.DestroyGamePiece(m_ItemToSwap_2.HostingCell, m_ItemToSwap_2.GenerateWhoDestroyMeTypeItem(), Direction.Null);
 
                 PlayerTurn();
             }
@@ -175,7 +175,7 @@ public class SwapMechanicsTritos : SwapMechanics
     /// </summary>
     private void CheckSwapBoosterForCreateCarpet(Item swapItem_1, Item swapItem_2)
     {
-        Item itemBooster = swapItem_1.Type < ItemType.ITEM_HORIZONTAL_ROCKET ? swapItem_1 : swapItem_2;
+        Item itemBooster = swapItem_1.Type < (int)ItemType.ITEM_HORIZONTAL_ROCKET ? swapItem_1 : swapItem_2;
         Item itemToSwap = itemBooster == swapItem_1 ? swapItem_2 : swapItem_1;
 
         if (itemToSwap.HostingCell.HasCarpet)
@@ -186,7 +186,7 @@ public class SwapMechanicsTritos : SwapMechanics
 
     public sealed override void OnItemDoubleClick(Item item)
     {
-        if (item.Type < ItemType.ITEM_HORIZONTAL_ROCKET)
+        if (item.Type < (int)ItemType.ITEM_HORIZONTAL_ROCKET)
         {
             // Per-turn counters and swap state are reset before the destroy, so this double-tap
             // counts as a fresh turn. Only types below ITEM_HORIZONTAL_ROCKET react.

@@ -188,8 +188,7 @@ public class ViewControllerPlanets : MonoBehaviour
             viewWindowDownloadLocation.OnPressButtonDownload += () =>
             {
                 MonitorActivityInLocations(viewplanet_01.currentSelectedLocation.GetLocationName().ToString());
-                // Reads planet 1, while unlocking and InitializeLocations read planet 0.
-                List<ModelInfoPlanet> infoPlanets = RequestPlanet.GetInfoPlanetByNumber(1);
+                List<ModelInfoPlanet> infoPlanets = RequestPlanet.GetInfoPlanetByNumber(0);
                 ModelInfoPlanet currPlanetInfo = null;
                 currPlanetInfo = infoPlanets.Find(item => item.location_activate == true);
                 if (currPlanetInfo != null)
@@ -224,7 +223,7 @@ public class ViewControllerPlanets : MonoBehaviour
     /// </summary>
     public void MonitorActivityInLocations(string newActiveLocation)
     {
-        List<ModelInfoPlanet> infoPlanets = RequestPlanet.GetInfoPlanetByNumber(1);
+        List<ModelInfoPlanet> infoPlanets = RequestPlanet.GetInfoPlanetByNumber(0);
         ModelInfoPlanet currPlanetInfo = infoPlanets.Find(x => x.location_activate == true);
         if (currPlanetInfo != null)
         {

@@ -12,7 +12,7 @@ using UnityEngine.EventSystems;
 /// periodically once unlocked, and on Open spawns its rewards one by one before shrinking away and
 /// returning to the pool.
 /// </summary>
-public class ViewDelayedReward : MonoBehaviour
+public class ViewDelayedReward : MonoBehaviour, IPointerDownHandler
 {
     public enum eRewardAnimationState
     {
@@ -154,6 +154,9 @@ public class ViewDelayedReward : MonoBehaviour
         m_TimerLocked.GetComponent<CanvasGroup>().DOFade(1, 0.1f);
         m_OpenParticles.Stop();
         m_ModelReward = rewardModel;
+        // Only a dropping chest waits for its landing before it can open.
+        landed = initialAnimationState != eRewardAnimationState.Drop;
+        openWhenLanded = false;
         // SetEndTime must run before the lock check, because m_IsLocked is derived from the
         // m_OpenTime it computes.
         SetEndTime(rewardModel);

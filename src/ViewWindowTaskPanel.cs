@@ -342,7 +342,7 @@ public class ViewWindowTaskPanel : WindowViewBase
                 -100,
                 0.5f);
 
-            viewParent.gameObject.transform.DOLocalPath(curvePoint, 0.5f, PathType.Linear).SetEase(Ease.Linear);
+            viewParent.gameObject.transform.DOLocalPath(curvePoint, 0.5f, DG.Tweening.PathType.Linear).SetEase(Ease.Linear);
 
             viewParent.gameObject.transform.DOScale(new Vector3(0.4f, 0.4f, 0.4f), 0.4f).SetEase(Ease.Linear);
 

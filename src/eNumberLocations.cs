@@ -1,4 +1,4 @@
 public enum eNumberLocations
 {
-	Planet1 = 1
+	Planet1
 }

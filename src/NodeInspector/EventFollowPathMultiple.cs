@@ -14,9 +14,9 @@ namespace NodeInspector
 			
 			public string Object;
 			public PathData PathData;
-			public AnimationEventData SwimAnim;
+			public eAnimatorTriggers SwimAnim;
 
-			public string SwimAnimUnique;
+			public AnimationEventData SwimAnimUnique;
 			
 			public bool Reversed;
             public bool PlaySound;

@@ -71,3 +71,7 @@ INSERT INTO info_reward_in_shell VALUES (1, 'free', 'soft', 10, 5), (2, 'free', 
 	(7, 'purchase', 'soft', 30, 5), (8, 'purchase', 'hard', 2, 3), (9, 'purchase', 'booster_Hummer', 1, 2);
 CREATE TABLE info_reward_in_shell_for_level (id INTEGER PRIMARY KEY, number_level INTEGER, number_try INTEGER, name_reward TEXT, count_reward INTEGER);
 INSERT INTO info_reward_in_shell_for_level VALUES (1, 1, 1, 'soft', 10), (2, 1, 2, 'resource_1', 1), (3, 1, 3, 'booster_Hummer', 1);
+
+-- Location 01: the rock the third task clears and a fish that lives in the location from the start.
+INSERT INTO location_object_base VALUES (2, 3, -1, 10, 1, 'Rock', 'baseObjectAtStartFirstGame', 'True', 'Rock', 1, 0, 0, 0, 1, 1, 1),
+	(3, 0, -3, 12, 1, 'Fish_01', 'dynamicCreateObjectAtPlayGame', 'True', 'TA_Ch_FishSimple02', 1, 0, 0, 0, 1, 1, 1);

@@ -115,7 +115,7 @@ namespace NodeInspector.DialogueNodes
                 {
                     TaskManager.Instance.GetActiveTaskNodeBase = null;
 
-                    MoveCamera.SetCameraStateControl(ControlMark.BackgroundAction, CameraStateMark.controlledByPlayer);
+                    MoveCamera.SetCameraStateControl(ControlMark.BackgroundAction, CameraStateMark.controlledByPlayer, true);
 
                     ViewUIButtons.Instance.GetInterceptorOfLocationClickEvents.DisableDamper();
                 }
@@ -301,7 +301,7 @@ namespace NodeInspector.DialogueNodes
                 }
 
 
-                MoveCamera.SetCameraStateControl(ControlMark.Action, CameraStateMark.autoControlledOutsideTheAction);
+                MoveCamera.SetCameraStateControl(ControlMark.Action, CameraStateMark.autoControlledOutsideTheAction, true);
                 ReturnFishToLocation();
 
                 if (resetCamera)
@@ -492,7 +492,7 @@ namespace NodeInspector.DialogueNodes
             {
                 lastWindow.OnDeactivateWindowEvent += () =>
                 {
-                    ViewUIButtons.Instance.SetUIButtonState(ViewUIButtons.UIButtonStateControlMark.actionMode);
+                    ViewUIButtons.Instance.SetUIButtonState(ViewUIButtons.UIButtonStateControlMark.actionMode, true);
                 };
 
                 // Skip is disabled while windows are pending; buttons return to action mode when
@@ -501,7 +501,7 @@ namespace NodeInspector.DialogueNodes
             }
             else
             {
-                ViewUIButtons.Instance.SetUIButtonState(ViewUIButtons.UIButtonStateControlMark.actionMode);
+                ViewUIButtons.Instance.SetUIButtonState(ViewUIButtons.UIButtonStateControlMark.actionMode, true);
             }
 
             //В конце проверка больно ли еще конец локации

@@ -41,9 +41,9 @@ namespace NodeInspector.DialogueNodes {
 
 		public override bool FinishEvent()
 		{
-			// The int Range excludes its upper bound, so the last entry is never picked; with one
-			// entry index 0 is used, and an empty array throws.
-			int newInt = Random.Range (0, NextEvent.Length - 1);
+			// The int Range excludes its upper bound, so every entry can be picked; an empty array
+			// throws.
+			int newInt = Random.Range (0, NextEvent.Length);
 			// A null entry at the chosen index is not checked and throws here.
 			NextEvent[newInt].Complate(this);
             NextEvent[newInt].StartEvent();

@@ -42,9 +42,8 @@ namespace NodeInspector.DialogueNodes {
 			}
 			
 			m_ObjectToMove = ObjectsManager.GetGameObjectFormLocation(ObjectName);
-			// The int Range excludes its upper bound, so with 4 entries only indices 0 to 2 can
-			// come out.
-			selectedIndex = Random.Range(0, EventData.Length - 2);
+			// The int Range excludes its upper bound, so every entry can come out.
+			selectedIndex = Random.Range(0, EventData.Length);
 			monoBehaviour.StartCoroutine(DoEvent());
 		}
 		

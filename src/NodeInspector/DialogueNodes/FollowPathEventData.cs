@@ -27,7 +27,7 @@ namespace NodeInspector.DialogueNodes
         public bool m_BlockCurrentRotation = true;
 
         [SerializeField]
-        public PathType m_PathType;
+        public DG.Tweening.PathType m_PathType;
 
         [SerializeField]
         public PathMode m_PathMode;
@@ -82,7 +82,7 @@ namespace NodeInspector.DialogueNodes
         }
 
         [SerializeField]
-        public PathType PathType
+        public DG.Tweening.PathType PathType
         {
             get { return m_PathType; }
             set { m_PathType = value; }

@@ -45,15 +45,17 @@ namespace UnityEngine
 	{
 		private AssetStore m_Store;
 
-		// A bundle is a folder laid out like Resources; assets are found by name anywhere in it.
+		// A bundle is a folder laid out like Resources; assets are found by name anywhere in it. A file (the
+		// game finds bundles by file name) stands for the folder that holds it and is no asset itself.
 		public static AssetBundle LoadFromFile(string path)
 		{
-			if (!Directory.Exists(path))
+			string dir = File.Exists(path) ? Path.GetDirectoryName(path) : path;
+			if (!Directory.Exists(dir))
 			{
 				Debug.LogError("Unable to open archive file: " + path);
 				return null;
 			}
-			return new AssetBundle { m_Store = new AssetStore(path, true), m_Name = Path.GetFileName(path) };
+			return new AssetBundle { m_Store = new AssetStore(dir, true) { m_BundleFile = dir == path ? null : Path.GetFullPath(path) }, m_Name = Path.GetFileName(path) };
 		}
 
 		public T LoadAsset<T>(string name) where T : Object
@@ -74,6 +76,7 @@ namespace UnityEngine
 		private static readonly string[] s_TextExtensions = { ".txt", ".xml", ".json", ".bytes", ".csv", ".html", ".htm", ".yaml" };
 		internal readonly string m_Root;
 		private readonly bool m_ByName;
+		internal string m_BundleFile;
 		private Dictionary<string, string> m_Prefabs;
 		private readonly Dictionary<string, Object> m_Cache = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
 
@@ -188,13 +191,13 @@ namespace UnityEngine
 			string dir = Path.GetDirectoryName(full), stem = Path.GetFileName(full);
 			if (Directory.Exists(dir))
 				foreach (string f in Directory.GetFiles(dir))
-					if (!f.EndsWith(".meta") && string.Equals(Path.GetFileNameWithoutExtension(f), stem, StringComparison.OrdinalIgnoreCase))
+					if (!f.EndsWith(".meta") && Path.GetFullPath(f) != m_BundleFile && string.Equals(Path.GetFileNameWithoutExtension(f), stem, StringComparison.OrdinalIgnoreCase))
 						return f;
 			if (m_ByName && Directory.Exists(m_Root))
 			{
 				string name = Path.GetFileNameWithoutExtension(path);
 				foreach (string f in Directory.EnumerateFiles(m_Root, "*", SearchOption.AllDirectories))
-					if (!f.EndsWith(".meta") && f != Path.Combine(m_Root, "prefabs.txt") && string.Equals(Path.GetFileNameWithoutExtension(f), name, StringComparison.OrdinalIgnoreCase))
+					if (!f.EndsWith(".meta") && f != Path.Combine(m_Root, "prefabs.txt") && Path.GetFullPath(f) != m_BundleFile && string.Equals(Path.GetFileNameWithoutExtension(f), name, StringComparison.OrdinalIgnoreCase))
 						return f;
 			}
 			return null;

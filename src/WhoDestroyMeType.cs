@@ -1,0 +1,20 @@
+/// <summary>
+/// What destroyed a piece; NONE is a plain match.
+/// </summary>
+public enum WhoDestroyMeType
+{
+	NONE,
+	ITEM_COMBO_S,
+	ITEM_COMBO_M,
+	ITEM_COMBO_L,
+	ITEM_COMBO_XL,
+	ITEM_COMBO_CHARGED,
+	LINE_HORIZONTAL,
+	LINE_VERTICAL,
+	COMBO_CHARGED_WAVE_EXPLOSION,
+	BLOCK_BIG_EXPLOSION,
+	BLOCK_GROUP_DESTROY,
+	BOOSTER_HUMMER,
+	ITEM_EXPLOSION_PIECE,
+	PRE_REWARD,
+}
