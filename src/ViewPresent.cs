@@ -1,6 +1,10 @@
 using UnityEngine;
+using UnityEngine.EventSystems;
 
-public class ViewPresent : MonoBehaviour
+/// <summary>
+/// The present of the episode-end window: each tap on it reveals the next prize.
+/// </summary>
+public class ViewPresent : MonoBehaviour, IPointerClickHandler
 {
 	[SerializeField]
 	private ViewWindowEpisodeEnd _viewWindowEpisodeEnd;
@@ -16,5 +20,10 @@ public class ViewPresent : MonoBehaviour
 		{
 			this._viewWindowEpisodeEnd.Set();
 		}
+	}
+
+	public void OnPointerClick(PointerEventData eventData)
+	{
+		StartMovePressentAnimation();
 	}
 }

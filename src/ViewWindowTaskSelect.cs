@@ -64,15 +64,15 @@ public class ViewWindowTaskSelect : WindowViewBase
     }
 
     /// <summary>
-    /// The start action runs only after the window deactivates, not at click time. It throws if
+    /// The start action runs once, after the window deactivates, not at click time. It throws if
     /// Initialize was never called.
     /// </summary>
     public void OnToDo()
     {
-        OnDeactivateWindowEvent += () =>
+        AddOnDeactivateWindowEvent(() =>
         {
             onToDoButton();
-        };
+        });
 
         OnDeactivateWindowEvent += () =>
         {

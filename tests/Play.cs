@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -11,7 +12,14 @@ public class Play : IDisposable
 	public readonly string DataPath = Path.Combine(Path.GetTempPath(), "match3-test-" + Guid.NewGuid().ToString("N"));
 	public GameHost Host;
 
-	public Play(string scene = null)
+	public Play(string scene = null, SystemLanguage language = SystemLanguage.English)
+	{
+		StubEngine.SystemLanguage = language;
+		Start(scene);
+	}
+
+	/// <summary>Starts the program again on the same data folder.</summary>
+	public void Start(string scene = null)
 	{
 		Host = new GameHost(DataPath, scene);
 	}
@@ -24,8 +32,27 @@ public class Play : IDisposable
 		return output;
 	}
 
+	public string Scene => Do("scene");
+
+	public string Text(string name) => Host.Find(name).GetComponent<Text>().text;
+
+	/// <summary>A preference the game keeps in the user DB, read through the game's own request.</summary>
+	public bool DbFlag(string key)
+	{
+		DataExtractor.Instance.SQLiteDBConnectorUserDB.Connect();
+		return PlayerPrefsRequest.GetBool(key);
+	}
+
+	public void SetDbFlag(string key)
+	{
+		DataExtractor.Instance.SQLiteDBConnectorUserDB.Connect();
+		PlayerPrefsRequest.SetBool(key, true);
+	}
+
 	public void Dispose()
 	{
-		Directory.Delete(DataPath, true);
+		StubEngine.SystemLanguage = SystemLanguage.English;
+		StubEngine.VideoLength = 2;
+		try { Directory.Delete(DataPath, true); } catch (IOException) { }
 	}
 }

@@ -1,16 +1,80 @@
 using System.IO;
+using UnityEngine;
 using Xunit;
 
+/// <summary>Jobs 1-5: logos, loading screen, scene changes, intro videos, localization.</summary>
 public class StartTests
 {
 	[Fact]
-	public void StartGameStartsFromTheSceneTable()
+	public void FirstRunCopiesTheUserDbAndPlaysIntro1_TheNextRunGoesToLoading()
 	{
 		using (Play play = new Play())
 		{
-			play.Do("frames 10");
-			Assert.Equal("StartGame", play.Do("scene"));
-			Assert.Contains("LogoCompany", play.Do("tree"));
+			Assert.Equal("StartGame", play.Scene);
+			play.Do("wait 10");
+			Assert.True(File.Exists(Path.Combine(play.DataPath, "Assets/Data/user_db.bytes")));
+			Assert.Equal("Intro1", play.Scene);
+			play.Start();
+			play.Do("wait 10");
+			Assert.Equal("GameLoading", play.Scene);
+		}
+	}
+
+	[Fact]
+	public void TappingTheLogosSkipsThem()
+	{
+		using (Play play = new Play())
+		{
+			play.Do("frames 2", "click logoCompanyPartnerCanvasGroup", "wait 1", "click logoCompanyNorretorCanvasGroup", "wait 1.5");
+			Assert.Equal("Intro1", play.Scene);
+		}
+	}
+
+	[Fact]
+	public void IntroTapShowsSkip_SkipMovesOnAndSetsTheFlag()
+	{
+		using (Play play = new Play())
+		{
+			play.Do("wait 9");
+			Assert.Contains("m_ShowButtonSkip", play.Do("tree Intro1"));
+			Assert.DoesNotContain("skipButton", play.Do("tree Intro1"));
+			play.Do("click m_ShowButtonSkip", "click skipButton", "wait 2");
+			Assert.Equal("GameLoading", play.Scene);
+			Assert.True(play.DbFlag("Flag_ExecutedVideo_Intro1"));
+		}
+	}
+
+	[Theory]
+	[InlineData(false, false, "Intro2")]
+	[InlineData(true, false, "Planets")]
+	[InlineData(true, true, "Location_01_01")]
+	public void PlayRoutesByWhatThePlayerHasSeen(bool sawIntro2, bool sawPlanetsTutorial, string expected)
+	{
+		using (Play play = new Play("GameLoading"))
+		{
+			play.Do("wait 3");
+			if (sawIntro2) play.SetDbFlag("Flag_ExecutedVideo_Intro2");
+			if (sawPlanetsTutorial) play.SetDbFlag("Flag_ExecutedTutorial_Planets");
+			StubEngine.VideoLength = 30;
+			play.Do("click buttonEnterGame", "wait 4");
+			Assert.Equal(expected, play.Scene);
+			if (expected == "Intro2")
+			{
+				play.Do("wait 30");
+				Assert.Equal("Planets", play.Scene);
+				Assert.True(play.DbFlag("Flag_ExecutedVideo_Intro2"));
+			}
+		}
+	}
+
+	[Fact]
+	public void TextsComeFromTheLanguageFile()
+	{
+		using (Play play = new Play("GameLoading", SystemLanguage.Russian))
+		{
+			play.Do("wait 3");
+			Assert.Equal("Играть", play.Text("m_TextPlay"));
+			Assert.Equal("", Localization.GetLocalizationStrign("No_Such_Key"));
 		}
 	}
 }
