@@ -1,43 +1,54 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using RenderHeads.Media.AVProVideo;
 using UnityEngine;
 
 /// <summary>
-/// What each scene's root objects hold, as the Unity project's scenes would have them, in build order.
-/// A root is a prefab-file line ("Name: Type, Type{field=value}; Child/Path: Type", stubs/README.md);
-/// what a scene wires beyond fields (event listeners) is done after the roots are built.
+/// Registers the scenes of Scenes.txt (their root objects, as prefab-file lines) with the engine
+/// stand-in; what a scene wires beyond fields (event listeners) is done after its roots are built.
 /// </summary>
 public static class SceneTable
 {
 	public const string FIRST_SCENE = "StartGame";
 
-	static readonly (string name, string[] roots, Action<GameObject> wire)[] SCENES =
+	static readonly Dictionary<string, Action<List<GameObject>>> WIRING = new Dictionary<string, Action<List<GameObject>>>
 	{
-		("StartGame", new[] { "LogoCompany: ViewLogoCompany" }, null),
-		("GameLoading", new[] { "SplashScreen: ViewSplashScreen{buttonEnterGame=EnterGame/buttonEnterGame, buttonPlayGameLogged=PlayGameLogged/buttonPlayGameLogged, buttonEnterFacebook=EnterFacebook/buttonEnterFacebook}; EnterGame/buttonEnterGame: Button; PlayGameLogged/buttonPlayGameLogged: Button; EnterFacebook/buttonEnterFacebook: Button" }, null),
-		("Intro1", new[] { "Intro1: ViewIntro1{m_ViewVideoSubtitle=Subtitle}; Subtitle: ViewVideoSubtitle" }, go => WireVideo(go, go.GetComponent<ViewIntro1>().OnVideoEvent)),
-		("Intro2", new[] { "Intro2: ViewIntro2{m_ViewVideoSubtitle=Subtitle}; Subtitle: ViewVideoSubtitle{m_VideoSubtitileLoaderIndex=1}" }, go => WireVideo(go, go.GetComponent<ViewIntro2>().OnVideoEvent)),
-		("Planets", new[] { "Main Camera: Camera, tag=MainCamera", "Planets: ViewControllerPlanets" }, null),
-		("Location_01_01", new[] { "Main Camera: Camera, tag=MainCamera" }, null),
-		("Match3Scene", new[] { "Main Camera: Camera, tag=MainCamera", "Match3Manager: Match3Manager", "Match3Game: ViewMatch3Game" }, null),
-		("GameEventThreeSteps", new[] { "Main Camera: Camera, tag=MainCamera", "GameEventThreeSteps: GameEventThreeStepsManager, ViewGameEventThreeSteps" }, null),
-		("IntermediateLoadingScene", new[] { "IntermediateLoadingScene: IntermediateLoadingSceneScript" }, null),
-		("Match3Editor", new[] { "Main Camera: Camera, tag=MainCamera", "Match3Manager: Match3Manager", "Match3Editor: Match3Editor" }, null),
+		{ "Intro1", roots => WireVideo(roots[0], roots[0].GetComponent<ViewIntro1>().OnVideoEvent) },
+		{ "Intro2", roots => WireVideo(roots[0], roots[0].GetComponent<ViewIntro2>().OnVideoEvent) },
 	};
 
 	public static void Register()
 	{
-		foreach ((string name, string[] roots, Action<GameObject> wire) in SCENES)
-			StubEngine.RegisterScene(name, () => Build(roots, wire));
+		string scene = null;
+		List<string> roots = null;
+		foreach (string raw in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Scenes.txt")).Append("[]"))
+		{
+			string line = raw.Trim();
+			if (line.Length == 0 || line.StartsWith("#"))
+				continue;
+			if (!line.StartsWith("["))
+			{
+				roots.Add(line);
+				continue;
+			}
+			if (scene != null)
+			{
+				string[] built = roots.ToArray();
+				WIRING.TryGetValue(scene, out Action<List<GameObject>> wire);
+				StubEngine.RegisterScene(scene, () => Build(built, wire));
+			}
+			scene = line.Trim('[', ']');
+			roots = new List<string>();
+		}
 	}
 
 	/// <summary>The roots are filled while inactive, then woken together, as Unity loads a scene.</summary>
-	static void Build(string[] roots, Action<GameObject> wire)
+	static void Build(string[] roots, Action<List<GameObject>> wire)
 	{
 		List<GameObject> built = roots.Select(root => StubEngine.CreateObject(Inactive(root))).ToList();
-		wire?.Invoke(built[built.Count - 1]);
+		wire?.Invoke(built);
 		foreach (GameObject go in built)
 			go.SetActive(true);
 	}

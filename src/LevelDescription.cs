@@ -24,9 +24,10 @@ public class LevelDescription
 	private const string GAME_EVENT_THREE_STEPS_FOLDER = "GameEventThreeSteps/";
 
 	/// <summary>
-	/// Levels ship under StreamingAssets, and the editor saves its files there too.
+	/// Levels ship under StreamingAssets (beside the bundle folder Assets, which is scanned for
+	/// unique file names), and the editor saves its files there too.
 	/// </summary>
-	public static string LEVEL_PATH { get { return Application.streamingAssetsPath + "/Assets/Levels/"; } }
+	public static string LEVEL_PATH { get { return Application.streamingAssetsPath + "/Levels/"; } }
 
 	/// <summary>
 	/// Number of the level loaded last.

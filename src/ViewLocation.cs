@@ -272,8 +272,9 @@ public class ViewLocation : UnityPoolObject
                     return System.Enum.IsDefined(typeof(eChestType), item.DelayedRewardType.ToString());
                 });
 
-                // Opening a chest ends the chain here; task select is not reached from this call.
-                if (chestItems.Count >= 1)
+                // Opening a chest whose time is up ends the chain here; task select is not reached
+                // from this call. A chest still locked waits for the player.
+                if (chestItems.Count >= 1 && !GameManager.Instance.LocatioinManager.RewardManager.m_CurrentReward.IsLocked)
                 {
                     GameManager.Instance.LocatioinManager.RewardManager.m_CurrentReward.Open();
                     return;

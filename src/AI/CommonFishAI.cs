@@ -35,7 +35,6 @@ namespace AI
 		private Coroutine m_Timeout;
 		private Animator m_Animator;
 		private bool m_IsAway;
-		private bool m_Inactive;
 		private ModelRewardM3 m_Gift;
 
 		private void Awake()
@@ -109,10 +108,9 @@ namespace AI
 		/// </summary>
 		public void Invokeable(ActivityState state)
 		{
-			m_Inactive = state == ActivityState.Inactive;
-			if (m_Inactive)
+			if (state == ActivityState.Inactive)
 				ChangeAnimation(eAnimatorTriggers.IdleLocation);
-			enabled = !m_Inactive;
+			enabled = state == ActivityState.Active;
 		}
 
 		/// <summary>
@@ -120,7 +118,7 @@ namespace AI
 		/// </summary>
 		private void Resume()
 		{
-			if (m_Inactive || m_IsAway || !isActiveAndEnabled || m_RandomStrategy == null || m_RandomStrategy.m_Strategies == null || m_RandomStrategy.m_Strategies.Count == 0)
+			if (m_IsAway || !isActiveAndEnabled || m_RandomStrategy == null || m_RandomStrategy.m_Strategies == null || m_RandomStrategy.m_Strategies.Count == 0)
 				return;
 			if (m_Next != null)
 				StopCoroutine(m_Next);

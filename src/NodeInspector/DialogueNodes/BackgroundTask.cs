@@ -5,7 +5,7 @@ namespace NodeInspector.DialogueNodes
 {
 	/// <summary>
 	/// Background task of one trigger (a third win, a return to the game): when played it runs one of
-	/// its stories, not the one played last, unless a task is already running.
+	/// its stories at random, each once before any repeats, unless a task is already running.
 	/// </summary>
 	public class BackgroundTask : BackgroundTaskNode
 	{
