@@ -17,6 +17,7 @@ public static class SceneTable
 	{
 		{ "Intro1", roots => WireVideo(roots[0], roots[0].GetComponent<ViewIntro1>().OnVideoEvent) },
 		{ "Intro2", roots => WireVideo(roots[0], roots[0].GetComponent<ViewIntro2>().OnVideoEvent) },
+		{ "Location_01_01", roots => WireButton(roots, "ButtonOptions", () => UnityPoolManager.Instance.Pop(LoadWindowManager.eWindowNameInLocation.WindowOptions)) },
 	};
 
 	public static void Register()
@@ -28,6 +29,11 @@ public static class SceneTable
 			string line = raw.Trim();
 			if (line.Length == 0 || line.StartsWith("#"))
 				continue;
+			if (line.StartsWith(";"))
+			{
+				roots[roots.Count - 1] += line;
+				continue;
+			}
 			if (!line.StartsWith("["))
 			{
 				roots.Add(line);
@@ -57,6 +63,12 @@ public static class SceneTable
 	{
 		int end = (root + ";").IndexOf(';');
 		return root.Substring(0, end) + ", active=false" + root.Substring(end);
+	}
+
+	/// <summary>A scene button whose onClick the inspector set to open a window.</summary>
+	static void WireButton(List<GameObject> roots, string name, UnityEngine.Events.UnityAction onClick)
+	{
+		roots.Find(root => root.name == name).GetComponent<UnityEngine.UI.Button>().onClick.AddListener(onClick);
 	}
 
 	/// <summary>The intro's MediaPlayer reports its events to the view, as the scene's inspector set it.</summary>

@@ -14,7 +14,6 @@ public class BlockGrow : Block
 		base.OnLifeDowngrade();
 		GameBoard board = Match3Manager.Instance.GameBoard;
 		List<GameBoardCell> cells = board.GetGameBoardCellsForGrowBlockItems();
-		cells.Remove(HostingCell);
 		cells.Shuffle();
 		for (int i = 0; i < cells.Count && i < GROW_ITEM_COUNT; i++)
 		{

@@ -286,6 +286,8 @@ public class GameEventThreeStepsManager : MonoBehaviour
                 // Check whether game game event three steps is appear
                 if (GameEventManager.Instance.IsGameEventActive(GameEventType.THREE_STEPS))
                 {
+                    // The level loaded when the map opened may be a step behind the progress shown since.
+                    LevelDescription.Instance.LoadLevel(true);
                     // Show intro window
                     var windowControllerBase = UnityPoolManager.Instance.GetBaseWindowObject<ViewWindowControllerBase>(
                         LoadWindowManager.eLoadCommonWindow.WindowMatch3Intro)

@@ -116,13 +116,13 @@ public class LevelDescription
 	}
 
 	/// <summary>
-	/// Replaces the shared instance by the file read (an empty level when the file is missing).
+	/// Replaces the shared instance by the file read. A level past the last file (the start button
+	/// then offers the level list) gives an empty level.
 	/// </summary>
 	private static LevelDescription Load(string path)
 	{
 		if (!File.Exists(path))
 		{
-			Debug.LogError("=== LevelDescription: level file not found " + path);
 			return Instance = new LevelDescription();
 		}
 		using (FileStream stream = File.OpenRead(path))

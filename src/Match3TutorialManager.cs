@@ -14,6 +14,7 @@ public class Match3TutorialManager
 	private const int MAX_STEP_COUNT = 10;
 	private static Match3TutorialManager m_Instance;
 
+	private GameBoard m_GameBoard;
 	private List<Match3TutorialStep> m_Steps;
 	private int m_StepIndex;
 	private Match3TutorialStep m_CurrentStep;
@@ -60,14 +61,22 @@ public class Match3TutorialManager
 
 	/// <summary>
 	/// Starts the level's steps and tells whether one is shown. Levels played from the editor or in
-	/// an event have none, and a level's steps run once, so a continue after buying moves plays on.
+	/// an event have none. The steps and one-off tutorials run once for a board, so a continue after
+	/// buying moves plays on; the manager outlives the scene, a new board starts afresh.
 	/// </summary>
 	public bool Init()
 	{
-		if (m_Steps != null)
+		if (m_GameBoard == Match3Manager.Instance.GameBoard)
 		{
 			return false;
 		}
+		m_GameBoard = Match3Manager.Instance.GameBoard;
+		m_IsChargedItemTutorialShown = false;
+		m_IsChargedItemTutorial = false;
+		m_IsRewardProgressTutorialShown = false;
+		m_IsRewardTutorialShown = false;
+		m_IsRewardTutorialVisible = false;
+		m_IsFinishingStep = false;
 		m_Steps = new List<Match3TutorialStep>();
 		if (!Match3Manager.Instance.IsPlayFromEditor && !LevelDescription.Instance.IsLevelGameEventThreeStep())
 		{
@@ -189,7 +198,8 @@ public class Match3TutorialManager
 
 	/// <summary>
 	/// The first charged item of the charged item level lands on the simple item nearest the board
-	/// centre and the tutorial asks to use it: the game waits in the tutorial state meanwhile.
+	/// centre that has a simple item on its right, and the tutorial asks to swap the two: the game
+	/// waits in the tutorial state until the charged item has gone off.
 	/// </summary>
 	public bool CheckAndShowUseChargedItemTutorial()
 	{
@@ -204,8 +214,9 @@ public class Match3TutorialManager
 			for (int column = 0; column < GameBoard.MAX_COLUMN; column++)
 			{
 				GameBoardCell cell = gameBoard.GetCell(column, row);
+				GameBoardCell rightCell = gameBoard.GetCell(column + 1, row);
 				float distance = Mathf.Abs(column - GameBoard.MAX_COLUMN * 0.5f) + Mathf.Abs(row - GameBoard.MAX_ROW * 0.5f);
-				if (cell != null && cell.IsHasContentAndContentIsSimpleItem() && distance < bestDistance)
+				if (cell != null && cell.IsHasContentAndContentIsSimpleItem() && rightCell != null && rightCell.IsHasContentAndContentIsSimpleItem() && distance < bestDistance)
 				{
 					bestDistance = distance;
 					m_ChargedItemColumn = column;
@@ -232,7 +243,8 @@ public class Match3TutorialManager
 	}
 
 	/// <summary>
-	/// The charged item has landed: only it can be used, the hand taps on it.
+	/// The charged item has landed: only it and its right neighbour can be used, the hand swaps
+	/// them.
 	/// </summary>
 	public void ShowTutorialUseChargedItem()
 	{
@@ -244,9 +256,10 @@ public class Match3TutorialManager
 		m_ChargedItem = cell.Content;
 		View.ResetTutorial();
 		new Match3TutorialCell(m_ChargedItemColumn, m_ChargedItemRow, true);
-		View.ShowCustomShape(ObjectsManager.GetSpriteFromAtlases(eListTextures.TA_M3_4.ToString(), "TA_M3_Tutorial_Circle"), cell.transform.position, false);
-		View.ShowTutorial(true, false, false, cell.transform.position + new Vector3(GameBoardCell.CELL_SIZE, 0f, 0f), UIPivot.UI_PIVOT_CENTER_LEFT, WrapperUILocalization.Instance.GetTutorial_M3_17());
-		View.ShowTutorialHand(cell.transform.position, Direction.None);
+		new Match3TutorialCell(m_ChargedItemColumn + 1, m_ChargedItemRow, true);
+		View.ShowCustomShape(ObjectsManager.GetSpriteFromAtlases(eListTextures.TA_M3_4.ToString(), "TA_M3_Tutorial_Circle"), cell.transform.position + Match3TutorialCell.HALF_RIGHT_TUTORIAL_CELL, 2f * GameBoardCell.CELL_SIZE, GameBoardCell.CELL_SIZE, false);
+		View.ShowTutorial(true, false, false, cell.transform.position + new Vector3(2f * GameBoardCell.CELL_SIZE, 0f, 0f), UIPivot.UI_PIVOT_CENTER_LEFT, WrapperUILocalization.Instance.GetTutorial_M3_17());
+		View.ShowTutorialHand(cell.transform.position, Direction.Right);
 	}
 
 	/// <summary>
@@ -293,7 +306,7 @@ public class Match3TutorialManager
 		if (m_IsRewardTutorialVisible)
 		{
 			m_IsRewardTutorialVisible = false;
-			View.FadeUITutorial(null);
+			View.FadeUITutorial(View.DeactivateUITutorial);
 		}
 	}
 }

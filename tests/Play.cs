@@ -21,7 +21,26 @@ public class Play : IDisposable
 	/// <summary>Starts the program again on the same data folder.</summary>
 	public void Start(string scene = null)
 	{
+		// A new program starts with the game's statics fresh: no objects of a location left open, no story chain pending.
+		ObjectsManager.m_commonListGameObject.Clear();
+		NodeInspector.DialogueNodes.EventAllComplate.onFinishEventChain = null;
+		NodeInspector.DialogueNodes.EventAllComplate.onFinishTaskChain = null;
+		LevelDescription.Instance = null;
 		Host = new GameHost(DataPath, scene);
+	}
+
+	/// <summary>A player who has seen the intros and the planets tutorial presses Play and enters the location
+	/// (with what <paramref name="before"/> stores first, once the databases are connected).</summary>
+	public static Play InLocation(Action before = null)
+	{
+		Play play = new Play("GameLoading");
+		play.Do("wait 3");
+		play.SetDbFlag("Flag_ExecutedVideo_Intro2");
+		play.SetDbFlag("Flag_ExecutedTutorial_Planets");
+		before?.Invoke();
+		play.Do("click buttonEnterGame", "wait 10");
+		Assert.Equal("Location_01_01", play.Scene);
+		return play;
 	}
 
 	public string Do(params string[] commands)

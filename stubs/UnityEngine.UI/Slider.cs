@@ -1,10 +1,11 @@
-// Stand-in for UnityEngine.UI.Slider and Scrollbar (Unity engine): a value clamped to [minValue, maxValue]; onValueChanged fires on change.
+// Stand-in for UnityEngine.UI.Slider and Scrollbar (Unity engine): a value clamped to [minValue, maxValue]; onValueChanged fires on change; a press or drag sets it from the pointer's x across the slider's rect.
 using System;
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-	public class Slider : Selectable
+	public class Slider : Selectable, IDragHandler
 	{
 		[Serializable]
 		public class SliderEvent : UnityEvent<float>
@@ -38,6 +39,19 @@ namespace UnityEngine.UI
 		{
 			get { return m_Value; }
 			set { Set(value); }
+		}
+
+		public override void OnPointerDown(PointerEventData eventData)
+		{
+			OnDrag(eventData);
+		}
+
+		public void OnDrag(PointerEventData eventData)
+		{
+			RectTransform rect = transform as RectTransform;
+			Vector2 local;
+			if (IsInteractable() && rect != null && RectTransformUtility.ScreenPointToLocalPointInRectangle(rect, eventData.position, eventData.pressEventCamera, out local))
+				Set(Mathf.Lerp(m_MinValue, m_MaxValue, Mathf.Clamp01((local.x - rect.rect.x) / rect.rect.width)));
 		}
 
 		private void Set(float input)

@@ -6,6 +6,8 @@ INSERT INTO info_common VALUES (1, 'percent_reward_progress_2', 50), (2, 'percen
 -- The locations whose content the game has.
 CREATE TABLE info_location (id INTEGER PRIMARY KEY, name_location TEXT);
 INSERT INTO info_location VALUES (1, 'Location_01'), (2, 'Location_02');
+-- Listed, but its files are not shipped: the planet map offers to download it, and the game restarts after.
+INSERT INTO info_location VALUES (3, 'Location_03');
 
 -- Same columns as location_object of the user DB.
 CREATE TABLE location_object_base (id INTEGER PRIMARY KEY, pos_x REAL, pos_y REAL, pos_z REAL, location_id INTEGER,

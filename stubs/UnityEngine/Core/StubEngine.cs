@@ -90,6 +90,7 @@ namespace UnityEngine
 			QuitRequested = s_QuitSent = false;
 			Time.Reset();
 			Input.Reset();
+			Random.Reset();
 			Resources.s_Store = null;
 			LoadScene(index);
 		}

@@ -1,9 +1,14 @@
-// Stand-in for UnityEngine.Random (Unity engine): a fixed-seed generator so runs repeat.
+// Stand-in for UnityEngine.Random (Unity engine): a fixed-seed generator, seeded again at each start of the player, so runs repeat.
 namespace UnityEngine
 {
 	public static class Random
 	{
-		private static readonly System.Random m_Random = new System.Random(12345);
+		private static System.Random m_Random = new System.Random(12345);
+
+		internal static void Reset()
+		{
+			m_Random = new System.Random(12345);
+		}
 
 		public static float value => (float)m_Random.NextDouble();
 

@@ -1,0 +1,252 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Model;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Jobs 34-36: the planet map, the event scheduler with King Shells, the Three Steps event.</summary>
+public class PlanetTests
+{
+	static ModelInfoPlanet Chapter(eNameLocation name) => RequestPlanet.GetInfoPlanetByNumber(0).Find(p => p.location_name == name);
+
+	/// <summary>A player past the first two tasks of location 01 (the events wait for them) sets the level in the debug selector
+	/// and comes back to the location through the planet map, where the start-up windows check the events.</summary>
+	static Play AtLevel(int level)
+	{
+		Play play = Play.InLocation(() =>
+		{
+			foreach (string task in new[] { "Task_01", "Task_02" })
+				TaskRequest.UpdateTaksFromEditor(task, true);
+		});
+		play.Do("click ButtonDebugLevelSelector", "type m_LevelInputField " + level, "click m_ApplyButton", "click ButtonPlanets", "wait 8", "click ButtonPlay", "wait 10");
+		return play;
+	}
+
+	/// <summary>Time passes: the stored timer of this type ends a minute ago.</summary>
+	static void Elapse(eTimerControlType type)
+	{
+		ModelTimeControl timer = TimerControlStrategy.GetAllTimeByType(type)[0];
+		timer.finish_timer = DateTime.Now.AddMinutes(-1).ToString();
+		TimerControlStrategy.UpdateTimerLife(timer);
+	}
+
+	static TimeSpan Length(eTimerControlType type)
+	{
+		ModelTimeControl timer = TimerControlStrategy.GetAllTimeByType(type)[0];
+		return DateTime.Parse(timer.finish_timer) - DateTime.Parse(timer.start_timer);
+	}
+
+	[Fact]
+	public void PlanetMap_ShowsTheCurrentChapter_SpinsOnADrag_LockedChapterIsToBeContinued_PlayEndsTheTutorial()
+	{
+		using (Play play = new Play("GameLoading"))
+		{
+			play.Do("wait 3");
+			play.SetDbFlag("Flag_ExecutedVideo_Intro2");
+			play.Do("click buttonEnterGame", "wait 8");
+			Assert.Equal("Planets", play.Scene);
+			Assert.Equal("<size=100>Chapter 1</size>\n<size=140>Coral Reef</size>", play.Text("LocationName"));
+			Assert.Contains("TA_Effect_Btn_Location_Select", play.Do("tree Location_01"));
+			Assert.DoesNotContain("TA_Effect_Btn_Location_Select", play.Do("tree Location_02"));
+			Assert.Contains("Hand", play.Do("tree Planets/Canvas"));
+
+			Quaternion before = play.Host.Find("Globe/Sphere").transform.rotation;
+			play.Do("drag Location_02 Location_01", "wait 1");
+			Assert.NotEqual(before, play.Host.Find("Globe/Sphere").transform.rotation);
+
+			play.Do("down Location_03");
+			Assert.Contains("Coming soon", play.Do("tree WindowToBeContinuedController(Clone)"));
+			play.Do("click buttonOk", "wait 1", "click ButtonPlay", "wait 10");
+			Assert.Equal("Location_01_01", play.Scene);
+			Assert.True(play.DbFlag("Flag_ExecutedTutorial_Planets"));
+		}
+	}
+
+	[Fact]
+	public void AChapterMarkedToUnlockTurnsTheGlobe_BecomesCurrent_AndPlays()
+	{
+		using (Play play = Play.InLocation())
+		{
+			play.Do("click ButtonDebugLevelSelector", "type locationInputField 2", "click applyUnlockButton", "click ButtonPlanets", "wait 8");
+			Assert.Equal("Planets", play.Scene);
+			Assert.Equal("<size=100>Chapter 2</size>\n<size=140>Cave Town</size>", play.Text("LocationName"));
+			Assert.Contains("TA_Effect_Btn_Location_Select", play.Do("tree Location_02"));
+			Assert.DoesNotContain("TA_Effect_Btn_Location_Select", play.Do("tree Location_01"));
+			ModelInfoPlanet chapter2 = Chapter(eNameLocation.Location_02);
+			Assert.True(chapter2.location_enable && chapter2.location_activate && !chapter2.need_unlock);
+			Assert.False(Chapter(eNameLocation.Location_01).location_activate);
+
+			play.Do("click ButtonPlay", "wait 10");
+			Assert.Equal("Location_01_01", play.Scene);
+			Assert.Equal(eNameLocation.Location_02, GameManager.Instance.LocatioinManager.VievLocation.Location);
+		}
+	}
+
+	[Fact]
+	public void KingShells_StartsAtLevel20OnEnteringTheLocation_ThreeWinsReachPhaseOne()
+	{
+		using (Play play = AtLevel(20))
+		{
+			string window = play.Do("tree WindowStartGameEventKingShellController(Clone)");
+			Assert.Contains("Shell king", window);
+			Assert.Contains("23:59:59", window);
+			Assert.True(GameEventManager.Instance.IsGameEventActive(GameEventType.KING_SHELLS));
+			Assert.False(GameEventManager.Instance.IsGameEventActive(GameEventType.THREE_STEPS));
+			play.Do("click m_ButtonPlay", "wait 1");
+			Assert.DoesNotContain("Shell king", play.Do("tree LocationManager(Clone)"));
+
+			// Three wins, as the match-3 win reports them.
+			int phase, maxPhase;
+			for (int win = 1; win <= 2; win++)
+			{
+				GameEventManager.Instance.LevelComplete();
+				Assert.False(GameEventManager.Instance.IsGameEventConditionComplete(GameEventType.KING_SHELLS, out phase, out maxPhase));
+			}
+			GameEventManager.Instance.LevelComplete();
+			Assert.True(GameEventManager.Instance.IsGameEventConditionComplete(GameEventType.KING_SHELLS, out phase, out maxPhase));
+			Assert.Equal((1, 3), (phase, maxPhase));
+		}
+	}
+
+	[Fact]
+	public void ThreeSteps_StartWindowAtLevel30_TheMapOpensStepOne_AWinMovesTheKittenAStep()
+	{
+		using (Play play = AtLevel(30))
+		{
+			play.Do("click buttonOk", "wait 1");
+			string window = play.Do("tree WindowStartGameEventThreeStepsController(Clone)");
+			Assert.Contains("Whale's treasure", window);
+			Assert.Contains("23:59:59", window);
+			play.Do("click m_ButtonPlay", "wait 1", "click ButtonGameEventThreeSteps", "wait 8");
+			Assert.Equal("GameEventThreeSteps", play.Scene);
+			Assert.Equal("1", play.Text("Canvas/ButtonStartLevel/Text"));
+			Assert.Equal(play.Host.Find("Map/Step_1/Point").transform.position, play.Host.Find("Map/Kitten").transform.position);
+			play.Do("click Canvas/ButtonStartLevel", "wait 1");
+			Assert.Contains("Level 1 of 3", play.Do("tree WindowMatch3IntroController(Clone)"));
+
+			// The level is won, as the match-3 win reports it, and the player comes back to the map.
+			GameEventManager.Instance.LevelComplete();
+			play.Do("click buttonClose", "click Canvas/ButtonBack", "wait 8", "click ButtonGameEventThreeSteps", "wait 8");
+			Assert.Equal("GameEventThreeSteps", play.Scene);
+			Assert.Equal(play.Host.Find("Map/Step_2/Point").transform.position, play.Host.Find("Map/Kitten").transform.position);
+			play.Do("click Map/Step_1", "wait 1");
+			Assert.DoesNotContain("Level", play.Do("tree WindowMatch3IntroController(Clone)"));
+			play.Do("click Map/Step_2", "wait 1");
+			Assert.Contains("Level 2 of 3", play.Do("tree WindowMatch3IntroController(Clone)"));
+		}
+	}
+
+	[Fact]
+	public void ThreeSteps_ALossSendsTheKittenBack_ThreeWinsGiveThePrizeAndEndTheEvent()
+	{
+		using (Play play = AtLevel(30))
+		{
+			play.Do("click buttonOk", "wait 1", "click m_ButtonPlay", "wait 1", "click ButtonGameEventThreeSteps", "wait 8");
+			// The map's level is won, then the next one is lost, as the match-3 win and loss report them.
+			GameEventManager.Instance.LevelComplete();
+			play.Do("click Canvas/ButtonBack", "wait 8", "click ButtonGameEventThreeSteps", "wait 8");
+			Assert.Equal(play.Host.Find("Map/Step_2/Point").transform.position, play.Host.Find("Map/Kitten").transform.position);
+			GameEventThreeStepsManager.ResetGameEventThreeStepsLevelProgress();
+			play.Do("click Canvas/ButtonBack", "wait 8", "click ButtonGameEventThreeSteps", "wait 8");
+			Assert.Equal(0, GameEventThreeStepsManager.GameEventThreeStepsCurrentStep);
+			Assert.Equal(play.Host.Find("Map/Step_1/Point").transform.position, play.Host.Find("Map/Kitten").transform.position);
+
+			for (int win = 0; win < 3; win++)
+				GameEventManager.Instance.LevelComplete();
+			play.Do("click Canvas/ButtonBack", "wait 8", "click ButtonGameEventThreeSteps", "wait 8");
+			Assert.Contains("WindowGameEventThreeStepsCongrats(Clone)", play.Do("tree GameEventThreeSteps"));
+			ModelProfile profile = UserProfileRequest.LoadUserProfile();
+			Assert.Equal((700, 60), (profile.soft_currency_count, profile.head_currency_count));
+			Assert.False(GameEventManager.Instance.IsGameEventActive(GameEventType.THREE_STEPS));
+			play.Do("click m_ButtonClaim", "wait 8");
+			Assert.Equal("Location_01_01", play.Scene);
+		}
+	}
+
+	[Fact]
+	public void ThreeSteps_AnExpiredEventShowsTheFailWindowOnTheNextVisit()
+	{
+		using (Play play = AtLevel(30))
+		{
+			play.Do("click buttonOk", "wait 1", "click m_ButtonPlay", "wait 1");
+			Elapse(eTimerControlType.time_game_event_three_steps);
+			play.Start("GameLoading");
+			play.Do("wait 3", "click buttonEnterGame", "wait 10");
+			Assert.False(GameEventManager.Instance.IsGameEventActive(GameEventType.THREE_STEPS));
+			Assert.Contains("WindowGameEventThreeStepsFail(Clone)", play.Do("tree LocationManager(Clone)/Canvas"));
+			Assert.DoesNotContain("ButtonGameEventThreeSteps [", play.Do("tree GameEventThreeStepsContent"));
+		}
+	}
+
+	[Fact]
+	public void TheLocalScheduleSetsGapAndDuration_AStartWritesBothTimers_TheGapBlocksTheNextStart()
+	{
+		using (Play play = new Play("GameLoading"))
+		{
+			play.Do("wait 3");
+			int gap = -1, duration = -1;
+			GameEventManager.Instance.GetTimeStartAndDelayGameEvent(GameEventType.THREE_STEPS, ref gap, ref duration);
+			Assert.Equal((8640, 1440), (gap, duration));
+			GameEventManager.Instance.GetTimeStartAndDelayGameEvent(GameEventType.KING_SHELLS, ref gap, ref duration);
+			Assert.Equal((4320, 1440), (gap, duration));
+			gap = duration = -1;
+			GameEventManager.Instance.GetTimeStartAndDelayGameEvent(GameEventType.MARATHON, ref gap, ref duration);
+			Assert.Equal((-1, -1), (gap, duration));
+
+			Profile.GetProfileModel.current_level = 30;
+			Assert.True(GameEventManager.Instance.CanStartNewGameEvent(GameEventType.THREE_STEPS));
+			Assert.Equal(TimeSpan.FromMinutes(1440), Length(eTimerControlType.time_game_event_three_steps));
+			Assert.Equal(TimeSpan.FromMinutes(8640), Length(eTimerControlType.time_game_event_delay_three_steps));
+			Assert.False(GameEventManager.Instance.CanStartNewGameEvent(GameEventType.THREE_STEPS));
+
+			GameEventManager.Instance.CompleteGameEvent(GameEventType.THREE_STEPS);
+			Assert.False(GameEventManager.Instance.IsGameEventActive(GameEventType.THREE_STEPS));
+			Assert.False(GameEventManager.Instance.CanStartNewGameEvent(GameEventType.THREE_STEPS));
+			Elapse(eTimerControlType.time_game_event_delay_three_steps);
+			Assert.True(GameEventManager.Instance.CanStartNewGameEvent(GameEventType.THREE_STEPS));
+		}
+	}
+
+	[Theory]
+	[InlineData(GameEventType.KING_SHELLS, 19, false)]
+	[InlineData(GameEventType.KING_SHELLS, 20, true)]
+	[InlineData(GameEventType.KING_SHELLS, 21, false)]
+	[InlineData(GameEventType.THREE_STEPS, 29, false)]
+	[InlineData(GameEventType.THREE_STEPS, 30, true)]
+	public void AnEventStartsFromItsLevel_KingShellsAlsoNeedsThatLevelsFile(GameEventType type, int level, bool starts)
+	{
+		using (Play play = new Play("GameLoading"))
+		{
+			play.Do("wait 3");
+			Profile.GetProfileModel.current_level = level;
+			Assert.Equal(starts, GameEventManager.Instance.CanStartNewGameEvent(type));
+		}
+	}
+
+	[Fact]
+	public void APhaseIsReachedAtItsExactWinCount_ItsPrizesComeFromItsPhaseOrElsePhaseOne()
+	{
+		using (Play play = new Play("GameLoading"))
+		{
+			play.Do("wait 3");
+			Profile.GetProfileModel.current_level = 20;
+			Assert.True(GameEventManager.Instance.CanStartNewGameEvent(GameEventType.KING_SHELLS));
+			int phase, maxPhase;
+			List<int> reached = new List<int>();
+			for (int win = 1; win <= 10; win++)
+			{
+				GameEventManager.Instance.LevelComplete();
+				if (GameEventManager.Instance.IsGameEventConditionComplete(GameEventType.KING_SHELLS, out phase, out maxPhase))
+					reached.Add(win * 10 + phase);
+			}
+			Assert.Equal(new[] { 31, 62, 103 }, reached);
+
+			string Prizes(GameEventType type, int p) => string.Join(" ", GameEventManager.Instance.GetAllPrizeList(type, p).Select(r => r.name_reward + "=" + r.count_reward));
+			Assert.Equal("hard=5 booster_Hummer=1", Prizes(GameEventType.KING_SHELLS, 2));
+			Assert.Equal("soft=100", Prizes(GameEventType.KING_SHELLS, 7));
+			Assert.Equal("soft=200 hard=10", Prizes(GameEventType.THREE_STEPS, 2));
+			Assert.Equal("", Prizes(GameEventType.MARATHON, 1));
+		}
+	}
+}
