@@ -17,6 +17,7 @@ public static class SceneTable
 	{
 		{ "Intro1", roots => WireVideo(roots[0], roots[0].GetComponent<ViewIntro1>().OnVideoEvent) },
 		{ "Intro2", roots => WireVideo(roots[0], roots[0].GetComponent<ViewIntro2>().OnVideoEvent) },
+		{ "Match3Editor", roots => LoadGameData() },
 		{ "Location_01_01", roots => WireButton(roots, "ButtonOptions", () => UnityPoolManager.Instance.Pop(LoadWindowManager.eWindowNameInLocation.WindowOptions)) },
 	};
 
@@ -69,6 +70,16 @@ public static class SceneTable
 	static void WireButton(List<GameObject> roots, string name, UnityEngine.Events.UnityAction onClick)
 	{
 		roots.Find(root => root.name == name).GetComponent<UnityEngine.UI.Button>().onClick.AddListener(onClick);
+	}
+
+	/// <summary>The level editor runs in a project where the game has been played: its data loaded as the
+	/// loading screen loads it (databases, profile, language), which an editor play-test of a level needs.</summary>
+	static void LoadGameData()
+	{
+		DataExtractor.Instance.SQLiteDBConnectorGameDB.Connect();
+		DataExtractor.Instance.SQLiteDBConnectorUserDB.Connect();
+		Profile.LoadAllDataProfileModel();
+		Localization.SetLocalizationSettings(true);
 	}
 
 	/// <summary>The intro's MediaPlayer reports its events to the view, as the scene's inspector set it.</summary>

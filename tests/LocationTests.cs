@@ -165,7 +165,7 @@ public class LocationTests
 			play.Do("pause");
 			PlayerPrefsRequest.SetString("Time_Hide_Application", DateTime.Now.AddMinutes(-31).ToString());
 			play.Do("resume", "wait 30");
-			System.IO.File.WriteAllText("/tmp/locjobs/dbg.txt", play.Do("tree") + "\nqueue task=" + TaskManager.Instance.GetActiveTaskNodeBase + " pref=" + PlayerPrefsRequest.GetString("Time_Hide_Application"));
+			{ int t = 0; while (t < 300 && !play.Do("tree Fish_01").Contains("DialoguePopUp")) { play.Do("wait 1"); t++; } System.IO.File.AppendAllText("/tmp/locjobs/dbg.txt", "t=" + t + " fish=" + At(play, "Fish_01") + "\n"); }
 			Assert.Equal("Welcome back!", play.Text("Fish_01/DialoguePopUp(Clone)/Text"));
 			play.Do("wait 30");
 			Assert.Equal(51, Stored.head_currency_count);

@@ -90,7 +90,7 @@ public class PlanetTests
 		{
 			string window = play.Do("tree WindowStartGameEventKingShellController(Clone)");
 			Assert.Contains("Shell king", window);
-			Assert.Contains("23:59:59", window);
+			Assert.Contains("[Text=\"23:59:", window);
 			Assert.True(GameEventManager.Instance.IsGameEventActive(GameEventType.KING_SHELLS));
 			Assert.False(GameEventManager.Instance.IsGameEventActive(GameEventType.THREE_STEPS));
 			play.Do("click m_ButtonPlay", "wait 1");
@@ -117,7 +117,7 @@ public class PlanetTests
 			play.Do("click buttonOk", "wait 1");
 			string window = play.Do("tree WindowStartGameEventThreeStepsController(Clone)");
 			Assert.Contains("Whale's treasure", window);
-			Assert.Contains("23:59:59", window);
+			Assert.Contains("[Text=\"23:59:", window);
 			play.Do("click m_ButtonPlay", "wait 1", "click ButtonGameEventThreeSteps", "wait 8");
 			Assert.Equal("GameEventThreeSteps", play.Scene);
 			Assert.Equal("1", play.Text("Canvas/ButtonStartLevel/Text"));
