@@ -86,13 +86,24 @@ public class ActionManager : MonoBehaviour
 			return;
 		DialogueSequence action = m_Action;
 		ViewWindowControllerBase window = UnityPoolManager.Instance.GetBaseWindowObject<ViewWindowControllerBase>(LoadWindowManager.eWindowNameInLocation.WindowSomeTimeLater);
-		(window.GetViewWindow() as ViewWindowSomeTimeLater).autoClose = false;
+		ViewWindowSomeTimeLater view = window.GetViewWindow() as ViewWindowSomeTimeLater;
+		view.autoClose = false;
 		if (window.IsWindowShown)
 		{
 			action.StartItem.SkipEvent();
 			return;
 		}
-		window.OnShowWindowEvent += () => action.StartItem.SkipEvent();
+		window.OnShowWindowEvent += () =>
+		{
+			// The story may have ended by itself while the window faded in: nothing is left to skip.
+			if (m_Action == action && TaskManager.Instance.GetActiveTaskNode != null)
+				action.StartItem.SkipEvent();
+			else
+			{
+				view.autoClose = true;
+				view.Close();
+			}
+		};
 		UnityPoolManager.Instance.Pop(LoadWindowManager.eWindowNameInLocation.WindowSomeTimeLater);
 	}
 

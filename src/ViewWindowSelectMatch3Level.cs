@@ -44,6 +44,7 @@ public class ViewWindowSelectMatch3Level : WindowViewBase
 	{
 		// The choice is stored as a string for the Match3 scene to read.
 		PlayerPrefsRequest.SetString("Selected_Match3_Level", levelNumber.ToString());
+		LevelDescription.Instance.LoadLevel(false);
 		ViewWindowMatch3Intro viewWindowMatch3Intro = UnityPoolManager.Instance.GetBaseWindowObject<ViewWindowControllerBase>(LoadWindowManager.eLoadCommonWindow.WindowMatch3Intro).GetViewWindow() as ViewWindowMatch3Intro;
 		// The intro is initialised before it is popped; its start callback loads the Match3 scene.
 		viewWindowMatch3Intro.Initialize();

@@ -211,6 +211,7 @@ public class EditorTests
 		using (Play play = Editor())
 		{
 			Paint(play, "Items/Tool_ITEM_2", "3,3");
+			Assert.Contains("Item(Clone)", play.Do("tree Cell(3,3)"));
 			Goal(play, "VICTORY_ITEM_2", "12");
 			play.Do("click m_IngredientSelectButtonDialogMenu", "click SelectIngredientDialog/Ingredients/ITEM_INGREDIENT_1", "type ITEM_INGREDIENT_1/Probability 50", "click SelectIngredientDialog/m_ConfirmButton");
 			Paint(play, "Tools/Tool_INGREDIENT_EXIT", "4,8");
@@ -255,6 +256,7 @@ public class EditorTests
 			Assert.DoesNotContain("PortalIn", play.Do("tree Match3Editor"));
 			play.Do("click Cell(5,5)");
 			Assert.Contains("PortalIn", play.Do("tree Match3Editor"));
+			Assert.Contains("Portal(Clone)", play.Do("tree Cell(2,2)"));
 			Assert.Contains("Portal(Clone)", play.Do("tree Cell(5,5)"));
 			Paint(play, "Tools/Tool_DELETE_PORTAL", "5,5");
 			Assert.DoesNotContain("Portal(Clone)", play.Do("tree Cell(2,2)"));

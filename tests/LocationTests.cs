@@ -24,6 +24,14 @@ public class LocationTests
 
 	static Vector3 At(Play play, string name) => play.Host.Find(name).transform.position;
 
+	/// <summary>Waits, a second at a time, until the object shows (a fish swims to where it speaks).</summary>
+	static bool WaitFor(Play play, string name, int seconds)
+	{
+		for (int i = 0; i < seconds && play.Do("tree " + name).StartsWith("error"); i++)
+			play.Do("wait 1");
+		return !play.Do("tree " + name).StartsWith("error");
+	}
+
 	/// <summary>Starts the task of the first cell of the task panel and pays it.</summary>
 	const string DO_TASK = "click Cell(Clone)\nclick m_ButtonToDo";
 
@@ -61,17 +69,22 @@ public class LocationTests
 		}
 	}
 
-	[Fact]
-	public void SkippingAStoryFinishesItsWorkAtOnce()
+	/// <summary>The house story lasts about 2 s: a skip at its end comes while the "some time later" window fades in.</summary>
+	[Theory]
+	[InlineData(1)]
+	[InlineData(2)]
+	public void SkippingAStoryFinishesItsWorkAtOnce_AlsoWhenItEndsByItselfMeanwhile(int secondsBeforeSkip)
 	{
 		using (Play play = Play.InLocation(() => Done("Task_01")))
 		{
-			play.Do(Lines(DO_TASK, "wait 1", "click ButtonSkip", "wait 1"));
+			play.Do(Lines(DO_TASK, "wait " + secondsBeforeSkip, "click ButtonSkip", "wait 0.3"));
 			Assert.Contains("WindowSomeTimeLater(Clone)", play.Do("tree"));
-			play.Do("wait 3");
+			play.Do("wait 4");
 			Assert.Contains("House_Roof_1", play.Do("tree House"));
 			Assert.True(TaskRequest.IsTaskCompleted("Task_02"));
+			Assert.Equal(350, Stored.soft_currency_count);
 			Assert.DoesNotContain("WindowSomeTimeLater(Clone)", play.Do("tree"));
+			Assert.Equal("New task: clear the rock", play.Text("m_LabelTask"));
 		}
 	}
 
@@ -164,8 +177,8 @@ public class LocationTests
 		{
 			play.Do("pause");
 			PlayerPrefsRequest.SetString("Time_Hide_Application", DateTime.Now.AddMinutes(-31).ToString());
-			play.Do("resume", "wait 30");
-			{ int t = 0; while (t < 300 && !play.Do("tree Fish_01").Contains("DialoguePopUp")) { play.Do("wait 1"); t++; } System.IO.File.AppendAllText("/tmp/locjobs/dbg.txt", "t=" + t + " fish=" + At(play, "Fish_01") + "\n"); }
+			play.Do("resume");
+			Assert.True(WaitFor(play, "Fish_01/DialoguePopUp(Clone)", 60));
 			Assert.Equal("Welcome back!", play.Text("Fish_01/DialoguePopUp(Clone)/Text"));
 			play.Do("wait 30");
 			Assert.Equal(51, Stored.head_currency_count);
@@ -227,7 +240,7 @@ public class LocationTests
 	{
 		using (Play play = Play.InLocation(() => Reward(chest)))
 		{
-			play.Do("down " + play.Do("tree LocationManager(Clone)").Split('\n').First(l => l.Contains("DelayedReward_")).Trim().Split(' ')[0], "wait 1");
+			play.Do("down DelayedReward_" + chest.ToString().Replace("eReward_chest_", "").ToUpper() + "(Clone)", "wait 1");
 			Assert.Equal(price, play.Text("m_TextUnlockPrice"));
 		}
 	}

@@ -37,6 +37,17 @@ public class PlanetTests
 		return DateTime.Parse(timer.finish_timer) - DateTime.Parse(timer.start_timer);
 	}
 
+	/// <summary>Swaps two neighbouring pieces by pointer, as a player drags one onto the other, and lets the board settle.</summary>
+	static void Swap(Play play, string from, string to)
+	{
+		play.Do("down Cell(" + from + ")/Item(Clone)", "enter Cell(" + to + ")/Item(Clone)", "up Cell(" + to + ")/Item(Clone)", "wait 3");
+	}
+
+	/// <summary>The swap that lines up the three reds of the level files of this area (Level_20 and the event levels).</summary>
+	static void Win(Play play) => Swap(play, "2,6", "3,6");
+
+	static string Windows(Play play) => string.Join(",", play.Do("tree").Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("Window") && !l.Contains("Controller")).Select(l => l.Split(' ')[0]));
+
 	[Fact]
 	public void PlanetMap_ShowsTheCurrentChapter_SpinsOnADrag_LockedChapterIsToBeContinued_PlayEndsTheTutorial()
 	{
@@ -83,8 +94,17 @@ public class PlanetTests
 		}
 	}
 
+	/// <summary>Runs frames until the window shows (at most 20 s).</summary>
+	static void WaitFor(Play play, string window)
+	{
+		for (int i = 0; i < 40 && !Windows(play).Contains(window); i++)
+			play.Do("wait 0.5");
+	}
+
+	static int Soft => UserProfileRequest.LoadUserProfile().soft_currency_count;
+
 	[Fact]
-	public void KingShells_StartsAtLevel20OnEnteringTheLocation_ThreeWinsReachPhaseOne()
+	public void KingShells_StartsAtLevel20OnEnteringTheLocation_WinsCount_ThePhasePrizeIsCredited()
 	{
 		using (Play play = AtLevel(20))
 		{
@@ -94,23 +114,41 @@ public class PlanetTests
 			Assert.True(GameEventManager.Instance.IsGameEventActive(GameEventType.KING_SHELLS));
 			Assert.False(GameEventManager.Instance.IsGameEventActive(GameEventType.THREE_STEPS));
 			play.Do("click m_ButtonPlay", "wait 1");
-			Assert.DoesNotContain("Shell king", play.Do("tree LocationManager(Clone)"));
 
-			// Three wins, as the match-3 win reports them.
-			int phase, maxPhase;
-			for (int win = 1; win <= 2; win++)
+			// Level 20 is won and its pearl bonus taken: the Win window shows the King Shell panel.
+			play.Do("click ButtonStartLevel", "wait 1", "click m_ButtonStart", "wait 8");
+			Win(play);
+			WaitFor(play, "WindowMatch3Reward(Clone)");
+			play.Do("wait 3", "click Shells/Shell1", "wait 2", "click Shells/Shell2", "wait 2", "click Shells/Shell3", "wait 3", "click m_ButtonClaimGO");
+			WaitFor(play, "WindowMatch3Win(Clone)");
+			Assert.Contains("WindowGameEventKingShell(Clone)", Windows(play));
+			Assert.Equal(1, GameEventManager.Instance.GetGameEventCondition(GameEventType.KING_SHELLS));
+			play.Do("click m_ButtonContinue", "wait 8", "click WindowToBeContinued(Clone)/buttonOk", "wait 1");
+
+			// Two more wins, of level 1 picked from the finished levels: the third reaches phase 1, whose prize is credited.
+			for (int win = 2; win <= 3; win++)
 			{
-				GameEventManager.Instance.LevelComplete();
-				Assert.False(GameEventManager.Instance.IsGameEventConditionComplete(GameEventType.KING_SHELLS, out phase, out maxPhase));
+				play.Do("click ButtonStartLevel", "wait 1", "click levelSelectCellObject(Clone)/buttonOpen", "wait 1", "click m_ButtonStart", "wait 8");
+				Win(play);
+				WaitFor(play, "WindowMatch3Win(Clone)");
+				Assert.Equal(win, GameEventManager.Instance.GetGameEventCondition(GameEventType.KING_SHELLS));
+				if (win == 2)
+					play.Do("click m_ButtonContinue", "wait 8", "click WindowToBeContinued(Clone)/buttonOk", "wait 1");
 			}
-			GameEventManager.Instance.LevelComplete();
-			Assert.True(GameEventManager.Instance.IsGameEventConditionComplete(GameEventType.KING_SHELLS, out phase, out maxPhase));
-			Assert.Equal((1, 3), (phase, maxPhase));
+			int soft = Soft;
+			WaitFor(play, "WindowMatch3EventCongrats(Clone)");
+			play.Do("wait 3");
+			Assert.Equal(soft + 100, Soft);
+			Assert.True(GameEventManager.Instance.IsGameEventActive(GameEventType.KING_SHELLS));
+			play.Do("click WindowMatch3EventCongrats(Clone)/m_ButtonContinue", "wait 8");
+			Assert.Equal("Location_01_01", play.Scene);
 		}
 	}
 
+	static Vector3 At(Play play, string name) => play.Host.Find(name).transform.position;
+
 	[Fact]
-	public void ThreeSteps_StartWindowAtLevel30_TheMapOpensStepOne_AWinMovesTheKittenAStep()
+	public void ThreeSteps_StartWindowAtLevel30_OnTheMapAWonLevelMovesTheKittenAStep_ALostOneSendsItBack()
 	{
 		using (Play play = AtLevel(30))
 		{
@@ -121,46 +159,50 @@ public class PlanetTests
 			play.Do("click m_ButtonPlay", "wait 1", "click ButtonGameEventThreeSteps", "wait 8");
 			Assert.Equal("GameEventThreeSteps", play.Scene);
 			Assert.Equal("1", play.Text("Canvas/ButtonStartLevel/Text"));
-			Assert.Equal(play.Host.Find("Map/Step_1/Point").transform.position, play.Host.Find("Map/Kitten").transform.position);
-			play.Do("click Canvas/ButtonStartLevel", "wait 1");
-			Assert.Contains("Level 1 of 3", play.Do("tree WindowMatch3IntroController(Clone)"));
+			Assert.Equal(At(play, "Map/Step_1/Point"), At(play, "Map/Kitten"));
 
-			// The level is won, as the match-3 win reports it, and the player comes back to the map.
-			GameEventManager.Instance.LevelComplete();
-			play.Do("click buttonClose", "click Canvas/ButtonBack", "wait 8", "click ButtonGameEventThreeSteps", "wait 8");
-			Assert.Equal("GameEventThreeSteps", play.Scene);
-			Assert.Equal(play.Host.Find("Map/Step_2/Point").transform.position, play.Host.Find("Map/Kitten").transform.position);
 			play.Do("click Map/Step_1", "wait 1");
-			Assert.DoesNotContain("Level", play.Do("tree WindowMatch3IntroController(Clone)"));
+			Assert.Equal("Level 1 of 3", play.Text("WindowMatch3Intro(Clone)/m_TextHeader"));
+			play.Do("click m_ButtonStart", "wait 8");
+			Assert.Equal("Lv. 1 of 3", play.Text("HUD/Level"));
+			Win(play);
+			play.Do("wait 8");
+			Assert.Equal("GameEventThreeSteps", play.Scene);
+			Assert.Equal(At(play, "Map/Step_2/Point"), At(play, "Map/Kitten"));
+
+			play.Do("click Map/Step_1", "wait 1");
+			Assert.DoesNotContain("WindowMatch3Intro(Clone)", play.Do("tree"));
 			play.Do("click Map/Step_2", "wait 1");
-			Assert.Contains("Level 2 of 3", play.Do("tree WindowMatch3IntroController(Clone)"));
+			Assert.Equal("Level 2 of 3", play.Text("WindowMatch3Intro(Clone)/m_TextHeader"));
+			play.Do("click m_ButtonStart", "wait 8");
+			Swap(play, "2,0", "2,1");
+			play.Do("key Escape", "wait 1", "click m_ButtonQuit", "wait 10");
+			Assert.Equal("GameEventThreeSteps", play.Scene);
+			Assert.Equal(0, GameEventThreeStepsManager.GameEventThreeStepsCurrentStep);
+			Assert.Equal(At(play, "Map/Step_1/Point"), At(play, "Map/Kitten"));
 		}
 	}
 
 	[Fact]
-	public void ThreeSteps_ALossSendsTheKittenBack_ThreeWinsGiveThePrizeAndEndTheEvent()
+	public void ThreeSteps_ThreeLevelsWonInARowGiveThePrizeAndEndTheEvent()
 	{
 		using (Play play = AtLevel(30))
 		{
 			play.Do("click buttonOk", "wait 1", "click m_ButtonPlay", "wait 1", "click ButtonGameEventThreeSteps", "wait 8");
-			// The map's level is won, then the next one is lost, as the match-3 win and loss report them.
-			GameEventManager.Instance.LevelComplete();
-			play.Do("click Canvas/ButtonBack", "wait 8", "click ButtonGameEventThreeSteps", "wait 8");
-			Assert.Equal(play.Host.Find("Map/Step_2/Point").transform.position, play.Host.Find("Map/Kitten").transform.position);
-			GameEventThreeStepsManager.ResetGameEventThreeStepsLevelProgress();
-			play.Do("click Canvas/ButtonBack", "wait 8", "click ButtonGameEventThreeSteps", "wait 8");
-			Assert.Equal(0, GameEventThreeStepsManager.GameEventThreeStepsCurrentStep);
-			Assert.Equal(play.Host.Find("Map/Step_1/Point").transform.position, play.Host.Find("Map/Kitten").transform.position);
-
-			for (int win = 0; win < 3; win++)
-				GameEventManager.Instance.LevelComplete();
-			play.Do("click Canvas/ButtonBack", "wait 8", "click ButtonGameEventThreeSteps", "wait 8");
+			for (int step = 1; step <= 3; step++)
+			{
+				play.Do("click Map/Step_" + step, "wait 1", "click m_ButtonStart", "wait 8");
+				Win(play);
+				play.Do("wait 8");
+			}
+			Assert.Equal("GameEventThreeSteps", play.Scene);
 			Assert.Contains("WindowGameEventThreeStepsCongrats(Clone)", play.Do("tree GameEventThreeSteps"));
 			ModelProfile profile = UserProfileRequest.LoadUserProfile();
 			Assert.Equal((700, 60), (profile.soft_currency_count, profile.head_currency_count));
 			Assert.False(GameEventManager.Instance.IsGameEventActive(GameEventType.THREE_STEPS));
 			play.Do("click m_ButtonClaim", "wait 8");
 			Assert.Equal("Location_01_01", play.Scene);
+			Assert.DoesNotContain("ButtonGameEventThreeSteps [", play.Do("tree GameEventThreeStepsContent"));
 		}
 	}
 

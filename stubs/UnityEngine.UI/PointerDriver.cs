@@ -101,7 +101,8 @@ namespace UnityEngine.EventSystems
 		}
 
 		// The pointer is put on the target's screen point: a UI object's position through its canvas
-		// camera (none = overlay, in pixels), a world object's through the main camera.
+		// camera (none = overlay, in pixels), a world object's (a RectTransform outside any canvas is
+		// one) through the main camera.
 		private static PointerEventData At(GameObject target)
 		{
 			Camera camera;
@@ -116,10 +117,10 @@ namespace UnityEngine.EventSystems
 		private static Vector2 ScreenPoint(GameObject target, out Camera camera)
 		{
 			Transform t = target.transform;
-			if (t is RectTransform)
+			Canvas canvas = t is RectTransform ? target.GetComponentInParent<Canvas>() : null;
+			if (canvas != null)
 			{
-				Canvas canvas = target.GetComponentInParent<Canvas>();
-				camera = canvas != null ? canvas.worldCamera : null;
+				camera = canvas.worldCamera;
 				return RectTransformUtility.WorldToScreenPoint(camera, t.position);
 			}
 			camera = Camera.main;

@@ -64,13 +64,18 @@ namespace UnityEngine
 			s_Pending.Add(key);
 		}
 
-		// Pointer stand-ins press/release the mouse; the edges show in the next frame.
+		// Pointer stand-ins press/release the mouse; the edges show in the next frame. A press released
+		// before a frame saw it (a click or drag, whose handlers run on release) shows as the release
+		// only, as in Unity, where frames have seen the press before.
 		internal static void SetMouseButton(int button, bool pressed)
 		{
 			if (pressed && !s_Mouse[button])
 				s_PendingDown[button] = true;
 			if (!pressed && s_Mouse[button])
+			{
 				s_PendingUp[button] = true;
+				s_PendingDown[button] = false;
+			}
 			s_Mouse[button] = pressed;
 		}
 
