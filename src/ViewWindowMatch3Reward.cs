@@ -357,6 +357,7 @@ public class ViewWindowMatch3Reward : WindowViewAdvertisement
 		int oldValue = m_CurrentAttempt;
 		m_CurrentAttempt = value;
 		TextEx.SetTextAndWrap(m_TextCurrentAttempt, m_CurrentAttempt.ToString(), false, Localization.IsIranStore());
+		UpadatePurchaseAttemptText();
 		int awardCount = 0;
 
 		for (int i = 0; i < m_ViewMatch3Reward.Length; i++)

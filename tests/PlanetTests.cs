@@ -48,6 +48,17 @@ public class PlanetTests
 
 	static string Windows(Play play) => string.Join(",", play.Do("tree").Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("Window") && !l.Contains("Controller")).Select(l => l.Split(' ')[0]));
 
+	/// <summary>Runs frames until the window shows (at most 20 s).</summary>
+	static void WaitFor(Play play, string window)
+	{
+		for (int i = 0; i < 40 && !Windows(play).Contains(window); i++)
+			play.Do("wait 0.5");
+	}
+
+	static int Soft => UserProfileRequest.LoadUserProfile().soft_currency_count;
+
+	static Vector3 At(Play play, string name) => play.Host.Find(name).transform.position;
+
 	[Fact]
 	public void PlanetMap_ShowsTheCurrentChapter_SpinsOnADrag_LockedChapterIsToBeContinued_PlayEndsTheTutorial()
 	{
@@ -94,15 +105,6 @@ public class PlanetTests
 		}
 	}
 
-	/// <summary>Runs frames until the window shows (at most 20 s).</summary>
-	static void WaitFor(Play play, string window)
-	{
-		for (int i = 0; i < 40 && !Windows(play).Contains(window); i++)
-			play.Do("wait 0.5");
-	}
-
-	static int Soft => UserProfileRequest.LoadUserProfile().soft_currency_count;
-
 	[Fact]
 	public void KingShells_StartsAtLevel20OnEnteringTheLocation_WinsCount_ThePhasePrizeIsCredited()
 	{
@@ -144,8 +146,6 @@ public class PlanetTests
 			Assert.Equal("Location_01_01", play.Scene);
 		}
 	}
-
-	static Vector3 At(Play play, string name) => play.Host.Find(name).transform.position;
 
 	[Fact]
 	public void ThreeSteps_StartWindowAtLevel30_OnTheMapAWonLevelMovesTheKittenAStep_ALostOneSendsItBack()

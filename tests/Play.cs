@@ -26,6 +26,9 @@ public class Play : IDisposable
 		NodeInspector.DialogueNodes.EventAllComplate.onFinishEventChain = null;
 		NodeInspector.DialogueNodes.EventAllComplate.onFinishTaskChain = null;
 		LevelDescription.Instance = null;
+		Match3TutorialManager.Instance.Destroy();
+		SwapAI.Instance.Destroy();
+		SimplePool.DestroyPool();
 		Host = new GameHost(DataPath, scene);
 	}
 
