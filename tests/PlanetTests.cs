@@ -135,7 +135,7 @@ public class PlanetTests
 				WaitFor(play, "WindowMatch3Win(Clone)");
 				Assert.Equal(win, GameEventManager.Instance.GetGameEventCondition(GameEventType.KING_SHELLS));
 				if (win == 2)
-					play.Do("click m_ButtonContinue", "wait 8", "click WindowToBeContinued(Clone)/buttonOk", "wait 1");
+					play.Do("click m_ButtonContinue", "wait 8");
 			}
 			int soft = Soft;
 			WaitFor(play, "WindowMatch3EventCongrats(Clone)");
