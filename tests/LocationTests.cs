@@ -149,13 +149,15 @@ public class LocationTests
 	}
 
 	[Fact]
-	public void DraggingMovesTheCameraWithinItsBorders_NotWhileAStoryPlays()
+	public void DraggingMovesTheCameraAndFlingsItOnWithinItsBorders_NotWhileAStoryPlays()
 	{
 		using (Play play = Play.InLocation())
 		{
-			play.Do("drag CameraMove Rock", "wait 1");
+			play.Do("drag CameraMove Rock");
+			float released = Camera.main.transform.position.x;
+			play.Do("wait 1");
 			float x = Camera.main.transform.position.x;
-			Assert.True(x < 0, "x = " + x);
+			Assert.True(x < released && released < 0, "flung on from " + released + " to " + x);
 			for (int i = 0; i < 10; i++)
 				play.Do("drag CameraMove Rock", "wait 1");
 			float border = Camera.main.transform.position.x;

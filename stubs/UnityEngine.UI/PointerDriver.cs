@@ -68,7 +68,10 @@ namespace UnityEngine.EventSystems
 				data.delta = step;
 				data.position = data.pressPosition + step * i;
 				Input.mousePosition = data.position;
-				handled |= ExecuteHierarchy<IDragHandler>(from, h => h.OnDrag(data)) != null;
+				// The last move comes with the release, which Unity's input module handles before any
+				// drag in that frame: the pointer moves, and the end of the drag sees its speed.
+				if (i < DragSteps)
+					handled |= ExecuteHierarchy<IDragHandler>(from, h => h.OnDrag(data)) != null;
 				if (i == DragSteps / 2)
 				{
 					handled |= ExecuteHierarchy<IPointerExitHandler>(from, h => h.OnPointerExit(data)) != null;
