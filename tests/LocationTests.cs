@@ -252,11 +252,14 @@ public class LocationTests
 	{
 		using (Play play = Play.InLocation(() => Done("Task_01", "Task_02")))
 		{
+			// Past the last level file, the start-level button offers the finished levels: level 1 is won again and again.
+			play.Do("click ButtonDebugLevelSelector", "type m_LevelInputField 15", "click m_ApplyButton");
 			bool[] played = new bool[4];
 			for (int win = 0; win < 4; win++)
 			{
-				BackgroundActionsManager.ScheduleBackgroundActionToPlay(BackgroundActionsManager.BackgroundActionsType.Match3LevelWin);
-				play.Do("click ButtonPlanets", "wait 6", "click ButtonPlay", "wait 8", "click WindowTaskSelect(Clone)/buttonClose", "wait 3");
+				play.Do("click ButtonStartLevel", "wait 1", "click levelSelectCellObject(Clone)/buttonOpen", "wait 1", "click m_ButtonStart", "wait 8");
+				play.Win();
+				play.Do("wait 3", "click m_ButtonContinue", "wait 8", "click WindowToBeContinued(Clone)/buttonOk", "wait 1", "click WindowTaskSelect(Clone)/buttonClose", "wait 3");
 				played[win] = play.Do("tree Fish_01").Contains("DialoguePopUp(Clone)") && play.Text("Fish_01/DialoguePopUp(Clone)/Text") == "Well played!";
 			}
 			Assert.Equal(new[] { true, false, false, true }, played);

@@ -43,9 +43,6 @@ public class PlanetTests
 		play.Do("down Cell(" + from + ")/Item(Clone)", "enter Cell(" + to + ")/Item(Clone)", "up Cell(" + to + ")/Item(Clone)", "wait 3");
 	}
 
-	/// <summary>The swap that lines up the three reds of the level files of this area (Level_20 and the event levels).</summary>
-	static void Win(Play play) => Swap(play, "2,6", "3,6");
-
 	static string Windows(Play play) => string.Join(",", play.Do("tree").Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("Window") && !l.Contains("Controller")).Select(l => l.Split(' ')[0]));
 
 	/// <summary>Runs frames until the window shows (at most 20 s).</summary>
@@ -119,7 +116,7 @@ public class PlanetTests
 
 			// Level 20 is won and its pearl bonus taken: the Win window shows the King Shell panel.
 			play.Do("click ButtonStartLevel", "wait 1", "click m_ButtonStart", "wait 8");
-			Win(play);
+			play.Win();
 			WaitFor(play, "WindowMatch3Reward(Clone)");
 			play.Do("wait 3", "click Shells/Shell1", "wait 2", "click Shells/Shell2", "wait 2", "click Shells/Shell3", "wait 3", "click m_ButtonClaimGO");
 			WaitFor(play, "WindowMatch3Win(Clone)");
@@ -131,7 +128,7 @@ public class PlanetTests
 			for (int win = 2; win <= 3; win++)
 			{
 				play.Do("click ButtonStartLevel", "wait 1", "click levelSelectCellObject(Clone)/buttonOpen", "wait 1", "click m_ButtonStart", "wait 8");
-				Win(play);
+				play.Win();
 				WaitFor(play, "WindowMatch3Win(Clone)");
 				Assert.Equal(win, GameEventManager.Instance.GetGameEventCondition(GameEventType.KING_SHELLS));
 				if (win == 2)
@@ -165,7 +162,7 @@ public class PlanetTests
 			Assert.Equal("Level 1 of 3", play.Text("WindowMatch3Intro(Clone)/m_TextHeader"));
 			play.Do("click m_ButtonStart", "wait 8");
 			Assert.Equal("Lv. 1 of 3", play.Text("HUD/Level"));
-			Win(play);
+			play.Win();
 			play.Do("wait 8");
 			Assert.Equal("GameEventThreeSteps", play.Scene);
 			Assert.Equal(At(play, "Map/Step_2/Point"), At(play, "Map/Kitten"));
@@ -192,7 +189,7 @@ public class PlanetTests
 			for (int step = 1; step <= 3; step++)
 			{
 				play.Do("click Map/Step_" + step, "wait 1", "click m_ButtonStart", "wait 8");
-				Win(play);
+				play.Win();
 				play.Do("wait 8");
 			}
 			Assert.Equal("GameEventThreeSteps", play.Scene);

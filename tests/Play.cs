@@ -54,6 +54,9 @@ public class Play : IDisposable
 		return output;
 	}
 
+	/// <summary>In a level whose board is Level_1's (Level_1, Level_20, the event levels): the swap that lines up the three reds and wins.</summary>
+	public void Win() => Do("down Cell(2,6)/Item(Clone)", "enter Cell(3,6)/Item(Clone)", "up Cell(3,6)/Item(Clone)", "wait 3");
+
 	public string Scene => Do("scene");
 
 	public string Text(string name) => Host.Find(name).GetComponent<Text>().text;
