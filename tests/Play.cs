@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -21,7 +22,8 @@ public class Play : IDisposable
 	/// <summary>Starts the program again on the same data folder.</summary>
 	public void Start(string scene = null)
 	{
-		// A new program starts with the game's statics fresh: no objects of a location left open, no story chain pending.
+		// A new program starts with the game's statics fresh: no objects of a location left open, no story chain pending,
+		// no music track remembered (the reroll that avoids repeating it draws from the seeded Random).
 		ObjectsManager.m_commonListGameObject.Clear();
 		NodeInspector.DialogueNodes.EventAllComplate.onFinishEventChain = null;
 		NodeInspector.DialogueNodes.EventAllComplate.onFinishTaskChain = null;
@@ -29,6 +31,7 @@ public class Play : IDisposable
 		Match3TutorialManager.Instance.Destroy();
 		SwapAI.Instance.Destroy();
 		SimplePool.DestroyPool();
+		typeof(AudioSystem.AudioPlayer).GetField("m_LastPlayedMusicFromList", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
 		Host = new GameHost(DataPath, scene);
 	}
 
