@@ -9,6 +9,17 @@ public class FlyStrategyItem : IFlyingPieceStrategy
 	private readonly float FLY_SPEED = 15f;
 	private readonly float HEIGHT_CURVE = GameBoardCell.CELL_SIZE;
 
+	public FlyStrategyItem()
+	{
+	}
+
+	/// <summary>The other pieces that arc to their target fly the same way at their own speed and height.</summary>
+	protected FlyStrategyItem(float flySpeed, float heightCurve)
+	{
+		FLY_SPEED = flySpeed;
+		HEIGHT_CURVE = heightCurve;
+	}
+
 	public void Fly(FlyingPieceBase flyingPiece, System.Action callBack)
 	{
 		Transform transform = flyingPiece.Transform;

@@ -1,22 +1,9 @@
-using DG.Tweening;
-using UnityEngine;
-
 /// <summary>
 /// A charge piece arcs from a destroyed combo to the charged booster button.
 /// </summary>
-public class FlyStrategyToChargedBooster : IFlyingPieceStrategy
+public class FlyStrategyToChargedBooster : FlyStrategyItem
 {
-	private readonly float FLY_SPEED = 20f;
-	private readonly float HEIGHT_CURVE = GameBoardCell.CELL_SIZE;
-
-	public void Fly(FlyingPieceBase flyingPiece, System.Action callBack)
+	public FlyStrategyToChargedBooster() : base(20f, GameBoardCell.CELL_SIZE)
 	{
-		Transform transform = flyingPiece.Transform;
-		Vector3 finish = flyingPiece.GetFinishPosition();
-		Vector3 end = new Vector3(finish.x, finish.y, transform.position.z);
-		float flyTime = flyingPiece.GetDistanceToFinish() / FLY_SPEED;
-		transform.DOScale(flyingPiece.GetFinishScale(), flyTime);
-		Vector3[] curvePoints = new Vector3[] { transform.localPosition, BezierPath.GetCurvePoint(transform.localPosition, end, HEIGHT_CURVE, 0.5f), end };
-		transform.DOLocalPath(curvePoints, flyTime, DG.Tweening.PathType.CatmullRom, PathMode.Ignore).SetEase(Ease.InOutQuad).OnComplete(() => callBack.Invoke());
 	}
 }
