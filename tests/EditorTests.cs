@@ -67,6 +67,7 @@ public class EditorTests
 			Paint(play, "Tools/Tool_WALL_VERTICAL_1", "1,1");
 			Paint(play, "Items/Tool_ITEM_3", "7,2");
 			Paint(play, "Tools/Tool_ITEM_COMBO_M", "8,2");
+			Paint(play, "Tools/Tool_EDIT_CELL", "0,0");
 			play.Do("click m_MoveLimitButtonDialogMenu", "type MoveLimitDialog/m_MoveLimitInputField 25", "click MoveLimitDialog/m_ConfirmButton");
 			play.Do("click m_LevelDifficultButtonDialog", "click LevelDifficultDialog/m_HardButton");
 			Goal(play, "VICTORY_TILE");

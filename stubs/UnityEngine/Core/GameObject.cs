@@ -116,10 +116,10 @@ namespace UnityEngine
 			return null;
 		}
 
-		// A placeholder object grows the concrete component it is asked for.
+		// A placeholder object grows the concrete engine component it is asked for (blank art, UI); the game's own components are declared.
 		internal Component Grow(Type type)
 		{
-			if (!m_Placeholder || m_Destroyed || type.IsAbstract || !typeof(Component).IsAssignableFrom(type))
+			if (!m_Placeholder || m_Destroyed || type.IsAbstract || !typeof(Component).IsAssignableFrom(type) || type.Assembly != typeof(Object).Assembly)
 				return null;
 			return AddComponent(type);
 		}
