@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Input, KeyCode, Touch and TouchPhase (Unity engine): keys pressed by the host for one frame,
-// the mouse set by the pointer stand-in; no touches, axes at 0.
+// the mouse set by the pointer stand-in, touches from the fingers the host holds; axes at 0.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -14,9 +15,11 @@ namespace UnityEngine
 		private static readonly bool[] s_PendingUp = new bool[3];
 		private static readonly bool[] s_Down = new bool[3];
 		private static readonly bool[] s_Up = new bool[3];
+		private static Vector2[] s_Fingers = new Vector2[0];
+		private static Touch[] s_Touches = new Touch[0];
 
 		public static Vector3 mousePosition { get; internal set; }
-		public static int touchCount => 0;
+		public static int touchCount => s_Touches.Length;
 
 		public static bool GetKey(KeyCode key)
 		{
@@ -55,7 +58,7 @@ namespace UnityEngine
 
 		public static Touch GetTouch(int index)
 		{
-			return default;
+			return s_Touches[index];
 		}
 
 		// The key is down during the next frame and up in the one after.
@@ -79,8 +82,21 @@ namespace UnityEngine
 			s_Mouse[button] = pressed;
 		}
 
+		// The fingers held from the next frame on (none: lifted). As in Unity, a new finger begins, a held one
+		// moves by its delta or stays, and lifted ones end in the next frame and are gone in the one after.
+		internal static void SetFingers(Vector2[] fingers)
+		{
+			s_Fingers = fingers;
+		}
+
 		internal static void NextFrame()
 		{
+			Touch[] held = s_Touches.Where(t => t.phase != TouchPhase.Ended).ToArray();
+			if (s_Fingers.Length == 0)
+				s_Touches = held.Select(t => new Touch { position = t.position, phase = TouchPhase.Ended }).ToArray();
+			else
+				s_Touches = s_Fingers.Select((p, i) => i >= held.Length ? new Touch { position = p, phase = TouchPhase.Began }
+					: new Touch { position = p, deltaPosition = p - held[i].position, phase = p == held[i].position ? TouchPhase.Stationary : TouchPhase.Moved }).ToArray();
 			s_Previous = s_Held;
 			s_Held = new HashSet<KeyCode>(s_Pending);
 			s_Pending.Clear();
@@ -100,6 +116,8 @@ namespace UnityEngine
 			for (int i = 0; i < 3; i++)
 				s_Mouse[i] = s_PendingDown[i] = s_PendingUp[i] = s_Down[i] = s_Up[i] = false;
 			mousePosition = Vector3.zero;
+			s_Fingers = new Vector2[0];
+			s_Touches = new Touch[0];
 		}
 	}
 
@@ -113,7 +131,9 @@ namespace UnityEngine
 	public enum TouchPhase
 	{
 		Began,
-		Moved
+		Moved,
+		Stationary,
+		Ended
 	}
 
 	public enum KeyCode

@@ -100,6 +100,11 @@ namespace UnityEngine
 			Input.Press(key);
 		}
 
+		public static void SetFingers(params Vector2[] fingers)
+		{
+			Input.SetFingers(fingers);
+		}
+
 		public static void SendApplicationPause(bool paused)
 		{
 			foreach (Behaviour b in s_Behaviours.ToArray())
