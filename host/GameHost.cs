@@ -55,6 +55,9 @@ public class GameHost
 					string[] ends = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 					PointerDriver.Drag(Find(ends[0]), Find(ends[1]));
 					return Frames(1);
+				case "pinch":
+					string[] pinch = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+					return Pinch(Find(pinch[0]), float.Parse(pinch[1], CultureInfo.InvariantCulture));
 				case "key": StubEngine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true)); return Frames(1);
 				case "type": return Type(arg);
 				case "pause": StubEngine.SendApplicationPause(true); return Frames(1);
@@ -100,6 +103,24 @@ public class GameHost
 		return Frames(1);
 	}
 
+	// Two fingers press on target around the screen's centre, move apart by pixels (together if negative)
+	// at 20 px a frame, from 100 px apart (100 + |pixels| when they close), and lift.
+	string Pinch(GameObject target, float pixels)
+	{
+		int steps = Math.Max(1, (int)Math.Abs(pixels) / 20);
+		Vector2 centre = new Vector2(Screen.width, Screen.height) / 2f;
+		PointerDriver.Down(target);
+		for (int i = 0; i <= steps; i++)
+		{
+			Vector2 half = new Vector2(50f + Math.Max(0f, -pixels) / 2f + pixels / 2f * i / steps, 0f);
+			StubEngine.SetFingers(centre - half, centre + half);
+			Frames(1);
+		}
+		StubEngine.SetFingers();
+		PointerDriver.Up(target);
+		return Frames(2);
+	}
+
 	public string Tree(string name)
 	{
 		StringBuilder text = new StringBuilder();
@@ -122,6 +143,7 @@ public class GameHost
 			else if (c is InputField f) part += "=\"" + f.text + "\"";
 			else if (c is Toggle g) part += "=" + (g.isOn ? "on" : "off");
 			else if (c is Slider s) part += "=" + s.value.ToString(CultureInfo.InvariantCulture);
+			else if (c is Camera m) part += "=" + m.transform.position + " fov=" + m.fieldOfView.ToString("F1", CultureInfo.InvariantCulture);
 			parts.Add(part);
 		}
 		if (parts.Count > 0)

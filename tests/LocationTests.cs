@@ -149,7 +149,7 @@ public class LocationTests
 	}
 
 	[Fact]
-	public void DraggingMovesTheCameraAndFlingsItOnWithinItsBorders_NotWhileAStoryPlays()
+	public void DraggingMovesTheCameraAndFlingsItOnWithinItsBorders_APinchZoomsWithinItsLimits_NotWhileAStoryPlays()
 	{
 		using (Play play = Play.InLocation())
 		{
@@ -164,6 +164,16 @@ public class LocationTests
 			Assert.True(border < x, "border = " + border);
 			play.Do("drag CameraMove Rock", "wait 1");
 			Assert.Equal(border, Camera.main.transform.position.x, 3);
+
+			// Fingers apart zoom in until the field of view passes minSizeZoom (8), together out until it passes the
+			// start; lifted, it settles 1 inside.
+			float rest = Camera.main.fieldOfView;
+			play.Do("pinch CameraMove 1000");
+			Assert.InRange(Camera.main.fieldOfView, 7f, 8.3f);
+			play.Do("wait 1", "pinch CameraMove -1000");
+			Assert.InRange(Camera.main.fieldOfView, rest + 0.5f, rest + 2f);
+			play.Do("wait 1");
+			Assert.Equal(rest, Camera.main.fieldOfView, 3);
 
 			play.Do(Lines(DO_TASK, "wait 2"));
 			Vector3 inStory = Camera.main.transform.position;
