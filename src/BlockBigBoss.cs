@@ -28,7 +28,13 @@ public class BlockBigBoss : BlockTrash
 
 	public override bool DestroyGamePiece(GameBoardCell cell, WhoDestroyMeType whoDestroyMeType = WhoDestroyMeType.NONE, Direction direction = new Direction())
 	{
-		return whoDestroyMeType == WhoDestroyMeType.NONE && base.DestroyGamePiece(cell, whoDestroyMeType, direction);
+		if (whoDestroyMeType != WhoDestroyMeType.NONE)
+		{
+			return false;
+		}
+		bool destroyed = base.DestroyGamePiece(cell, whoDestroyMeType, direction);
+		Match3Manager.Instance.UpdateBigBlockBossSliderUI(destroyed ? 0f : (float)LifeGameBoardPiece / Match3Manager.Instance.GameBoard.BossDataLife);
+		return destroyed;
 	}
 
 	protected override void AddVictory()

@@ -213,6 +213,24 @@ public class Match3Tests
 	}
 
 	[Fact]
+	public void EachPieceOfTheBossColourHitsTheBoss_ItsBarFallsAndHidesWhenItIsGone()
+	{
+		using (Play play = Level(() => SetLevel(14)))
+		{
+			UnityEngine.UI.Slider bar = play.Host.Find("HUD/Boss/Slider").GetComponent<UnityEngine.UI.Slider>();
+			Assert.Equal(1f, bar.value);
+			for (int i = 0; i < 15 && BlockBigBoss.BLOCK_BIG_BOSS != null; i++)
+			{
+				Swap(play, FindSwap(true));
+				play.Do("wait 2");
+				Assert.Equal(BlockBigBoss.BLOCK_BIG_BOSS == null ? 0f : BlockBigBoss.BLOCK_BIG_BOSS.LifeGameBoardPiece / 4f, bar.value);
+			}
+			Assert.Null(BlockBigBoss.BLOCK_BIG_BOSS);
+			Assert.False(bar.gameObject.activeInHierarchy);
+		}
+	}
+
+	[Fact]
 	public void TheHammerBreaksThePieceTappedAndTakesOneFromTheBoosterTable()
 	{
 		// The charged piece is a move, so the stripes stay as they are.
