@@ -111,7 +111,7 @@ public class GameHost
 
 	static void Print(Transform node, int depth, StringBuilder text)
 	{
-		text.Append(' ', depth * 2).Append(node.name);
+		text.Append(' ', depth * 2).Append(StubEngine.NumberedName(node.gameObject));
 		List<string> parts = new List<string>();
 		foreach (Component c in node.GetComponents<Component>())
 		{

@@ -244,15 +244,15 @@ public class Match3Tests
 	[Fact]
 	public void WithNoBoosterLeftTheHudOpensTheShop_BuyingTakesHardCurrencyAndAddsIt()
 	{
-		using (Play play = Custom(900, Stripes(), before: () => SetBooster(eBooster.booster_ChangeItem, 0)))
+		using (Play play = Custom(900, Stripes(), before: () => SetBooster(eBooster.booster_Hummer, 0)))
 		{
-			play.Do("click HUD/Boosters/Change", "wait 1");
+			play.Do("click HUD/Boosters/Hammer", "wait 1");
 			Assert.Equal("50", play.Text("WindowShop(Clone)/textCurrentHard"));
-			play.Do("click contentGroup2Transform/buyBoosterCellObject(Clone)/buttonBuy", "wait 1");
-			Assert.Equal(("40", "1"), (play.Text("WindowShop(Clone)/textCurrentHard"), play.Text("contentGroup2Transform/buyBoosterCellObject(Clone)/textBoosterCount")));
-			Assert.Equal((40, 1), (Stored.head_currency_count, Booster(eBooster.booster_ChangeItem)));
+			play.Do("click contentGroup2Transform/buyBoosterCellObject(Clone)#2/buttonBuy", "wait 1");
+			Assert.Equal(("40", "1"), (play.Text("WindowShop(Clone)/textCurrentHard"), play.Text("contentGroup2Transform/buyBoosterCellObject(Clone)#2/textBoosterCount")));
+			Assert.Equal((40, 1), (Stored.head_currency_count, Booster(eBooster.booster_Hummer)));
 			play.Do("click WindowShop(Clone)/buttonClose", "wait 1");
-			Assert.Equal((State.Playing, "1"), (Match3Manager.Instance.GameState, play.Text("m_BoosterTextChange")));
+			Assert.Equal((State.Playing, "1"), (Match3Manager.Instance.GameState, play.Text("m_BoosterTextHammer")));
 		}
 	}
 

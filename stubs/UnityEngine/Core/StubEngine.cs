@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -121,7 +122,8 @@ namespace UnityEngine
 			return go;
 		}
 
-		// The first active object with this name, or whose path ends with "a/b" (a leading "/" = from a root).
+		// The first active object with this name, or whose path ends with "a/b" (a leading "/" = from a root);
+		// "Name#2" is the second of the active siblings named Name.
 		public static GameObject Find(string nameOrPath)
 		{
 			string[] parts = nameOrPath.Trim('/').Split('/');
@@ -129,7 +131,7 @@ namespace UnityEngine
 			{
 				Transform t = go.m_Transform;
 				int i = parts.Length - 1;
-				while (i >= 0 && t != null && t.m_GameObject.m_Name == parts[i])
+				while (i >= 0 && t != null && (t.m_GameObject.m_Name == parts[i] || parts[i].Contains('#') && NumberedName(t.m_GameObject) == parts[i]))
 				{
 					t = t.m_Parent;
 					i--;
@@ -138,6 +140,14 @@ namespace UnityEngine
 					return go;
 			}
 			return null;
+		}
+
+		// The name as Find takes it: "Name#n" for the n-th (n > 1) of the active siblings named Name.
+		public static string NumberedName(GameObject go)
+		{
+			IEnumerable<GameObject> siblings = go.m_Transform.m_Parent == null ? s_Roots : go.m_Transform.m_Parent.m_Children.Select(t => t.m_GameObject);
+			int before = siblings.TakeWhile(o => !ReferenceEquals(o, go)).Count(o => o.m_Name == go.m_Name && o.m_ActiveSelf && !o.m_Destroyed);
+			return before == 0 ? go.m_Name : go.m_Name + "#" + (before + 1);
 		}
 
 		// Runs one frame in Unity's order.
