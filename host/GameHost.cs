@@ -95,8 +95,15 @@ public class GameHost
 		InputField field = Find(name).GetComponentInChildren<InputField>();
 		if (field == null)
 			throw new HostException("'" + name + "' has no InputField");
-		field.text = space < 0 ? "" : arg.Substring(space + 1);
-		field.onEndEdit.Invoke(field.text);
+		try
+		{
+			field.text = space < 0 ? "" : arg.Substring(space + 1);
+			field.onEndEdit.Invoke(field.text);
+		}
+		catch (Exception e)
+		{
+			Debug.LogError(e.ToString());
+		}
 		return Frames(1);
 	}
 
