@@ -15,5 +15,6 @@ public class ViewButtonDebugLevelSelector : MonoBehaviour
 	{
 		WrapperUISound.Instance.PlaySound_ButtonClick();
 		UnityPoolManager.Instance.Pop(LoadWindowManager.eWindowNameInLocation.WindowDebugLevelSelector);
+		(UnityPoolManager.Instance.GetBaseWindowObject<ViewWindowControllerBase>(LoadWindowManager.eWindowNameInLocation.WindowDebugLevelSelector).GetViewWindow() as ViewWindowDebugLevelSelector).buttonStartLevel = FindObjectOfType<ViewButtonStartLevel>().gameObject;
 	}
 }

@@ -114,6 +114,7 @@ public class CommonTests
 		using (Play play = Play.InLocation())
 		{
 			play.Do("click ButtonDebugLevelSelector", "wait 1", "type m_LevelInputField 5", "click m_ApplyButton", "wait 1");
+			Assert.Equal("5", play.Text("ButtonStartLevel/m_numberLevel"));
 			play.Do("click ButtonDebugLevelSelector", "wait 1", "click addSoftButton", "click addHardButton", "type locationInputField 2", "click applyUnlockButton");
 			Assert.Contains("m_LevelInputField [InputField=\"5\"]", play.Do("tree WindowDebugLevelSelector(Clone)"));
 			Assert.Equal("600", play.Text("m_LabelCountSoftCurrency"));
