@@ -98,8 +98,15 @@ public class GameHost
 		InputField field = Find(name).GetComponentInChildren<InputField>();
 		if (field == null)
 			throw new HostException("'" + name + "' has no InputField");
-		field.text = space < 0 ? "" : arg.Substring(space + 1);
-		field.onEndEdit.Invoke(field.text);
+		try
+		{
+			field.text = space < 0 ? "" : arg.Substring(space + 1);
+			field.onEndEdit.Invoke(field.text);
+		}
+		catch (Exception e)
+		{
+			Debug.LogError(e.ToString());
+		}
 		return Frames(1);
 	}
 
@@ -132,7 +139,7 @@ public class GameHost
 
 	static void Print(Transform node, int depth, StringBuilder text)
 	{
-		text.Append(' ', depth * 2).Append(node.name);
+		text.Append(' ', depth * 2).Append(StubEngine.NumberedName(node.gameObject));
 		List<string> parts = new List<string>();
 		foreach (Component c in node.GetComponents<Component>())
 		{
