@@ -22,9 +22,7 @@ namespace UnityEngine
 		public static bool isPlaying => true;
 		public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.Normal;
 
-		// This machine's test server counts as the network when an address is set.
-		public static NetworkReachability internetReachability =>
-			string.IsNullOrEmpty(StubEngine.HttpBaseAddress) ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
+		public static NetworkReachability internetReachability => NetworkReachability.NotReachable;
 
 		public static void OpenURL(string url)
 		{

@@ -38,7 +38,6 @@ namespace UnityEngine
 		public static SystemLanguage SystemLanguage { get; set; } = SystemLanguage.English;
 		public static int ScreenWidth { get; set; } = 1920;
 		public static int ScreenHeight { get; set; } = 1080;
-		public static string HttpBaseAddress { get; set; }
 		public static float VideoLength { get; set; } = 2f;
 		public static bool QuitRequested { get; internal set; }
 

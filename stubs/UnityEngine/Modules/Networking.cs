@@ -1,18 +1,13 @@
-// Stand-in for UnityEngine.Networking.UnityWebRequest/DownloadHandler and UnityEngine.WWW (Unity engine): file:// URLs read the file, http(s) URLs go to StubEngine.HttpBaseAddress; a request is complete once sent.
+// Stand-in for UnityEngine.Networking.UnityWebRequest/DownloadHandler and UnityEngine.WWW (Unity engine): file:// URLs read the file, http(s) URLs fail as with no network; a request is complete once sent.
 using System;
 using System.IO;
-using System.Net.Http;
 using System.Text;
-using System.Threading.Tasks;
 
 namespace UnityEngine.Networking
 {
-	// One GET, done at once so that runs stay repeatable: the scheme and host of an http(s) URL are
-	// replaced by StubEngine.HttpBaseAddress; any other URL names a file.
+	// One GET, done at once so that runs stay repeatable: an http(s) URL finds no network; any other URL names a file.
 	internal static class WebFetch
 	{
-		private static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
-
 		public static string FilePath(string url)
 		{
 			if (url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || url.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
@@ -37,25 +32,8 @@ namespace UnityEngine.Networking
 				error = "Cannot open file " + path;
 				return new byte[0];
 			}
-			try
-			{
-				if (string.IsNullOrEmpty(StubEngine.HttpBaseAddress))
-					throw new HttpRequestException();
-				string target = StubEngine.HttpBaseAddress.TrimEnd('/') + new Uri(url).PathAndQuery;
-				using (HttpResponseMessage response = s_Client.Send(new HttpRequestMessage(HttpMethod.Get, target)))
-				{
-					MemoryStream body = new MemoryStream();
-					response.Content.ReadAsStream().CopyTo(body);
-					if (!response.IsSuccessStatusCode)
-						error = "HTTP/1.1 " + (int)response.StatusCode + " " + response.ReasonPhrase;
-					return body.ToArray();
-				}
-			}
-			catch (Exception e) when (e is HttpRequestException || e is TaskCanceledException || e is UriFormatException)
-			{
-				error = "Cannot connect to destination host";
-				return new byte[0];
-			}
+			error = "Cannot connect to destination host";
+			return new byte[0];
 		}
 
 		public static string Text(byte[] data)
