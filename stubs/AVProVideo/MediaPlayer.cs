@@ -24,11 +24,6 @@ namespace RenderHeads.Media.AVProVideo
 			m_Listeners.Add(listener);
 		}
 
-		public void RemoveListener(Action<MediaPlayer, EventType, ErrorCode> listener)
-		{
-			m_Listeners.Remove(listener);
-		}
-
 		public void Invoke(MediaPlayer player, EventType type, ErrorCode errorCode)
 		{
 			foreach (Action<MediaPlayer, EventType, ErrorCode> listener in m_Listeners.ToArray())

@@ -12,7 +12,6 @@ namespace DG.Tweening.Plugins.Options
 
 	public struct PathOptions
 	{
-		public PathMode mode;
 		public OrientType orientType;
 		public float lookAhead;
 		public Vector3? up;

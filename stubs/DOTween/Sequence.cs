@@ -8,7 +8,6 @@ namespace DG.Tweening
 	public sealed class Sequence : Tween
 	{
 		private readonly List<ABSSequentiable> m_Items = new List<ABSSequentiable>();
-		private float m_LastAt;
 
 		internal Sequence() : base(null, 0f)
 		{
@@ -16,7 +15,7 @@ namespace DG.Tweening
 		}
 
 		// As in DOTween, nothing can be added once the sequence has started or been killed: the tween then stays on its own.
-		internal Sequence Insert(float at, Tween t, bool prepend = false)
+		internal Sequence Insert(float at, Tween t)
 		{
 			if (!m_Active || m_StartedUp || m_Time > 0f || t == null || !t.m_Active || t.m_Sequence != null || t == this)
 			{
@@ -29,12 +28,6 @@ namespace DG.Tweening
 			{
 				t.m_Loops = 1;
 			}
-			if (prepend)
-			{
-				m_Items.ForEach(item => item.m_Position += t.Span);
-				m_Duration += t.Span;
-			}
-			m_LastAt = at;
 			t.m_Position = at;
 			m_Items.Add(t);
 			m_Duration = Math.Max(m_Duration, at + t.Span);
@@ -43,7 +36,6 @@ namespace DG.Tweening
 
 		internal Sequence AddInterval(float interval)
 		{
-			m_LastAt = m_Duration;
 			m_Duration += interval;
 			return this;
 		}
@@ -52,15 +44,9 @@ namespace DG.Tweening
 		{
 			if (m_Active && !m_StartedUp)
 			{
-				m_LastAt = m_Duration;
 				m_Items.Add(new SequenceCallback { m_Position = m_Duration, m_Callback = callback });
 			}
 			return this;
-		}
-
-		internal float LastAt
-		{
-			get { return m_LastAt; }
 		}
 
 		internal override void Startup()

@@ -157,7 +157,6 @@ namespace DG.Tweening
 		{
 			Path path = null;
 			TweenerCore<Vector3, Path, PathOptions> t = new TweenerCore<Vector3, Path, PathOptions>(target, duration);
-			t.plugOptions.mode = mode;
 			t.m_Init = () => path = new Path(type, local ? target.localPosition : target.position, waypoints, resolution);
 			t.m_Length = () => path.length;
 			t.m_Apply = p =>

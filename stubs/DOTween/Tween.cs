@@ -42,15 +42,12 @@ namespace DG.Tweening
 		internal Ease m_Ease = Ease.OutQuad;
 		internal AnimationCurve m_EaseCurve;
 		internal bool m_SpeedBased;
-		internal bool m_Relative;
 		internal bool m_AutoKill = true;
-		internal bool m_Unscaled;
-		internal TweenCallback m_OnStart, m_OnUpdate, m_OnStepComplete, m_OnComplete, m_OnKill;
+		internal TweenCallback m_OnUpdate, m_OnComplete, m_OnKill;
 		internal bool m_Active = true;
 		internal bool m_Playing = true;
 		internal bool m_Complete;
 		internal bool m_StartedUp;
-		internal bool m_FiredStart;
 		internal Sequence m_Sequence;
 		internal float m_Time;
 		internal int m_CompletedLoops;
@@ -90,7 +87,7 @@ namespace DG.Tweening
 				DoKill(false, true);
 				return;
 			}
-			m_Time += (m_Unscaled ? Time.unscaledDeltaTime : Time.deltaTime) * timeScale;
+			m_Time += Time.deltaTime * timeScale;
 			Goto(m_Time);
 		}
 
@@ -115,20 +112,12 @@ namespace DG.Tweening
 				Lost(e);
 				return;
 			}
-			if (!m_FiredStart)
-			{
-				m_FiredStart = true;
-				if (!Fire(m_OnStart))
-				{
-					return;
-				}
-			}
 			bool done = m_Loops >= 0 && p >= m_Duration * m_Loops;
 			int loop = done ? Math.Max(m_Loops - 1, 0) : m_Duration > 0f ? (int)(p / m_Duration) : 0;
 			while (m_CompletedLoops < loop)
 			{
 				m_CompletedLoops++;
-				if (!SafeApply(1f) || !Fire(m_OnStepComplete))
+				if (!SafeApply(1f))
 				{
 					return;
 				}
@@ -139,7 +128,7 @@ namespace DG.Tweening
 				return;
 			}
 			m_Complete = true;
-			if (Fire(m_OnStepComplete) && Fire(m_OnComplete) && m_AutoKill && m_Sequence == null)
+			if (Fire(m_OnComplete) && m_AutoKill && m_Sequence == null)
 			{
 				DoKill(false);
 			}
@@ -259,23 +248,23 @@ namespace DG.Tweening
 
 		internal static Tweener Float(object target, Func<float> get, Action<float> set, float end, float duration)
 		{
-			return Value(new Tweener(target, duration), get, set, end, (a, b, p) => a + (b - a) * p, (a, b) => a + b, (a, b) => Math.Abs(b - a));
+			return Value(new Tweener(target, duration), get, set, end, (a, b, p) => a + (b - a) * p, (a, b) => Math.Abs(b - a));
 		}
 
 		internal static Tweener Vector(object target, Func<Vector3> get, Action<Vector3> set, Vector3 end, float duration)
 		{
-			return Value(new Tweener(target, duration), get, set, end, (a, b, p) => a + (b - a) * p, (a, b) => a + b, Vector3.Distance);
+			return Value(new Tweener(target, duration), get, set, end, (a, b, p) => a + (b - a) * p, Vector3.Distance);
 		}
 
 		// Wires a tween of one value from where it is when the tween starts (or from the From() value) to end.
-		internal static Tweener Value<T>(Tweener t, Func<T> get, Action<T> set, T end, Func<T, T, float, T> lerp, Func<T, T, T> add, Func<T, T, float> distance)
+		internal static Tweener Value<T>(Tweener t, Func<T> get, Action<T> set, T end, Func<T, T, float, T> lerp, Func<T, T, float> distance)
 		{
 			T from = default(T), to = end;
 			bool fromSet = false;
 			t.m_SetFrom = () =>
 			{
 				to = get();
-				from = t.m_Relative ? add(to, end) : end;
+				from = end;
 				fromSet = true;
 				set(from);
 			};
@@ -286,7 +275,7 @@ namespace DG.Tweening
 					return;
 				}
 				from = get();
-				to = t.m_Relative ? add(from, end) : end;
+				to = end;
 			};
 			if (distance != null)
 			{

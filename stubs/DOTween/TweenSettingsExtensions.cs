@@ -65,18 +65,6 @@ namespace DG.Tweening
 			return t;
 		}
 
-		public static T SetRelative<T>(this T t, bool isRelative = true) where T : Tween
-		{
-			if (Live(t) && !t.m_StartedUp) t.m_Relative = isRelative;
-			return t;
-		}
-
-		public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween
-		{
-			if (Live(t)) t.m_Unscaled = isIndependentUpdate;
-			return t;
-		}
-
 		// The target jumps to the given value now and tweens back to where it was.
 		public static T From<T>(this T t) where T : Tweener
 		{
@@ -84,21 +72,9 @@ namespace DG.Tweening
 			return t;
 		}
 
-		public static T OnStart<T>(this T t, TweenCallback action) where T : Tween
-		{
-			if (Live(t)) t.m_OnStart = action;
-			return t;
-		}
-
 		public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween
 		{
 			if (Live(t)) t.m_OnUpdate = action;
-			return t;
-		}
-
-		public static T OnStepComplete<T>(this T t, TweenCallback action) where T : Tween
-		{
-			if (Live(t)) t.m_OnStepComplete = action;
 			return t;
 		}
 
@@ -117,21 +93,6 @@ namespace DG.Tweening
 		public static Sequence Append(this Sequence s, Tween t)
 		{
 			return Live(s) ? s.Insert(s.m_Duration, t) : s;
-		}
-
-		public static Sequence Join(this Sequence s, Tween t)
-		{
-			return Live(s) ? s.Insert(s.LastAt, t) : s;
-		}
-
-		public static Sequence Insert(this Sequence s, float atPosition, Tween t)
-		{
-			return Live(s) ? s.Insert(atPosition, t) : s;
-		}
-
-		public static Sequence Prepend(this Sequence s, Tween t)
-		{
-			return Live(s) ? s.Insert(0f, t, true) : s;
 		}
 
 		public static Sequence AppendInterval(this Sequence s, float interval)

@@ -14,10 +14,6 @@ namespace UnityEngine.UI
 			get { return m_Material == null ? (m_Material = new Material()) : m_Material; }
 			set { m_Material = value; }
 		}
-
-		public virtual void SetNativeSize()
-		{
-		}
 	}
 
 	public abstract class MaskableGraphic : Graphic
@@ -52,7 +48,7 @@ namespace UnityEngine.UI
 		}
 
 		// The rectangle takes the sprite's pixel size.
-		public override void SetNativeSize()
+		public void SetNativeSize()
 		{
 			RectTransform rt = transform as RectTransform;
 			if (m_Sprite != null && rt != null)

@@ -45,12 +45,6 @@ namespace UnityEngine.EventSystems
 			return ExecuteHierarchy<IPointerEnterHandler>(target, h => h.OnPointerEnter(data)) != null;
 		}
 
-		public static bool Exit(GameObject target)
-		{
-			PointerEventData data = At(target);
-			return ExecuteHierarchy<IPointerExitHandler>(target, h => h.OnPointerExit(data)) != null;
-		}
-
 		// Enter and press on from, begin drag, move in a few steps to to (leaving from and entering
 		// to half way), release on from, drop on to, end drag on from.
 		public static bool Drag(GameObject from, GameObject to)

@@ -41,9 +41,6 @@ namespace UnityEngine
 		public static float VideoLength { get; set; } = 2f;
 		public static bool QuitRequested { get; internal set; }
 
-		// Raised once a frame after the coroutines, before LateUpdate.
-		public static event Action Frame;
-
 		internal static readonly List<GameObject> s_Roots = new List<GameObject>();
 		internal static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
 		internal static readonly List<PendingInvoke> s_Invokes = new List<PendingInvoke>();
@@ -158,14 +155,6 @@ namespace UnityEngine
 			CallAll(Msg.Update);
 			RunInvokes();
 			ResumeAll(Coroutine.Wait.Frame);
-			try
-			{
-				Frame?.Invoke();
-			}
-			catch (Exception e)
-			{
-				Debug.LogError(e.ToString());
-			}
 			CallAll(Msg.LateUpdate);
 			ResumeAll(Coroutine.Wait.EndOfFrame);
 			ProcessDestroys();

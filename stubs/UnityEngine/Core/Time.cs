@@ -7,12 +7,10 @@ namespace UnityEngine
 		internal static double s_Time;
 		internal static double s_UnscaledTime;
 		internal static float s_DeltaTime;
-		private static float s_UnscaledDeltaTime;
 
 		public static float time => (float)s_Time;
 		public static float deltaTime => s_DeltaTime;
 		public static float unscaledTime => (float)s_UnscaledTime;
-		public static float unscaledDeltaTime => s_UnscaledDeltaTime;
 		public static float realtimeSinceStartup => (float)s_UnscaledTime;
 		public static float fixedDeltaTime { get; set; } = Step;
 		public static float timeScale { get; set; } = 1f;
@@ -21,7 +19,6 @@ namespace UnityEngine
 		internal static void Advance()
 		{
 			frameCount++;
-			s_UnscaledDeltaTime = Step;
 			s_DeltaTime = Step * timeScale;
 			s_UnscaledTime += Step;
 			s_Time += s_DeltaTime;
@@ -30,7 +27,7 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			s_Time = s_UnscaledTime = 0;
-			s_DeltaTime = s_UnscaledDeltaTime = 0f;
+			s_DeltaTime = 0f;
 			fixedDeltaTime = Step;
 			timeScale = 1f;
 			frameCount = 0;

@@ -9,7 +9,6 @@ namespace UnityEngine
 
 	public class AnimationClip : Object
 	{
-		public float length { get; internal set; } = 1f;
 	}
 
 	public class AnimatorControllerParameter
@@ -21,15 +20,13 @@ namespace UnityEngine
 	{
 		private readonly string m_Name;
 
-		internal AnimatorStateInfo(string name, float length, float normalizedTime)
+		internal AnimatorStateInfo(string name, float length)
 		{
 			m_Name = name;
 			this.length = length;
-			this.normalizedTime = normalizedTime;
 		}
 
 		public float length { get; }
-		public float normalizedTime { get; }
 
 		public bool IsName(string name)
 		{
@@ -139,10 +136,9 @@ namespace UnityEngine
 			{
 				m_TriggeredState = null;
 				m_StateStart += StateLength / speed;
-				normalizedTime -= 1f;
 			}
 			string state = m_TriggeredState ?? m_PlayedState;
-			return new AnimatorStateInfo(state, StateLength, normalizedTime);
+			return new AnimatorStateInfo(state, StateLength);
 		}
 
 		private void Enter(string state, float normalizedTime)

@@ -5,7 +5,6 @@ namespace UnityEngine
 	{
 		private const float PixelsPerUnit = 100f;
 
-		public Texture2D texture { get; private set; }
 		public Rect rect { get; private set; } = new Rect(0f, 0f, 100f, 100f);
 		// Pivot in pixels from the rectangle's bottom-left corner.
 		public Vector2 pivot { get; private set; } = new Vector2(50f, 50f);
@@ -21,7 +20,7 @@ namespace UnityEngine
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
 		{
-			return new Sprite { texture = texture, rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height) };
+			return new Sprite { rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height) };
 		}
 	}
 }
