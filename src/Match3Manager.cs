@@ -1534,7 +1534,7 @@ public class Match3Manager : MonoBehaviour
         if (m_IsFirstSwapComplete)
         {
             PlayerPrefs.SetInt(PLAYER_PREFS_M3_GAME_PAUSED_AND_USER_KILL_APP, 0);
-            Profile.GetProfileModel.life_count = Math.Max(0, Profile.GetProfileModel.life_count - 1);
+            Profile.GetProfileModel.life_count--;
             Profile.UpdateProfile();
             Profile.onEditLifeCount?.Invoke();
         }
