@@ -46,6 +46,7 @@ public class CommonTests
 			play.Start("GameLoading");
 			play.Do("wait 3");
 			Assert.Equal("Играть", play.Text("m_TextPlay"));
+			Assert.Equal("", Localization.GetLocalizationStrign("No_Such_Key"));
 		}
 	}
 

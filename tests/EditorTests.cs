@@ -1,5 +1,4 @@
 using System.IO;
-using UnityEngine;
 using Xunit;
 
 /// <summary>Jobs 21-23: the level editor's files, painting and settings, play-test and return.</summary>
@@ -10,14 +9,7 @@ public class EditorTests
 	static Play Editor()
 	{
 		Play play = new Play("Match3Editor");
-		string copy = Path.Combine(play.DataPath, "StreamingAssets");
-		foreach (string file in Directory.GetFiles(StubEngine.StreamingAssetsPath, "*", SearchOption.AllDirectories))
-		{
-			string target = Path.Combine(copy, Path.GetRelativePath(StubEngine.StreamingAssetsPath, file));
-			Directory.CreateDirectory(Path.GetDirectoryName(target));
-			File.Copy(file, target);
-		}
-		StubEngine.StreamingAssetsPath = copy;
+		Play.CopyStreamingAssets();
 		play.Do("wait 1", "click m_NewButtonMainMenu", "click m_CreateButton");
 		return play;
 	}

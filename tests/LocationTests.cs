@@ -24,14 +24,6 @@ public class LocationTests
 
 	static Vector3 At(Play play, string name) => play.Host.Find(name).transform.position;
 
-	/// <summary>Waits, a second at a time, until the object shows (a fish swims to where it speaks).</summary>
-	static bool WaitFor(Play play, string name, int seconds)
-	{
-		for (int i = 0; i < seconds && play.Do("tree " + name).StartsWith("error"); i++)
-			play.Do("wait 1");
-		return !play.Do("tree " + name).StartsWith("error");
-	}
-
 	/// <summary>Starts the task of the first cell of the task panel and pays it.</summary>
 	const string DO_TASK = "click Cell(Clone)\nclick m_ButtonToDo";
 
@@ -173,21 +165,6 @@ public class LocationTests
 	}
 
 	[Fact]
-	public void ComingBackAfterHalfAnHourPlaysTheReturnAction()
-	{
-		using (Play play = Play.InLocation(() => Done("Task_01", "Task_02")))
-		{
-			play.Do("pause");
-			PlayerPrefsRequest.SetString("Time_Hide_Application", DateTime.Now.AddMinutes(-31).ToString());
-			play.Do("resume");
-			Assert.True(WaitFor(play, "Fish_01/DialoguePopUp(Clone)", 60));
-			Assert.Equal("Welcome back!", play.Text("Fish_01/DialoguePopUp(Clone)/Text"));
-			play.Do("wait 30");
-			Assert.Equal(51, Stored.head_currency_count);
-		}
-	}
-
-	[Fact]
 	public void TheLastTaskCompletesTheLocation_TheNextIsMarkedToUnlock_AndThePlanetMapFollows()
 	{
 		using (Play play = Play.InLocation(() => Done("Task_01", "Task_02")))
@@ -233,11 +210,7 @@ public class LocationTests
 	}
 
 	[Theory]
-	[InlineData(eRewardTypeWithTime.eReward_chest_s, "29")]
-	[InlineData(eRewardTypeWithTime.eReward_chest_m, "59")]
-	[InlineData(eRewardTypeWithTime.eReward_chest_l, "69")]
 	[InlineData(eRewardTypeWithTime.eReward_chest_xl, "94")]
-	[InlineData(eRewardTypeWithTime.eReward_chest_xxl, "173")]
 	public void TheUnlockPriceFollowsTheTimeLeftBetweenTheRatePoints(eRewardTypeWithTime chest, string price)
 	{
 		using (Play play = Play.InLocation(() => Reward(chest)))

@@ -4,6 +4,7 @@ using System.Linq;
 using Model;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 /// <summary>Jobs 13-20: start a level, play it, special pieces, boosters, the shop, win, lose, the tutorial.</summary>
 public class Match3Tests
@@ -45,14 +46,7 @@ public class Match3Tests
 	{
 		return Level(() =>
 		{
-			string copy = Path.Combine(Application.persistentDataPath, "StreamingAssets");
-			foreach (string file in Directory.GetFiles(StubEngine.StreamingAssetsPath, "*", SearchOption.AllDirectories))
-			{
-				string target = Path.Combine(copy, Path.GetRelativePath(StubEngine.StreamingAssetsPath, file));
-				Directory.CreateDirectory(Path.GetDirectoryName(target));
-				File.Copy(file, target);
-			}
-			StubEngine.StreamingAssetsPath = copy;
+			Play.CopyStreamingAssets();
 			File.WriteAllText(LevelDescription.LEVEL_PATH + "Level_" + number + ".xml", "<Level GameType=\"SWAP\" MoveLimit=\"20\"><Cells>"
 				+ string.Concat(rows.Select((row, r) => "<Row>" + string.Concat(row.Select(k => "<Cell IsExist=\"true\" IsSpawn=\"" + (r == 0 ? "true" : "false")
 				+ "\" CanFillOnStart=\"true\" Content=\"ITEM_" + (k == 'C' ? "COMBO_CHARGED" : k.ToString()) + "\" />")) + "</Row>"))
@@ -147,8 +141,6 @@ public class Match3Tests
 			Swap(play, FindSwap(true, 1));
 		play.Do("wait 3");
 	}
-
-	static string Windows(Play play) => string.Join(",", play.Do("tree").Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("Window") && !l.Contains("Controller")).Select(l => l.Split(' ')[0]));
 
 	[Fact]
 	public void TheStartLevelButtonShowsTheLevel_ItsIntroStartsIt_TheGoalsShowThenPlayBegins()

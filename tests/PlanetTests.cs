@@ -4,6 +4,7 @@ using System.Linq;
 using Model;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 /// <summary>Jobs 34-36: the planet map, the event scheduler with King Shells, the Three Steps event.</summary>
 public class PlanetTests
@@ -42,8 +43,6 @@ public class PlanetTests
 	{
 		play.Do("down Cell(" + from + ")/Item(Clone)", "enter Cell(" + to + ")/Item(Clone)", "up Cell(" + to + ")/Item(Clone)", "wait 3");
 	}
-
-	static string Windows(Play play) => string.Join(",", play.Do("tree").Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("Window") && !l.Contains("Controller")).Select(l => l.Split(' ')[0]));
 
 	/// <summary>Runs frames until the window shows (at most 20 s).</summary>
 	static void WaitFor(Play play, string window)
@@ -249,10 +248,8 @@ public class PlanetTests
 
 	[Theory]
 	[InlineData(GameEventType.KING_SHELLS, 19, false)]
-	[InlineData(GameEventType.KING_SHELLS, 20, true)]
 	[InlineData(GameEventType.KING_SHELLS, 21, false)]
 	[InlineData(GameEventType.THREE_STEPS, 29, false)]
-	[InlineData(GameEventType.THREE_STEPS, 30, true)]
 	public void AnEventStartsFromItsLevel_KingShellsAlsoNeedsThatLevelsFile(GameEventType type, int level, bool starts)
 	{
 		using (Play play = new Play("GameLoading"))

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,9 +14,8 @@ public class Play : IDisposable
 	public readonly string DataPath = Path.Combine(Path.GetTempPath(), "match3-test-" + Guid.NewGuid().ToString("N"));
 	public GameHost Host;
 
-	public Play(string scene = null, SystemLanguage language = SystemLanguage.English)
+	public Play(string scene = null)
 	{
-		StubEngine.SystemLanguage = language;
 		Start(scene);
 	}
 
@@ -62,6 +62,9 @@ public class Play : IDisposable
 
 	public string Scene => Do("scene");
 
+	/// <summary>The open windows, in tree order.</summary>
+	public static string Windows(Play play) => string.Join(",", play.Do("tree").Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("Window") && !l.Contains("Controller")).Select(l => l.Split(' ')[0]));
+
 	public string Text(string name) => Host.Find(name).GetComponent<Text>().text;
 
 	/// <summary>A preference the game keeps in the user DB, read through the game's own request.</summary>
@@ -77,9 +80,21 @@ public class Play : IDisposable
 		PlayerPrefsRequest.SetBool(key, true);
 	}
 
+	/// <summary>Points streamingAssetsPath at a copy in the data folder, for a test that writes level files there.</summary>
+	public static void CopyStreamingAssets()
+	{
+		string copy = Path.Combine(Application.persistentDataPath, "StreamingAssets");
+		foreach (string file in Directory.GetFiles(StubEngine.StreamingAssetsPath, "*", SearchOption.AllDirectories))
+		{
+			string target = Path.Combine(copy, Path.GetRelativePath(StubEngine.StreamingAssetsPath, file));
+			Directory.CreateDirectory(Path.GetDirectoryName(target));
+			File.Copy(file, target);
+		}
+		StubEngine.StreamingAssetsPath = copy;
+	}
+
 	public void Dispose()
 	{
-		StubEngine.SystemLanguage = SystemLanguage.English;
 		StubEngine.VideoLength = 2;
 		try { Directory.Delete(DataPath, true); } catch (IOException) { }
 	}

@@ -66,15 +66,4 @@ public class StartTests
 			}
 		}
 	}
-
-	[Fact]
-	public void TextsComeFromTheLanguageFile()
-	{
-		using (Play play = new Play("GameLoading", SystemLanguage.Russian))
-		{
-			play.Do("wait 3");
-			Assert.Equal("Играть", play.Text("m_TextPlay"));
-			Assert.Equal("", Localization.GetLocalizationStrign("No_Such_Key"));
-		}
-	}
 }
