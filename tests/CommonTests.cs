@@ -46,6 +46,7 @@ public class CommonTests
 			play.Start("GameLoading");
 			play.Do("wait 3");
 			Assert.Equal("Играть", play.Text("m_TextPlay"));
+			Assert.Equal("", Localization.GetLocalizationStrign("No_Such_Key"));
 		}
 	}
 
@@ -102,8 +103,9 @@ public class CommonTests
 			play.Do("pause");
 			DateTime paused = DateTime.Parse(PlayerPrefsRequest.GetString("Time_Hide_Application"));
 			PlayerPrefsRequest.SetString("Time_Hide_Application", paused.AddMinutes(-minutesAway).ToString());
-			play.Do("resume", "wait 30");
+			play.Do("resume", "wait 60");
 			Assert.Equal(welcomed, play.Do("tree").Contains("\"Welcome back!\""));
+			Assert.Equal(welcomed ? 51 : 50, UserProfileRequest.LoadUserProfile().head_currency_count);
 			Assert.Equal("", PlayerPrefsRequest.GetString("Time_Hide_Application"));
 		}
 	}

@@ -96,7 +96,7 @@ namespace UnityEngine
 				s_Touches = held.Select(t => new Touch { position = t.position, phase = TouchPhase.Ended }).ToArray();
 			else
 				s_Touches = s_Fingers.Select((p, i) => i >= held.Length ? new Touch { position = p, phase = TouchPhase.Began }
-					: new Touch { position = p, deltaPosition = p - held[i].position, phase = p == held[i].position ? TouchPhase.Stationary : TouchPhase.Moved }).ToArray();
+					: new Touch { position = p, deltaPosition = p - held[i].position, phase = p.Equals(held[i].position) ? TouchPhase.Stationary : TouchPhase.Moved }).ToArray();
 			s_Previous = s_Held;
 			s_Held = new HashSet<KeyCode>(s_Pending);
 			s_Pending.Clear();

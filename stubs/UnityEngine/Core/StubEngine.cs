@@ -39,12 +39,8 @@ namespace UnityEngine
 		public static SystemLanguage SystemLanguage { get; set; } = SystemLanguage.English;
 		public static int ScreenWidth { get; set; } = 1920;
 		public static int ScreenHeight { get; set; } = 1080;
-		public static string HttpBaseAddress { get; set; }
 		public static float VideoLength { get; set; } = 2f;
 		public static bool QuitRequested { get; internal set; }
-
-		// Raised once a frame after the coroutines, before LateUpdate.
-		public static event Action Frame;
 
 		internal static readonly List<GameObject> s_Roots = new List<GameObject>();
 		internal static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
@@ -174,14 +170,6 @@ namespace UnityEngine
 			CallAll(Msg.Update);
 			RunInvokes();
 			ResumeAll(Coroutine.Wait.Frame);
-			try
-			{
-				Frame?.Invoke();
-			}
-			catch (Exception e)
-			{
-				Debug.LogError(e.ToString());
-			}
 			CallAll(Msg.LateUpdate);
 			ResumeAll(Coroutine.Wait.EndOfFrame);
 			ProcessDestroys();
