@@ -70,7 +70,7 @@ public class GameHost
 		{
 			return "error: " + e.Message;
 		}
-		catch (FormatException)
+		catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
 		{
 			return "error: bad argument '" + arg + "' for " + words[0];
 		}
