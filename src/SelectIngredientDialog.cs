@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -52,32 +51,14 @@ public class SelectIngredientDialog : MonoBehaviour
 		m_IngredientChanceInputField.text = gameBoard.IngredientChance.ToString();
 		m_MaxIngredientCountInputField.text = gameBoard.MaxIngredientCount.ToString();
 		List<IngredientProbabilityData> ingredients = gameBoard.GetListSpawnIngredients();
-		foreach (Toggle slot in m_IngredientPanel.GetComponentsInChildren<Toggle>(true))
-		{
-			IngredientProbabilityData data = ingredients.Find(d => d.type.ToString() == slot.name);
-			slot.isOn = data != null;
-			slot.GetComponentInChildren<InputField>(true).text = data != null ? data.probability.ToString() : "0";
-		}
+		SelectItemDialog.ShowSlots(m_IngredientPanel, type => ingredients.Find(d => d.type.ToString() == type)?.probability);
 	}
 
 	private void SaveIngredients()
 	{
-		List<IngredientProbabilityData> ingredients = new List<IngredientProbabilityData>();
-		foreach (Toggle slot in m_IngredientPanel.GetComponentsInChildren<Toggle>(true))
-		{
-			if (slot.isOn)
-				ingredients.Add(new IngredientProbabilityData((ItemType)Enum.Parse(typeof(ItemType), slot.name), GetValue(slot.GetComponentInChildren<InputField>(true))));
-		}
-		((EditorGameBoard)Match3Manager.Instance.GameBoard).SaveIngredientsData(GetValue(m_IngredientChanceInputField), GetValue(m_MaxIngredientCountInputField), ingredients);
+		List<IngredientProbabilityData> ingredients = SelectItemDialog.ReadSlots(m_IngredientPanel, (type, probability) => new IngredientProbabilityData(type, probability));
+		((EditorGameBoard)Match3Manager.Instance.GameBoard).SaveIngredientsData(SelectItemDialog.GetValue(m_IngredientChanceInputField), SelectItemDialog.GetValue(m_MaxIngredientCountInputField), ingredients);
 		CloseDialog();
-	}
-
-	// Empty or non-numeric text counts as 0.
-	private static int GetValue(InputField inputField)
-	{
-		int value;
-		int.TryParse(inputField.text, out value);
-		return value;
 	}
 
 	private void CloseDialog()

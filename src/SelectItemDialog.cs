@@ -43,28 +43,39 @@ public class SelectItemDialog : MonoBehaviour
 		m_CloseButton.onClick.AddListener(CloseDialog);
 
 		List<ItemProbabilityData> items = ((EditorGameBoard)Match3Manager.Instance.GameBoard).GetListSpawnItems();
-		foreach (Toggle slot in m_ItemPanel.GetComponentsInChildren<Toggle>(true))
-		{
-			ItemProbabilityData data = items.Find(d => d.type.ToString() == slot.name);
-			slot.isOn = data != null;
-			slot.GetComponentInChildren<InputField>(true).text = data != null ? data.probability.ToString() : "0";
-		}
+		ShowSlots(m_ItemPanel, type => items.Find(d => d.type.ToString() == type)?.probability);
 	}
 
 	private void SaveItems()
 	{
-		List<ItemProbabilityData> items = new List<ItemProbabilityData>();
-		foreach (Toggle slot in m_ItemPanel.GetComponentsInChildren<Toggle>(true))
-		{
-			if (slot.isOn)
-				items.Add(new ItemProbabilityData((ItemType)Enum.Parse(typeof(ItemType), slot.name), GetValue(slot.GetComponentInChildren<InputField>(true))));
-		}
-		((EditorGameBoard)Match3Manager.Instance.GameBoard).SaveItemProbabilityData(items);
+		((EditorGameBoard)Match3Manager.Instance.GameBoard).SaveItemProbabilityData(ReadSlots(m_ItemPanel, (type, probability) => new ItemProbabilityData(type, probability)));
 		CloseDialog();
 	}
 
+	// The slots of the item, ingredient and explosion dialogs: a toggle is on for each type the board spawns.
+	internal static void ShowSlots(Transform panel, Func<string, int?> probability)
+	{
+		foreach (Toggle slot in panel.GetComponentsInChildren<Toggle>(true))
+		{
+			int? value = probability(slot.name);
+			slot.isOn = value != null;
+			slot.GetComponentInChildren<InputField>(true).text = (value ?? 0).ToString();
+		}
+	}
+
+	internal static List<T> ReadSlots<T>(Transform panel, Func<ItemType, int, T> make)
+	{
+		List<T> list = new List<T>();
+		foreach (Toggle slot in panel.GetComponentsInChildren<Toggle>(true))
+		{
+			if (slot.isOn)
+				list.Add(make((ItemType)Enum.Parse(typeof(ItemType), slot.name), GetValue(slot.GetComponentInChildren<InputField>(true))));
+		}
+		return list;
+	}
+
 	// Empty or non-numeric text counts as 0.
-	private static int GetValue(InputField inputField)
+	internal static int GetValue(InputField inputField)
 	{
 		int value;
 		int.TryParse(inputField.text, out value);

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -52,32 +51,14 @@ public class SelectItemExplosionDialog : MonoBehaviour
 		m_ItemExplosionChanceInputField.text = gameBoard.ItemExplosionChance.ToString();
 		m_MaxItemExplosionCountInputField.text = gameBoard.MaxItemExplosionCount.ToString();
 		List<ItemExplosionProbabilityData> itemExplosions = gameBoard.GetListSpawnItemExplosion();
-		foreach (Toggle slot in m_ItemExplosionPanel.GetComponentsInChildren<Toggle>(true))
-		{
-			ItemExplosionProbabilityData data = itemExplosions.Find(d => d.type.ToString() == slot.name);
-			slot.isOn = data != null;
-			slot.GetComponentInChildren<InputField>(true).text = data != null ? data.probability.ToString() : "0";
-		}
+		SelectItemDialog.ShowSlots(m_ItemExplosionPanel, type => itemExplosions.Find(d => d.type.ToString() == type)?.probability);
 	}
 
 	private void SaveItemExplosions()
 	{
-		List<ItemExplosionProbabilityData> itemExplosions = new List<ItemExplosionProbabilityData>();
-		foreach (Toggle slot in m_ItemExplosionPanel.GetComponentsInChildren<Toggle>(true))
-		{
-			if (slot.isOn)
-				itemExplosions.Add(new ItemExplosionProbabilityData((ItemType)Enum.Parse(typeof(ItemType), slot.name), GetValue(slot.GetComponentInChildren<InputField>(true))));
-		}
-		((EditorGameBoard)Match3Manager.Instance.GameBoard).SaveItemExplosionData(GetValue(m_ItemExplosionChanceInputField), GetValue(m_MaxItemExplosionCountInputField), itemExplosions);
+		List<ItemExplosionProbabilityData> itemExplosions = SelectItemDialog.ReadSlots(m_ItemExplosionPanel, (type, probability) => new ItemExplosionProbabilityData(type, probability));
+		((EditorGameBoard)Match3Manager.Instance.GameBoard).SaveItemExplosionData(SelectItemDialog.GetValue(m_ItemExplosionChanceInputField), SelectItemDialog.GetValue(m_MaxItemExplosionCountInputField), itemExplosions);
 		CloseDialog();
-	}
-
-	// Empty or non-numeric text counts as 0.
-	private static int GetValue(InputField inputField)
-	{
-		int value;
-		int.TryParse(inputField.text, out value);
-		return value;
 	}
 
 	private void CloseDialog()
