@@ -28,7 +28,7 @@ public class AlwaysFace : MonoBehaviour
 				Quaternion wantedRot = Quaternion.LookRotation(targetDir);
 				// Each fixed step covers Speed × deltaTime of the remaining turn; e.g. Speed 5 at
 				// 0.02 s gives 10% per step.
-				gameObject.transform.rotation = Quaternion.Lerp(gameObject.transform.rotation, wantedRot, Speed * Time.deltaTime);
+				gameObject.transform.rotation = Speed == 0f ? wantedRot : Quaternion.Lerp(gameObject.transform.rotation, wantedRot, Speed * Time.deltaTime);
 			}
 		}
 	}
