@@ -190,9 +190,9 @@ public class EditorGameBoard : GameBoard {
 
     //Return penultimate cell in walker path
     public EditorGameBoardCell GetBeforeLastItemWalkerPathCell() {
-        // Returns null unless the path holds at least three cells, so with exactly two cells the
-        // first cell is not reported as the penultimate one.
-        return m_ListWalkerPathEditorCell.Count > 2 ? m_ListWalkerPathEditorCell[m_ListWalkerPathEditorCell.Count - 2] : null;
+        // Returns null unless the path holds at least two cells, so with exactly two cells the
+        // first cell is reported as the penultimate one.
+        return m_ListWalkerPathEditorCell.Count > 1 ? m_ListWalkerPathEditorCell[m_ListWalkerPathEditorCell.Count - 2] : null;
     }
 
     //Remove cell from walker path
