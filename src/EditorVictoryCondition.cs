@@ -243,7 +243,7 @@ public class EditorVictoryCondition : MonoBehaviour, IPointerClickHandler
         // Text that is not a number, such as a minus sign alone, still makes int.Parse throw.
         SetVictoryCount(int.Parse(m_VictoryCountInputField.text)); // Устанавливаем колличество значений
         // Editing the count also selects the goal, and the limit in Activate still applies.
-        Activate(); // Делаем текущее условие активным.
+        if (!Active) { Activate(); } // Делаем текущее условие активным.
     }
     /// <summary>
     /// Функция вызывается при изменение колличества нужных значений для даного типа победы.
