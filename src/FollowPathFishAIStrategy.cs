@@ -107,6 +107,10 @@ public class FollowPathFishAIStrategy : FishAIStrategyBase, ISerializationCallba
         {
             Debug.LogError("Tweens is NULL");
         }
+        if (m_NavClient != null)
+        {
+            m_NavClient.enabled = true;
+        }
         // Clearing the callback keeps a late Done from reporting a finished run after an
         // interrupt.
         m_Callback = null;
