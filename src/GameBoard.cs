@@ -1348,7 +1348,7 @@ public class GameBoard : MonoBehaviour {
 
 	/// <summary>
 	/// This fills GameSpawnItemsForGame with only the entries that have a positive probability. The
-	/// return value is the full list, and Init then assigns it to the same property.
+	/// return value is that filtered list, and Init then assigns it to the same property.
 	/// </summary>
 	private List<ItemProbabilityData> GetGameSpawnItemsForGame(){
 		GameSpawnItemsForGame = new List<ItemProbabilityData>();
@@ -1357,7 +1357,7 @@ public class GameBoard : MonoBehaviour {
 				GameSpawnItemsForGame.Add(GameSpawnItems[i]);
 			}
 		}
-		return GameSpawnItems;
+		return GameSpawnItemsForGame;
 	}
 
 	public List<ItemProbabilityData> GetSpawnItemsData(){
