@@ -86,6 +86,7 @@ public class GameBoardPiece : MonoBehaviour
         }
 
         ChildCover = new Stack<GameBoardPiece>();
+        Mark = null;
 
         IsBlocked = true;
         IsStable = true;
