@@ -152,9 +152,16 @@ public class LocationObjectRequestSQLite : ILocationObjectStrategy
     {
         if (modelLocationObject.type_create_object == eTypeCreateObject.baseObjectAtStartFirstGame.ToString())
         {
-            // The insert has to come first, because the update that follows matches only rows
-            // already in location_object.
-            AddNewObjInLocation(modelLocationObject);
+            // When no user row has this name yet, the insert has to come first, because the update
+            // that follows matches only rows already in location_object.
+            IDBQuery existing = DataExtractor.Instance.SQLiteDBConnectorUserDB.PerformRequest(
+                "select * from location_object where name_object = @name", ("@name", modelLocationObject.name_object));
+            bool exists = existing.Read();
+            existing.Close();
+            if (!exists)
+            {
+                AddNewObjInLocation(modelLocationObject);
+            }
             IDBQuery query =
                 DataExtractor.Instance.SQLiteDBConnectorUserDB.PerformRequest(string.Format(
                     "update location_object set enable_object_at_start_game = \"{0}\" where name_object = \"{1}\"", false, EscapeSql(modelLocationObject.name_object)));

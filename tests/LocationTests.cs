@@ -183,6 +183,12 @@ public class LocationTests
 			play.Do("click m_ButtonToDo", "wait 8", "click Present", "click Present", "wait 3", "click WindowEpisodeEnd(Clone)/buttonClose", "wait 3");
 			Assert.DoesNotContain("Rock", play.Do("tree LocationManager(Clone)"));
 			Assert.False(new LocationObjectRequestSQLite().GetAllUserDBObject().Find(o => o.name_object == "Rock").enable_object_at_start_game);
+			// Shown again by a story and removed again, the rock keeps one stored row.
+			ModelLocationObject rock = LocationObjectStrategy.GetAllUserDBObject().Find(o => o.name_object == "Rock");
+			rock.enable_object_at_start_game = true;
+			LocationObjectStrategy.UpdateObjInLocation(rock);
+			LocationObjectStrategy.DisableObjFromLocation(rock);
+			Assert.Single(LocationObjectStrategy.GetAllUserDBObject().FindAll(o => o.name_object == "Rock"));
 			Assert.True(TaskRequest.IsTaskCompleted("Task_03"));
 			Assert.Equal(500 - 100 + 100, Stored.soft_currency_count);
 			Assert.Equal(2, Resource("resource_1"));
