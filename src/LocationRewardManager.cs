@@ -150,8 +150,12 @@ public class LocationRewardManager : MonoBehaviour
             else if (m_CurrentReward.ModelReward != currentRewardModel)
             {
                 SimplePool.Despawn(m_CurrentReward.gameObject);
+                m_CurrentReward = null;
 
-                CreateDelayedReward(currentRewardModel, ViewDelayedReward.eRewardAnimationState.Idle);
+                if (currentRewardModel != null)
+                {
+                    CreateDelayedReward(currentRewardModel, ViewDelayedReward.eRewardAnimationState.Idle);
+                }
             }
 
             // A pending chest is promoted only when nothing is active in the store or on screen,
