@@ -398,6 +398,8 @@ public class Match3Editor : MonoBehaviour
         {
             // PlayLevel refuses to start while the level breaks the save rules, so the play scene
             // never gets an invalid temp file.
+            if (!Match3Manager.Instance.GameBoard)
+                return;
             if (CantSaveFile())
                 return;
 
