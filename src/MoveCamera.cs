@@ -36,7 +36,7 @@ public class MoveCamera : MonoBehaviour, IMoveCamStatable
     private float startFieldOfView;
     private Vector3 startPositionCamera;
     private Vector3 m_endPointMovementCamera;
-    private Sequence sequence;
+    private Tween sequence;
     private float speedMovementCamera;
     private float bottomY;
 
@@ -746,25 +746,23 @@ public class MoveCamera : MonoBehaviour, IMoveCamStatable
 
                     if(deltaMagnitude > 0.9f)
                     {
-						sequence.Kill();
-
 						// Spreading the fingers narrows the FOV by 0.8 per step while it stays at
 						// or above minSizeZoom, then the clamp is updated for the new view.
 						if (cam.fieldOfView >= minSizeZoom)
 						{
-							sequence.Append(DOTween.To(() => cam.fieldOfView, i => cam.fieldOfView = i, cam.fieldOfView - 0.8f, 10f).SetSpeedBased());
+							sequence.Kill();
+							sequence = DOTween.To(() => cam.fieldOfView, i => cam.fieldOfView = i, cam.fieldOfView - 0.8f, 10f).SetSpeedBased();
 
 							CameraMoveZoomUnityIOS();
 						}
 					}
 					else if (deltaMagnitude < -0.9f)
 					{
-						sequence.Kill();
-
 						// Pinching widens the FOV by 0.8 while it is not above the start FOV.
 						if (cam.fieldOfView <= startFieldOfView)
 						{
-							sequence.Append(DOTween.To(() => cam.fieldOfView, i => cam.fieldOfView = i, cam.fieldOfView + 0.8f, 10f).SetSpeedBased());
+							sequence.Kill();
+							sequence = DOTween.To(() => cam.fieldOfView, i => cam.fieldOfView = i, cam.fieldOfView + 0.8f, 10f).SetSpeedBased();
 							CameraMoveZoomUnityIOS();
 						}
 					}
@@ -772,19 +770,19 @@ public class MoveCamera : MonoBehaviour, IMoveCamStatable
             }
             else
             {
-				sequence.Kill();
-
 				// Without a pinch, a FOV within 0.3 of either limit eases to 1 inside that limit,
 				// so the next pinch starts away from the edge. The lower case is skipped while
 				// autoControlledOutsideTheAction is blocked.
 				if (IsAutoControlledOutsideTheAction && (cam.fieldOfView <= minSizeZoom + 0.3f))
 				{
-					sequence.Append(DOTween.To(() => cam.fieldOfView, i => cam.fieldOfView = i, minSizeZoom + 1f, 5f).SetSpeedBased());
+					sequence.Kill();
+					sequence = DOTween.To(() => cam.fieldOfView, i => cam.fieldOfView = i, minSizeZoom + 1f, 5f).SetSpeedBased();
 				}
 
 				if (cam.fieldOfView >= startFieldOfView - 0.3f)
 				{
-					sequence.Append(DOTween.To(() => cam.fieldOfView, i => cam.fieldOfView = i, startFieldOfView - 1f, 5f).SetSpeedBased());
+					sequence.Kill();
+					sequence = DOTween.To(() => cam.fieldOfView, i => cam.fieldOfView = i, startFieldOfView - 1f, 5f).SetSpeedBased();
 				}
 			}
         }
