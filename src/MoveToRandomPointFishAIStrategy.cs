@@ -102,6 +102,10 @@ public class MoveToRandomPointFishAIStrategy : FishAIStrategyBase
         {
             m_NavVolumeClient = null,
             m_MaxExecutionTime = m_MaxExecutionTime,
+            m_SwitchAnimations = m_SwitchAnimations,
+            m_TurnToCameraAfterAction = m_TurnToCameraAfterAction,
+            nearestZone_normalized = nearestZone_normalized,
+            furthestZone_normalized = furthestZone_normalized,
         };
     }
 
@@ -124,7 +128,7 @@ public class MoveToRandomPointFishAIStrategy : FishAIStrategyBase
             return;
         }
         SetAnimation(eAnimatorTriggers.IdleLocation);
-        m_Callback();
+        m_Callback?.Invoke();
     }
 
 }
