@@ -53,7 +53,7 @@ public class NavigationVolumeClientPhysics : MonoBehaviour
 
         if (m_Rigidbody != null)
         {
-            Destroy(m_Rigidbody);
+            DestroyImmediate(m_Rigidbody);
         }
     }
 
