@@ -142,7 +142,7 @@ namespace NodeInspector.DialogueNodes
                 }
                 else  // If the object needs to be instantiated from the outside, then the object created in NodeInspector will already exist in the scene. We correct the reference.
                 {
-                    if (!ObjectsManager.ContainsObjectFromListAndEqualNull(this.name))
+                    if (!ObjectsManager.ContainsObjectFromListAndEqualNull(ObjectName))
                     {
                         ObjectsManager.AddGameObjectInСommonList(newObject, ObjectName);
                     }
@@ -189,7 +189,7 @@ namespace NodeInspector.DialogueNodes
                 return;
 
             // Scripted object creation
-            if (!ObjectsManager.ContainsObjectFromLocation(ObjectName))
+            if (!ObjectsManager.ContainsObjectFromLocation(ObjectName) || ObjectsManager.ContainsObjectFromListAndEqualNull(ObjectName))
             {
                 GameObject newObject = null;
                 // Fish are placed at a fixed spawn point instead of Pos_x/y/z and get their AI
