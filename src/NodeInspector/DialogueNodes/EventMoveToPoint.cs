@@ -124,7 +124,10 @@ namespace NodeInspector.DialogueNodes {
 					}
 				}
 				m_Object.transform.position = m_Point;
-				m_Object.transform.rotation = Quaternion.Euler(m_Rotation);
+				if (m_NeedRotate)
+				{
+					m_Object.transform.rotation = Quaternion.Euler(m_Rotation);
+				}
 			}
                
 			foreach (DialogueNode act in NextEvent)
