@@ -160,6 +160,10 @@ namespace NodeInspector.DialogueNodes {
 					break;
 				case LoadWindowManager.eWindowNameInLocation.PopupWindowNewTask:
 					break;
+				case LoadWindowManager.eWindowNameInLocation.WindowLocationEnd:
+					m_Window.OnDeactivateWindowEvent -= DoCallBackSkipEvent;
+					DoCallBackSkipEvent();
+					break;
 			}
 			
 			if (nameWindow != LoadWindowManager.eWindowNameInLocation.PopupWindowNewTask &&
