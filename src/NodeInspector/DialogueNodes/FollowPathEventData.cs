@@ -134,9 +134,8 @@ namespace NodeInspector.DialogueNodes
         /// <returns></returns>
         public FollowPathEventData GetReversedCopy()
         {
-            // Created with new instead of CreateInstance, so Unity does not register it as an
-            // asset.
-            var revData = new FollowPathEventData();
+            // Created with CreateInstance, so Unity registers it as a native object.
+            var revData = ScriptableObject.CreateInstance<FollowPathEventData>();
             revData.Duration = Duration;
             revData.MoveSpeed = MoveSpeed;
             revData.BlockCurrentRotation = BlockCurrentRotation;
@@ -149,8 +148,8 @@ namespace NodeInspector.DialogueNodes
             revData.PathType = PathType;
 
             revData.WayPoints = new List<Vector3>();
-            // The loop stops above 0, so index 0 is never added, and WayPoints must not be null.
-            for (int i = WayPoints.Count - 1; i > 0; i--)
+            // The loop runs down to index 0 inclusive, and WayPoints must not be null.
+            for (int i = WayPoints.Count - 1; i >= 0; i--)
             {
                 revData.WayPoints.Add(WayPoints[i]);
             }
