@@ -713,13 +713,17 @@ public static class ObjectsManager
     }
 
     /// <summary>
-    /// Unlike the overload above, this bundle is not recorded in either cache.
+    /// Reuses a bundle from either cache; a newly loaded bundle stays loaded until UnloadLoadedSprite.
     /// </summary>
     public static Sprite LoadSpriteWithAplicationDataPath(string name, string expansion)
     {
 
         AssetBundle temp = null;
-        temp = AssetBundle.LoadFromFile(_allPathFile[name.ToLower()]);
+        if (!cachedLoadedImages.TryGetValue(name, out temp) && !cachedAutoUnloadLoadedImages.TryGetValue(name, out temp))
+        {
+            temp = AssetBundle.LoadFromFile(_allPathFile[name.ToLower()]);
+            cachedLoadedImages.Add(name, temp);
+        }
         Texture2D result = temp.LoadAsset<Texture2D>(name);
 
         Sprite sprite = Sprite.Create(result, new Rect(0.0f, 0.0f, result.width, result.height), new Vector2(0.5f, 0.5f));
