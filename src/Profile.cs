@@ -137,11 +137,9 @@ public class Profile {
 
 	static public void EditLIfeTimer(string userName)
 	{
-		m_profileModel.local_name_user = userName;
-		
-		if (onEditLocalNameUser != null)
+		if (onEditLifeTimer != null)
 		{
-			onEditLocalNameUser();
+			onEditLifeTimer(userName);
 		}
 		
 		UserProfileRequest.UpdateProfile(m_profileModel);
