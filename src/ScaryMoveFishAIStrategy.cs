@@ -51,7 +51,7 @@ public class ScaryMoveFishAIStrategy : FishAIStrategyBase
 
     public override void Interrupt(Transform targetObject)
     {
-        ChangeAnimation(eAnimatorTriggers.IdleLocation);
+        ChangeAnimation?.Invoke(eAnimatorTriggers.IdleLocation);
     }
 
     /// <summary>
@@ -65,8 +65,8 @@ public class ScaryMoveFishAIStrategy : FishAIStrategyBase
         ChangeAnimation = changeAnimation;
         m_Callback = callback;
 
-        // Animation is triggered only when a delegate was given; Interrupt and Done call it
-        // without this check.
+        // Animation is triggered only when a delegate was given; Interrupt and Done check it
+        // the same way.
         if(ChangeAnimation != null)
             ChangeAnimation(m_AnimationTrigger);
 
@@ -138,7 +138,7 @@ public class ScaryMoveFishAIStrategy : FishAIStrategyBase
 
     public override void Done()
     {
-        ChangeAnimation(eAnimatorTriggers.IdleLocation);
+        ChangeAnimation?.Invoke(eAnimatorTriggers.IdleLocation);
         m_Callback();
     }
 
