@@ -39,7 +39,11 @@ public class ScreenshotCamera : MonoBehaviour
         sourceRender.ReadPixels(new Rect(0, 0, renderTexture.width, renderTexture.height), 0, 0);
         source.targetTexture = resSourceTargetTexture;
         RenderTexture.active = resRenderTexture;
-        return GetRTPixels(renderTexture);
+        Texture2D result = GetRTPixels(renderTexture);
+        renderTexture.Release();
+        Destroy(renderTexture);
+        renderTexture = null;
+        return result;
     }
 
     Texture2D GetRTPixels(RenderTexture rt)
@@ -50,6 +54,8 @@ public class ScreenshotCamera : MonoBehaviour
         tex.ReadPixels(new Rect(0, 0, tex.width, tex.height), 0, 0);
         RenderTexture.active = currentActiveRT;
         tex.Apply();
+        if (sourceRender != null)
+            Destroy(sourceRender);
         sourceRender = tex;
         return tex;
     }

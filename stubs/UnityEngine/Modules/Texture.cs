@@ -61,5 +61,9 @@ namespace UnityEngine
 			this.width = width;
 			this.height = height;
 		}
+
+		public void Release()
+		{
+		}
 	}
 }
