@@ -49,7 +49,7 @@ public class ScrollRectSnapHelper : MonoBehaviour, IEndDragHandler, IBeginDragHa
 
     public void Scroll(float direction) //1 or -1
     {
-        desiredScreenPos = Mathf.Clamp01(desiredScreenPos + screenStep * Mathf.Sign(scrollRect.horizontalNormalizedPosition + direction));
+        desiredScreenPos = Mathf.Clamp01(desiredScreenPos + screenStep * Mathf.Sign(direction));
     }
 
     public void OnDrag(PointerEventData eventData)
