@@ -702,12 +702,16 @@ namespace Server
             }
 
             //Убираем из очереди user_db.bytes, если он уже есть в кэше.
-            int indexSavedModelCacheAssetBundle = savedModelCacheAssetBundle._listAssetBundleByCache.FindIndex((ModelLoadAssetBundle item) => item.path.Contains("/Assets/Data/user_db.bytes"));
-            int indexAssetBundlesToLoadFromServer = assetBundlesInServer.FindIndex((ModelLoadAssetBundle item) => item.path.Contains("/Assets/Data/user_db.bytes"));
-            // The queued user_db.bytes is dropped only when a cached copy is already listed, so
-            // the player's existing database is not overwritten.
-            if (indexAssetBundlesToLoadFromServer != -1 && indexSavedModelCacheAssetBundle != -1)
+            int indexSavedModelCacheAssetBundle = savedModelCacheAssetBundle._listAssetBundleByCache.FindIndex((ModelLoadAssetBundle item) => item.path.Contains("/Data/user_db.bytes"));
+            int indexAssetBundlesToLoadFromServer = assetBundlesInServer.FindIndex((ModelLoadAssetBundle item) => item.path.Contains("/Data/user_db.bytes"));
+            // The queued user_db.bytes is dropped only when a copy already exists on disk, so
+            // the player's existing database is not overwritten; it stays listed in the saved list.
+            if (indexAssetBundlesToLoadFromServer != -1 && File.Exists(Application.persistentDataPath + "/Assets/Data/user_db.bytes"))
             {
+                if (indexSavedModelCacheAssetBundle == -1)
+                {
+                    savedModelCacheAssetBundle._listAssetBundleByCache.Add(assetBundlesInServer[indexAssetBundlesToLoadFromServer]);
+                }
                 assetBundlesInServer.RemoveAt(indexAssetBundlesToLoadFromServer);
                 Debug.LogError("[LoadAssetBundle:CalculateAssetBundlesToLoadFromServer]: Need update user_db.bytes.");
             }
