@@ -33,6 +33,7 @@ public class ShadowControl : MonoBehaviour
         if (m_PreviousPosition != transform.position)
         {
             RaycastHit[] hits = Physics.RaycastAll(transform.position, Vector3.down, m_MaxDistance, m_RaycastAgainst);
+            System.Array.Sort(hits, (a, b) => a.distance.CompareTo(b.distance));
             for (int x = 0; x < hits.Length; x++)
             {
                 // Skips hits on this object's own collider.
