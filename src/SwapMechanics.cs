@@ -641,13 +641,13 @@ public class SwapMechanics : GameBoardMechanics
     {
         if (m_MatchLineList.Count > 1)
         {
-            for (int i = 0; i < m_MatchLineList.Count - 1; i++)
+            for (int i = 1; i < m_MatchLineList.Count; i++)
             {
-                // This only compares neighbours in sorted order. A line fully inside the line
-                // before it is dropped, and i-- re-checks the new neighbour.
-                if (m_MatchLineList[i + 1].All(m_MatchLineList[i].Contains))
+                // A line fully inside any line before it in sorted order is dropped, and i--
+                // re-checks the line that moves into its place.
+                if (m_MatchLineList.Take(i).Any(line => m_MatchLineList[i].All(line.Contains)))
                 {
-                    m_MatchLineList.RemoveAt(i + 1);
+                    m_MatchLineList.RemoveAt(i);
                     i--;
                 }
             }
