@@ -73,16 +73,27 @@ public class Timer
 
     private IEnumerator Update()
     {
-        // Time left is recomputed from the clock each tick, so a late frame does not add up drift.
-        while (DateTime.Compare(DateTime.Now, EndingTime) < 0)
+        do
         {
-            yield return new WaitForSeconds(1);
-            m_TimeLeft = EndingTime.Subtract(DateTime.Now);
-            CallUpdateValue();
-        }
-        m_TimeLeft = new TimeSpan(0, 0, 0);
-        Expired();
-        yield return null;
+            // Time left is recomputed from the clock each tick, so a late frame does not add up drift.
+            while (DateTime.Compare(DateTime.Now, EndingTime) < 0)
+            {
+                yield return new WaitForSeconds(1);
+                m_TimeLeft = EndingTime.Subtract(DateTime.Now);
+                CallUpdateValue();
+            }
+            m_TimeLeft = new TimeSpan(0, 0, 0);
+            Expired();
+            yield return null;
+            if (m_Repeating)
+            {
+                TimeSpan period = EndingTime.Subtract(m_StartingTime);
+                m_StartingTime = DateTime.Now;
+                EndingTime     = m_StartingTime.Add(period);
+                m_TimeLeft     = period;
+                CallUpdateValue();
+            }
+        } while (m_Repeating);
     }
 
     /// <summary>
