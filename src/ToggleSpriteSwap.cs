@@ -20,6 +20,13 @@ public class ToggleSpriteSwap : Toggle
     public PointerEvent onPointerDown = new PointerEvent();
     public PointerEvent onPointerUp = new PointerEvent();
 
+    protected override void Awake()
+    {
+        base.Awake();
+        // Keeps the sprite in step when isOn is changed by a toggle group or a keyboard submit.
+        onValueChanged.AddListener(value => SetSprite());
+    }
+
     public override void OnPointerClick(PointerEventData eventData)
     {
         base.OnPointerClick(eventData);
@@ -69,5 +76,6 @@ public class ToggleSpriteSwap : Toggle
         this.isOn = isOn;
         
         onValueChanged = toggleEventValue;
+        SetSprite();
     }
 }

@@ -3,6 +3,10 @@ namespace UnityEngine.EventSystems
 {
 	public abstract class UIBehaviour : MonoBehaviour
 	{
+		protected virtual void Awake()
+		{
+		}
+
 		protected virtual void OnEnable()
 		{
 		}
