@@ -88,15 +88,15 @@ public class ViewCellFriendsPanel : MonoBehaviour
     }
 
     /// <summary>
-    /// Swaps in the other cell's icon, name and location components by reference, while slider and
-    /// text values are copied into this cell's own components.
+    /// Copies the other cell's icon, name, location, slider and text values into this cell's own
+    /// components.
     /// </summary>
     public void SetInfo(ViewCellFriendsPanel info)
     {
         playerId = info.playerId;
-        playerIcon = info.playerIcon;
-        friendName = info.friendName;
-        currentLocation = info.currentLocation;
+        playerIcon.sprite = info.playerIcon.sprite;
+        friendName.SetTextAndWrap(info.friendName.text, false, Localization.IsIranStore());
+        currentLocation.SetTextAndWrap(info.currentLocation.text, false, Localization.IsIranStore());
         locationProgressSlider.value = info.locationProgressSlider.value;
         locationProgressText.SetTextAndWrap(info.locationProgressText.text, false, Localization.IsIranStore());
         rank.SetTextAndWrap(info.rank.text, false, Localization.IsIranStore());
