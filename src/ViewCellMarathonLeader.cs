@@ -61,10 +61,9 @@ public class ViewCellMarathonLeader : MonoBehaviour
         {
             try
             {
-                // The sprite rect uses the portrait background's size, not the texture's;
-                // Sprite.Create throws when that rect lies outside the texture, and the exception
+                // The sprite rect covers the whole texture; if Sprite.Create throws, the exception
                 // is swallowed so the old sprite stays.
-                currentPicSprite = Sprite.Create(texture, new Rect(0.0f, 0.0f, m_PlayerPortraitBackgroundRectTransform.rect.size.x, m_PlayerPortraitBackgroundRectTransform.rect.size.y), new Vector2(0.5f, 0.5f));
+                currentPicSprite = Sprite.Create(texture, new Rect(0.0f, 0.0f, texture.width, texture.height), new Vector2(0.5f, 0.5f));
                 m_PlayerIcon.sprite = currentPicSprite;
             }
             catch (Exception)
