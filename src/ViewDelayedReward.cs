@@ -154,13 +154,13 @@ public class ViewDelayedReward : MonoBehaviour, IPointerDownHandler
         m_TimerLocked.GetComponent<CanvasGroup>().DOFade(1, 0.1f);
         m_OpenParticles.Stop();
         m_ModelReward = rewardModel;
-        // Only a dropping chest waits for its landing before it can open.
-        landed = initialAnimationState != eRewardAnimationState.Drop;
         openWhenLanded = false;
         // SetEndTime must run before the lock check, because m_IsLocked is derived from the
         // m_OpenTime it computes.
         SetEndTime(rewardModel);
         m_IsLocked = (DateTime.Compare(m_OpenTime, DateTime.Now) > 0);
+        // Only a locked chest that drops waits for its landing before it can open.
+        landed = !m_IsLocked || initialAnimationState != eRewardAnimationState.Drop;
         
         if (m_IsLocked)
         {
