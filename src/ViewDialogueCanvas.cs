@@ -123,6 +123,20 @@ public class ViewDialogueCanvas : MonoBehaviour
     /// </summary>
     private void ShowMessageModal(string message, TweenCallback callback)
     {
+        callbackOnShowMessage = callback;
+
+        if (tweenAppear != null)
+        {
+            tweenAppear.Kill();
+            tweenAppear = null;
+        }
+
+        if (tweenDisappear != null)
+        {
+            tweenDisappear.Kill();
+            tweenDisappear = null;
+        }
+
         SetRotationToCamera();
 
         m_DistanceFadeable = false;
