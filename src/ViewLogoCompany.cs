@@ -82,7 +82,7 @@ public class ViewLogoCompany : MonoBehaviour
 	{
 		// OnKill is wired as well as OnComplete, so a tap that kills the tween still moves on to
 		// the next logo.
-		logoCompanyTweener = logoCompanyPartnerCanvasGroup.DOFade(0, logoCompanyFadeDuration).SetDelay(logoCompanyPartnerFadeDelayTime).OnComplete(() => { EndFadeLogoCompanyPartner(); }).OnKill(()=> { EndFadeLogoCompanyPartner(); });
+		logoCompanyTweener = logoCompanyPartnerCanvasGroup.DOFade(0, logoCompanyFadeDuration).SetDelay(logoCompanyPartnerFadeDelayTime).OnComplete(() => { EndFadeLogoCompanyPartner(); }).OnKill(()=> { if (logoCompanyPartnerCanvasGroup.gameObject.activeSelf) EndFadeLogoCompanyPartner(); });
 	}
 
 	private void EndFadeLogoCompanyPartner()
@@ -108,7 +108,7 @@ public class ViewLogoCompany : MonoBehaviour
 
 	private void FadeLogoCompanyNorretor()
 	{
-		logoCompanyTweener = logoCompanyNorretorCanvasGroup.DOFade(0, logoCompanyFadeDuration).SetDelay(logoCompanyNorretorFadeDelayTime).OnComplete(()=> { EndFadeLogoCompanyNorretor(); }).OnKill(()=> { EndFadeLogoCompanyNorretor(); });
+		logoCompanyTweener = logoCompanyNorretorCanvasGroup.DOFade(0, logoCompanyFadeDuration).SetDelay(logoCompanyNorretorFadeDelayTime).OnComplete(()=> { EndFadeLogoCompanyNorretor(); }).OnKill(()=> { if (logoCompanyNorretorCanvasGroup.gameObject.activeSelf) EndFadeLogoCompanyNorretor(); });
 	}
 
 	private void EndFadeLogoCompanyNorretor()

@@ -1,4 +1,6 @@
+using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -15,8 +17,14 @@ public class StartTests
 			Assert.True(File.Exists(Path.Combine(play.DataPath, "Assets/Data/user_db.bytes")));
 			Assert.Equal("Intro1", play.Scene);
 			play.Start();
+			StringWriter log = new StringWriter();
+			TextWriter stderr = Console.Error;
+			Console.SetError(log);
 			play.Do("wait 10");
+			Console.SetError(stderr);
 			Assert.Equal("GameLoading", play.Scene);
+			// The second logo's fade ends by loading the next scene once.
+			Assert.Single(Regex.Matches(log.ToString(), "StartLoadGame"));
 		}
 	}
 
