@@ -621,7 +621,10 @@ public class ViewMatch3HUD : MonoBehaviour
 
         float oldFillAmount = m_RewardSlider.value;
 
-        m_FillRewardProgressCoroutine = StartCoroutine(FillRewardProgressCoroutine(oldFillAmount, newFillAmount));
+        if (oldFillAmount < newFillAmount)
+        {
+            m_FillRewardProgressCoroutine = StartCoroutine(FillRewardProgressCoroutine(oldFillAmount, newFillAmount));
+        }
     }
 
     public int GetTotalPercentRewardProgress()
