@@ -139,6 +139,8 @@ public class ViewMatch3ShrimpCongrats : MonoBehaviour
         // Reset right after formatting, so items destroyed during the congrats animation start a
         // fresh total.
         m_CounterDestroyedItems = 0; // Значение показано, сбрасываем счётчик
+        KillTweenerFade();
+        KillTweenerMove();
         m_RectTransformCongrats.localPosition = m_StartPointCongratsPosition;
         m_CongratsCanvasGroup.alpha = 0f;
         m_CongratsGO.SetActive(true);
