@@ -106,6 +106,11 @@ public class ViewProgressBarrOnLocation : MonoBehaviour
 
             TextEx.SetTextAndWrap(labelProgress, GenerateLabelProgress(localizedEpisodeText, currentEpisode, episodeProgress),false, Localization.IsIranStore());
 
+            if (sequence == null || !sequence.IsActive())
+            {
+                sequence = DOTween.Sequence();
+            }
+
             sequence.Append(DOTween.To(() => _sliderProgress.value, i => _sliderProgress.value = i, episodeProgress, 0.3f).OnUpdate(
                 () =>
                 {
