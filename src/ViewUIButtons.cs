@@ -241,12 +241,18 @@ public class ViewUIButtons : MonoBehaviour
         contentButtom.transform.DOLocalMove(startPosBottom, 0.5f);
         contenRight.transform.DOLocalMove(startPosRight, 0.5f);
 
-        // Unlike the hide path, this lookup has no null check on the pooled window.
+        // As on the hide path, showing just skips the task panel if the pool has no such window yet.
         if (viewTaskWindowPanel == null)
         {
-            viewTaskWindowPanel = UnityPoolManager.Instance.GetBaseWindowObject<ViewWindowControllerBase>(LoadWindowManager.eWindowNameInLocation.WindowTaskPanel).
-            GetViewWindow() as ViewWindowTaskPanel;
+            ViewWindowControllerBase window = UnityPoolManager.Instance.GetBaseWindowObject<ViewWindowControllerBase>(LoadWindowManager.eWindowNameInLocation.WindowTaskPanel);
+            if (window != null)
+            {
+                viewTaskWindowPanel = window.GetViewWindow() as ViewWindowTaskPanel;
+            }
         }
-        StartCoroutine(viewTaskWindowPanel.IShowWindowsssss());
+        if (viewTaskWindowPanel != null)
+        {
+            StartCoroutine(viewTaskWindowPanel.IShowWindowsssss());
+        }
     }
 }
