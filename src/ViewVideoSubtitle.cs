@@ -66,6 +66,7 @@ public class ViewVideoSubtitle : MonoBehaviour
     private IEnumerator ShowVideoSubtitlesCoroutine()
     {
         m_StartTime = Time.time;
+        m_VideoSubtitleIndex = 0;
 
         // Each entry's time is a delay counted from m_StartTime, not the gap from the previous
         // entry.
@@ -73,7 +74,7 @@ public class ViewVideoSubtitle : MonoBehaviour
 
         // A negative delay means the list is used up and the loop ends; an empty list ends it
         // before anything is shown.
-        while (timeDelay > 0f)
+        while (timeDelay >= 0f)
         {
             if (Time.time - m_StartTime >= timeDelay)
             {
