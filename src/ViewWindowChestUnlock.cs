@@ -167,7 +167,7 @@ public class ViewWindowChestUnlock : WindowViewBase
         m_Animators[3] = m_RewardModel_XL.GetComponent<Animator>();
         m_Animators[4] = m_RewardModel_XXL.GetComponent<Animator>();
         // The coroutine runs on the reward manager, not on this window, so it keeps going while
-        // the window is pooled; it is started once and only stopped in Close.
+        // the window is pooled; it is started here when not running and only stopped in Close.
         if (m_JumpCoroutine == null)
         {
             m_JumpCoroutine = GameManager.Instance.LocatioinManager.RewardManager.StartCoroutine(JumpPeriodically());
@@ -219,6 +219,7 @@ public class ViewWindowChestUnlock : WindowViewBase
         if (m_JumpCoroutine != null)
         {
             GameManager.Instance.LocatioinManager.RewardManager.StopCoroutine(m_JumpCoroutine);
+            m_JumpCoroutine = null;
         }
         OnCloseDialog();
     }
