@@ -72,7 +72,9 @@ public class ViewWindowForSelectObjectInTutorial : WindowViewBase
         }
 
         cg.alpha = 0f;
-        // SetSpeedBased turns the 0.4 into a rate of change per second, not a duration.
+        sequence.Kill();
+        sequence = DOTween.Sequence();
+        // SetSpeedBased has no effect on a sequence, so the 0.4 stays a duration.
         sequence.Append
             (
                 DOTween.To(() => cg.alpha, i => cg.alpha = i, 1f, 0.4f).OnComplete
@@ -84,6 +86,8 @@ public class ViewWindowForSelectObjectInTutorial : WindowViewBase
 
     public override void OnPush()
     {
+        sequence.Kill();
+        sequence = DOTween.Sequence();
         sequence.Append
             (
                 DOTween.To(() => cg.alpha, i => cg.alpha = i, 0f, 0.1f).OnComplete
