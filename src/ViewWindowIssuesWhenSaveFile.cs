@@ -36,11 +36,12 @@ public class ViewWindowIssuesWhenSaveFile : WindowViewBase
         // The window goes back to the pool before the retry runs, so a retry that fails again can
         // pop it once more.
         Close();
-        if (OnClickButtonRetry != null)
+        Action callback = OnClickButtonRetry;
+        if (callback != null)
         {
-            OnClickButtonRetry();
-            // Cleared after one call so a second tap does not repeat the retry.
+            // Cleared before the call so a second tap does not repeat the retry.
             OnClickButtonRetry = null;
+            callback();
         }
     }
 
