@@ -198,6 +198,7 @@ public class ViewWindowMatch3Reward : WindowViewAdvertisement
 			buttonClose.onClick.AddListener(Close);
 		}
 
+		Match3Manager.Instance.OnAwardAttemptChangeAction -= OnAwardAttemptChange;
 		Match3Manager.Instance.OnAwardAttemptChangeAction += OnAwardAttemptChange;
 
 		m_ClaimButton.onClick.AddListener(ShowWinDialog);
@@ -284,6 +285,9 @@ public class ViewWindowMatch3Reward : WindowViewAdvertisement
 	public sealed override void OnEnable()
 	{
 		base.OnEnable();
+
+		Match3Manager.Instance.OnAwardAttemptChangeAction -= OnAwardAttemptChange;
+		Match3Manager.Instance.OnAwardAttemptChangeAction += OnAwardAttemptChange;
 
 		// The first show resets all shells and the counter; the other branch keeps the opened
 		// shells as they are.
