@@ -413,10 +413,7 @@ public class ViewWindowTaskPanel : WindowViewBase
 			}
         });
 
-        // Assigning null first drops any earlier pending action, so only the latest removed cell
-        // gets its completion icon.
-        _onShowWindowPanel = null;
-
+        // Each removed cell adds its own action, so every pending cell gets its completion icon.
         _onShowWindowPanel += () =>
         {
             viewParent.ActivateIconComplateTask();
@@ -435,7 +432,9 @@ public class ViewWindowTaskPanel : WindowViewBase
         yield return new WaitForSeconds(delay);
         if (_onShowWindowPanel != null)
         {
-            _onShowWindowPanel();
+            Action onShow = _onShowWindowPanel;
+            _onShowWindowPanel = null;
+            onShow();
         }
     }
 
@@ -480,6 +479,7 @@ public class ViewWindowTaskPanel : WindowViewBase
 
         Action onFinishMoveComplate = null;
         viewObj.DeactivateTask();
+        allShowCell.Remove(viewObj);
 
         if (allShowCell.Count > 0)
         {
@@ -507,6 +507,5 @@ public class ViewWindowTaskPanel : WindowViewBase
             }
             viewObj.EnableButtonStartTask();
         });
-        allShowCell.Remove(viewObj);
     }
 }
