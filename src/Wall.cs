@@ -57,17 +57,29 @@ public class Wall : GameBoardPiece
                 {
                     m_SpriteDeformerAnimation.sprite = m_SpriteLife_1;
                 }
+                else if (m_SpriteRenderer != null)
+                {
+                    m_SpriteRenderer.sprite = m_SpriteLife_1;
+                }
                 break;
             case 2:
                 if (m_SpriteDeformerAnimation != null)
                 {
                     m_SpriteDeformerAnimation.sprite = m_SpriteLife_2 ?? m_SpriteLife_1;
                 }
+                else if (m_SpriteRenderer != null)
+                {
+                    m_SpriteRenderer.sprite = m_SpriteLife_2 ?? m_SpriteLife_1;
+                }
                 break;
             case 3:
                 if (m_SpriteDeformerAnimation != null)
                 {
                     m_SpriteDeformerAnimation.sprite = m_SpriteLife_3 ?? m_SpriteLife_1;
+                }
+                else if (m_SpriteRenderer != null)
+                {
+                    m_SpriteRenderer.sprite = m_SpriteLife_3 ?? m_SpriteLife_1;
                 }
                 break;
             default:
