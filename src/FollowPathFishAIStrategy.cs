@@ -122,6 +122,7 @@ public class FollowPathFishAIStrategy : FishAIStrategyBase, ISerializationCallba
         clone.m_ChancesSerialized = m_ChancesSerialized.Clone() as float[];
         clone.m_PathsSerialized = m_PathsSerialized.Clone() as FollowPathEventData[];
         clone.m_CurrentTween = null;
+        clone.m_MaxExecutionTime = m_MaxExecutionTime;
         // The set is rebuilt entry by entry, so the clone can change its list without touching
         // this one.
         clone.m_PathsSet = new UnityChancedList<FollowPathEventData>();

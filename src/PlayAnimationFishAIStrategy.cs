@@ -104,7 +104,8 @@ public class PlayAnimationFishAIStrategy : FishAIStrategyBase
             m_AnimatorStates = m_AnimatorStates.Clone() as string[],
             m_AnimatorTriggers = m_AnimatorTriggers.Clone() as string[],
             m_LastEndedState = 0,
-            m_MonoBehaviour = null
+            m_MonoBehaviour = null,
+            m_MaxExecutionTime = m_MaxExecutionTime
         };
     }
 

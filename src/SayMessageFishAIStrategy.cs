@@ -153,14 +153,15 @@ public class SayMessageFishAIStrategy : FishAIStrategyBase
     /// </summary>
     public override FishAIStrategyBase Clone()
     {
-        // Only the message keys, the behaviour reference and the animation delegate are carried
-        // over; target and navigation client stay unset until Initialize runs on the clone.
+        // Only the message keys, the behaviour reference, the animation delegate and the execution
+        // time are carried over; target and navigation client stay unset until Initialize runs on
+        // the clone.
         return new SayMessageFishAIStrategy
         {
             m_KeysMessage = this.m_KeysMessage,
             m_MonoBehaviour = this.m_MonoBehaviour,
-            ChangeAnimation = this.ChangeAnimation
-            
+            ChangeAnimation = this.ChangeAnimation,
+            m_MaxExecutionTime = this.m_MaxExecutionTime
         };
     }
     
