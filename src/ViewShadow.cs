@@ -60,10 +60,11 @@ public class ViewShadow : MonoBehaviour
     private void Update()
     {
         RaycastHit[] hits = Physics.SphereCastAll(this.transform.position + new Vector3(0, m_RaycastOffsetOY, 0), 0.1f, Vector3.down, m_MaxDistance, m_RaycastAgainst);
+        System.Array.Sort(hits, (a, b) => a.distance.CompareTo(b.distance));
         bool disableAllHits = true;
         for (int i = 0; i < hits.Length; i++)
         {
-            // The object's own collider is skipped. The first other hit in array order is used.
+            // The object's own collider is skipped. The nearest other hit is used.
             if (hits[i].collider.gameObject != this.gameObject)
             {
                 IfNeedEnableShadow();
