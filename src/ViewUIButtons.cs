@@ -252,7 +252,7 @@ public class ViewUIButtons : MonoBehaviour
         }
         if (viewTaskWindowPanel != null)
         {
-            StartCoroutine(viewTaskWindowPanel.IShowWindowsssss());
+            StartCoroutine(viewTaskWindowPanel.IShowWindow());
         }
     }
 }

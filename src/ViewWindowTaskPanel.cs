@@ -443,7 +443,7 @@ public class ViewWindowTaskPanel : WindowViewBase
     /// them freely. If a completion is pending, queued cells are hidden and made unclickable until
     /// they animate in.
     /// </summary>
-    public IEnumerator IShowWindowsssss()
+    public IEnumerator IShowWindow()
     {
         _cell_container.GetComponent<VerticalLayoutGroup>().enabled = true;
         yield return new WaitForEndOfFrame();
