@@ -36,7 +36,7 @@ public class MoveCamera : MonoBehaviour, IMoveCamStatable
     private float startFieldOfView;
     private Vector3 startPositionCamera;
     private Vector3 m_endPointMovementCamera;
-    private Tween sequence;
+    private Tween fieldOfViewTween;
     private float speedMovementCamera;
     private float bottomY;
 
@@ -750,8 +750,8 @@ public class MoveCamera : MonoBehaviour, IMoveCamStatable
 						// or above minSizeZoom, then the clamp is updated for the new view.
 						if (cam.fieldOfView >= minSizeZoom)
 						{
-							sequence.Kill();
-							sequence = DOTween.To(() => cam.fieldOfView, i => cam.fieldOfView = i, cam.fieldOfView - 0.8f, 10f).SetSpeedBased();
+							fieldOfViewTween.Kill();
+							fieldOfViewTween = DOTween.To(() => cam.fieldOfView, i => cam.fieldOfView = i, cam.fieldOfView - 0.8f, 10f).SetSpeedBased();
 
 							CameraMoveZoomUnityIOS();
 						}
@@ -761,8 +761,8 @@ public class MoveCamera : MonoBehaviour, IMoveCamStatable
 						// Pinching widens the FOV by 0.8 while it is not above the start FOV.
 						if (cam.fieldOfView <= startFieldOfView)
 						{
-							sequence.Kill();
-							sequence = DOTween.To(() => cam.fieldOfView, i => cam.fieldOfView = i, cam.fieldOfView + 0.8f, 10f).SetSpeedBased();
+							fieldOfViewTween.Kill();
+							fieldOfViewTween = DOTween.To(() => cam.fieldOfView, i => cam.fieldOfView = i, cam.fieldOfView + 0.8f, 10f).SetSpeedBased();
 							CameraMoveZoomUnityIOS();
 						}
 					}
@@ -775,14 +775,14 @@ public class MoveCamera : MonoBehaviour, IMoveCamStatable
 				// autoControlledOutsideTheAction is blocked.
 				if (IsAutoControlledOutsideTheAction && (cam.fieldOfView <= minSizeZoom + 0.3f))
 				{
-					sequence.Kill();
-					sequence = DOTween.To(() => cam.fieldOfView, i => cam.fieldOfView = i, minSizeZoom + 1f, 5f).SetSpeedBased();
+					fieldOfViewTween.Kill();
+					fieldOfViewTween = DOTween.To(() => cam.fieldOfView, i => cam.fieldOfView = i, minSizeZoom + 1f, 5f).SetSpeedBased();
 				}
 
 				if (cam.fieldOfView >= startFieldOfView - 0.3f)
 				{
-					sequence.Kill();
-					sequence = DOTween.To(() => cam.fieldOfView, i => cam.fieldOfView = i, startFieldOfView - 1f, 5f).SetSpeedBased();
+					fieldOfViewTween.Kill();
+					fieldOfViewTween = DOTween.To(() => cam.fieldOfView, i => cam.fieldOfView = i, startFieldOfView - 1f, 5f).SetSpeedBased();
 				}
 			}
         }
