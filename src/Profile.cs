@@ -135,11 +135,11 @@ public class Profile {
 		UserProfileRequest.UpdateProfile(m_profileModel);
 	}
 
-	static public void EditLIfeTimer(string userName)
+	static public void EditLIfeTimer(string lifeTimer)
 	{
 		if (onEditLifeTimer != null)
 		{
-			onEditLifeTimer(userName);
+			onEditLifeTimer(lifeTimer);
 		}
 		
 		UserProfileRequest.UpdateProfile(m_profileModel);
