@@ -4,7 +4,7 @@ using System.IO;
 using Model;
 using Xunit;
 
-/// <summary>The data layer (issue 5): the rules the jobs rest on, through the game's own classes once GameLoading has connected.</summary>
+/// <summary>The data layer: the rules the jobs rest on, through the game's own classes once GameLoading has connected.</summary>
 public class DataTests
 {
 	static Play Loaded()
