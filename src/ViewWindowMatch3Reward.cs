@@ -198,9 +198,6 @@ public class ViewWindowMatch3Reward : WindowViewAdvertisement
 			buttonClose.onClick.AddListener(Close);
 		}
 
-		Match3Manager.Instance.OnAwardAttemptChangeAction -= OnAwardAttemptChange;
-		Match3Manager.Instance.OnAwardAttemptChangeAction += OnAwardAttemptChange;
-
 		m_ClaimButton.onClick.AddListener(ShowWinDialog);
 
 		m_ButtonPurchaseRewardAttempt.onClick.AddListener(() =>
