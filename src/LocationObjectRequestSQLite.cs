@@ -154,11 +154,7 @@ public class LocationObjectRequestSQLite : ILocationObjectStrategy
         {
             // When no user row has this name yet, the insert has to come first, because the update
             // that follows matches only rows already in location_object.
-            IDBQuery existing = DataExtractor.Instance.SQLiteDBConnectorUserDB.PerformRequest(
-                "select * from location_object where name_object = @name", ("@name", modelLocationObject.name_object));
-            bool exists = existing.Read();
-            existing.Close();
-            if (!exists)
+            if (!GetAllUserDBObject().Exists(o => o.name_object == modelLocationObject.name_object))
             {
                 AddNewObjInLocation(modelLocationObject);
             }
