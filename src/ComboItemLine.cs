@@ -6,14 +6,21 @@ using UnityEngine;
 public class ComboItemLine : ComboItem
 {
     private Direction m_Direction;
+    private Direction m_PreDestroyDirection;
     private Direction[] m_AllDirectionArray = new Direction[4] { Direction.Down, Direction.Up, Direction.Left, Direction.Right };
 
     public sealed override bool DestroyGamePiece(GameBoardCell cell, WhoDestroyMeType whoDestroyMeType, Direction direction)
     {
         m_Direction = direction;
 
+        // A direction the pre-destroy pass rolled is kept, so the blast clears the cells it marked.
+        if (m_PreDestroyDirection != Direction.None)
+        {
+            m_Direction = m_PreDestroyDirection;
+            m_PreDestroyDirection = Direction.None;
+        }
         // Получаем случайное напрвление, вместо дефолтного для свапов
-        if (whoDestroyMeType == WhoDestroyMeType.LINE_HORIZONTAL)
+        else if (whoDestroyMeType == WhoDestroyMeType.LINE_HORIZONTAL)
         {
             // Hit by a horizontal line: picks Down or Up (indices 0–1), so this piece fires
             // vertically and crosses the line that hit it.
@@ -74,8 +81,7 @@ public class ComboItemLine : ComboItem
 
     /// <summary>
     /// Must choose direction by the same rules as DestroyGamePiece so the pre-marked cells match
-    /// the real blast. The choice is random, though, so the two calls can pick different
-    /// directions.
+    /// the real blast. The random choice is kept for DestroyGamePiece.
     /// </summary>
     protected sealed override void VirtualDestroyGameBoardPiece(WhoDestroyMeType whoDestroyMeType = WhoDestroyMeType.NONE, Direction direction = new Direction())
     {
@@ -90,6 +96,7 @@ public class ComboItemLine : ComboItem
         {
             direct = m_AllDirectionArray[UnityEngine.Random.Range(2, 4)];
         }
+        m_PreDestroyDirection = direct;
 
         if (direct == Direction.None)
         {
