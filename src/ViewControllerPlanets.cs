@@ -200,11 +200,9 @@ public class ViewControllerPlanets : MonoBehaviour
                 {
                     Debug.LogError("[ViewControllerPlanets:OpenLocation]: No active location, when try to open old location. Old: " + viewplanet_01.currentSelectedLocation.GetLocationName().ToString());
                 }
+                currPlanetInfo = infoPlanets.Find(item => item.location_name == viewplanet_01.currentSelectedLocation.GetLocationName());
                 if (currPlanetInfo != null)
                 {
-                    // Runs only when an old active record was found. If none was found, the newly
-                    // selected chapter is not marked active before the restart.
-                    currPlanetInfo = infoPlanets.Find(item => item.location_name == viewplanet_01.currentSelectedLocation.GetLocationName());
                     currPlanetInfo.location_activate = true;
                     RequestPlanet.UpdateInfoPlanet(currPlanetInfo);
                 }
