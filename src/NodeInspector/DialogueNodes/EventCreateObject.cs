@@ -188,8 +188,8 @@ namespace NodeInspector.DialogueNodes
             if (!CheckStartEvent())
                 return;
 
-            // Scripted object creation
-            if (!ObjectsManager.ContainsObjectFromLocation(ObjectName) || ObjectsManager.ContainsObjectFromListAndEqualNull(ObjectName))
+            // Scripted object creation; without a prefab only the following nodes are skipped
+            if (Prefab != null && (!ObjectsManager.ContainsObjectFromLocation(ObjectName) || ObjectsManager.ContainsObjectFromListAndEqualNull(ObjectName)))
             {
                 GameObject newObject = null;
                 // Fish are placed at a fixed spawn point instead of Pos_x/y/z and get their AI
