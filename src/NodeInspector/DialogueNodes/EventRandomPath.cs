@@ -69,9 +69,10 @@ namespace NodeInspector.DialogueNodes {
 					if(tweens[i].id as string == "path")
 					{
 						monoBehaviour.StartCoroutine(WaitForPathFree(tweens[i] as Tweener));
-						break;
+						yield break;
 					}
 				}
+				PathManager.LaunchByPath (m_ObjectToMove.transform, EventData [selectedIndex], DoCallback);
 			}
 			else
 			{
