@@ -128,8 +128,8 @@ public class ViewDelayedReward : MonoBehaviour, IPointerDownHandler
     }
 
     /// <summary>
-    /// Disabling the object hands it back to the pool; the activeSelf check keeps a disable caused
-    /// by an inactive parent from despawning it.
+    /// A disable caused by an inactive parent hands the object back to the pool. SimplePool.Despawn's
+    /// own deactivation leaves activeSelf false here, so it does not despawn twice.
     /// </summary>
     void OnDisable()
     {
